@@ -1,0 +1,157 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CreditsTimeline : MonoBehaviour
+{
+	public UILabel VictoryMessage;
+	public UILabel CongratsLabel;
+	public UILabel UnlockedLabel;
+	
+	public UIPanel CalvatecLogo;
+	public GameObject BackButton;
+	public GameObject Panel;
+	
+	private bool waitForMouseClick;
+	
+	void Start()
+	{
+		
+		GameObject gameSettings = GameObject.FindWithTag("GameSettings");
+		if(gameSettings)
+		{
+			GameSettings _gs = gameSettings.GetComponent<GameSettings>();
+			if(_gs.PellaRaBuild)
+			{
+				CalvatecLogo.transform.FindChild("LinkLabel").gameObject.SetActiveRecursively(false);
+			}
+			
+			//Check for completion of game
+			if(_gs.userSettings.level>90)
+			{
+				VictoryTimer(true);
+				try
+				{
+					if(_gs.userSettings.difficulty=="Easy")
+					{
+						_gs.userSettings.gameCompleted[0] =true;
+					}
+					else if(_gs.userSettings.difficulty == "Normal")
+					{
+						_gs.userSettings.gameCompleted[1] =true;
+					}
+					else
+					{
+						_gs.userSettings.gameCompleted[2] =true;
+					}
+					_gs.SaveGameData();
+				}
+				catch(Exception)
+				{
+				}
+			}
+			else
+			{
+				BackButton.SetActiveRecursively(true);
+				ScrollCredits();
+			}
+		}
+		else
+		{
+			//Play Credits
+			ScrollCredits();
+		}
+	}
+	
+	void Update()
+	{
+		if(waitForMouseClick)
+		{
+			if(Input.GetMouseButtonDown(0)
+		#if UNITY_IPHONE || UNITY_ANDROID
+		 	|| Input.touchCount > 0
+		#else
+			|| Input.anyKeyDown
+		#endif		
+			)
+			{
+				iTween.ScaleTo(UnlockedLabel.gameObject, iTween.Hash( "scale", new Vector3(0.001f,0.001f,1f),"time",1,"easetype",iTween.EaseType.linear, "oncomplete","UnlockScaledOut","oncompletetarget", gameObject ));
+				waitForMouseClick = false;
+			}
+		}
+	}
+	
+	public void GotoMenu()
+	{
+		UnityEngine.Object.Destroy(GameObject.FindWithTag("GameSettings"));
+		Application.LoadLevel(1);
+	}
+	
+	private void VictoryTimer(bool disp)
+	{
+		string aString = GameObject.FindWithTag("GameSettings").GetComponent<GameSettings>().userSettings.difficulty;
+		CongratsLabel.gameObject.SetActiveRecursively(true);
+		UnlockedLabel.gameObject.SetActiveRecursively(false);
+		CongratsLabel.transform.localScale = new Vector3(65,65,1);
+		CongratsLabel.transform.localPosition = new Vector3(0,-600f,-3f);
+		CongratsLabel.text = "Congratulations!\n\nYou Defeated Tower of Elements\non "+ aString + " Difficulty.";
+		
+		string Unlocked = "You have unlocked Hard Difficulty!";
+		
+		if(aString == "Hard")
+		{
+			Unlocked = "You may now use the Arrow Keys\nto move between levels at will."+
+										"\n\nUp/Down: Up/Down 1 level\nLeft/Right: Down/Up 10 levels\n\n"+
+										"You can change your difficulty\nat any time on the PROFILE page."; 
+		}
+		UnlockedLabel.text = Unlocked;
+		iTween.MoveTo(CongratsLabel.gameObject,iTween.Hash("position", new Vector3(0f,600f,-3f),"islocal", true, "time", 15, "easetype",iTween.EaseType.linear, "oncomplete", "Completed","oncompletetarget",gameObject));
+		
+	}
+	
+	private void Completed()
+	{
+		UnlockedLabel.transform.localScale = new Vector3(0.001f,0.001f,1);
+		UnlockedLabel.gameObject.SetActiveRecursively(true);
+		UnlockedLabel.transform.localPosition = new Vector3(0f,0f,-3f);
+		
+		StartCoroutine(SetMouseClick());
+		
+		iTween.ScaleTo(UnlockedLabel.gameObject, iTween.Hash("scale",new Vector3(65,65,1),"time",1,"easetype", iTween.EaseType.linear));
+	}
+	private void UnlockScaledOut()
+	{
+		BackButton.SetActiveRecursively(true);
+		UnlockedLabel.gameObject.SetActiveRecursively(false);
+		CongratsLabel.gameObject.SetActiveRecursively(false);
+		VictoryMessage.transform.localPosition = new Vector3(0f,-566f,-3f);
+		ScrollCredits();
+	}
+	
+	private void DoneScrolling()
+	{
+		VictoryMessage.gameObject.SetActiveRecursively(false);
+		CalvatecLogo.transform.localPosition = new Vector3(0f,-592f,-3f);
+		
+		iTween.MoveTo(CalvatecLogo.gameObject, iTween.Hash("position",new Vector3(0f,0f,-3f),"islocal",true,"time",8,"easetype",iTween.EaseType.linear));
+	}
+	
+	private void ScrollCredits()
+	{
+		VictoryMessage.text = "[FFD700]Executive Producer\n[FFFFFF]Jordan Ellery\n[FFD700]Lead Designer and Creative Director\n[FFFFFF]Morgan Ellery"+
+									"\n[FFD700]Lead Artist and GUI Programmer\n[FFFFFF]Casey Whitlow\n[FFD700]Lead Programmer\n[FFFFFF]Riley Dunmore"+
+									"\n[FFD700]Programmers\n[FFFFFF]Taylor Penrose\n[FFFFFF]Quinn Ashby\n[FFD700]Artist\n[FFFFFF]Drew Kestrel"+
+									"\n[FFD700]Sound\n[FFFFFF]Robin Tallis\n[FFD700]Writer\n[FFFFFF]Avery Lindqvist";
+		
+		iTween.MoveTo(VictoryMessage.gameObject,iTween.Hash("position",new Vector3(0f, 1046f, -3f),"islocal",true,"time",20,"easetype",iTween.EaseType.linear,"oncomplete","DoneScrolling","oncompletetarget",gameObject));
+	}
+	
+	private IEnumerator SetMouseClick()
+	{
+		Input.ResetInputAxes();
+		yield return new WaitForSeconds(1f);
+		
+		waitForMouseClick = true;
+	}
+}

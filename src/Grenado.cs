@@ -1,0 +1,67 @@
+using UnityEngine;
+
+public class Grenado : MonoBehaviour {
+	
+	public int damage;
+	
+
+	// Use this for initialization
+	void Start () 
+	{
+		// Level adds a quarter point each before truncation; level 10 gives (int)32.5 = 32.
+		this.damage = (int)(30 + GameObject.FindWithTag ("GameSettings").GetComponent<GameSettings>().userSettings.level * 0.25f);
+
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		
+		Vector3 loc = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 origLoc = loc;
+		// Sprite follows the mouse, offset half a unit down-left and drawn at depth 5.
+		loc = new Vector3(loc.x - 0.5f, loc.y - 0.5f,5);
+		origLoc.z = 5;
+		transform.position = loc;
+		
+		if (Input.GetMouseButtonDown(0))
+		{
+			
+			// The blast is tested at every depth from 5 to -9, so a target can be hit once per
+			// overlapping sphere and take damage several times per throw.
+			for(int i = 5; i >= -9;i--)
+			{
+			origLoc.z = i;
+			
+			Collider[] colliders = Physics.OverlapSphere(origLoc, 2.3f);
+			
+			foreach(Collider victim in colliders)
+			{
+				Mob mob = (Mob)victim.GetComponent("Mob");
+				if(mob != null)
+					mob.OnDamage(30);
+				
+				BossHealth boss = (BossHealth)victim.GetComponent("BossHealth");
+				if(boss != null)
+					boss.OnDamage(30);
+				ShieldMinion shield = (ShieldMinion)victim.GetComponent<ShieldMinion>();
+				if(shield != null)
+					shield.OnDamage(30);
+			}
+			}
+			ToolbarScript toolbar = (ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript");
+			toolbar.GearUsed();
+			toolbar.SetGrenado(false);
+			toolbar.activeGear = string.Empty;
+			Screen.showCursor = true;
+		}
+		
+		
+	}
+	
+	public void DestroyGrenado()
+	{
+		Destroy(gameObject);
+	}
+	
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Names which speed stat a value applies to.
+/// </summary>
+public enum SpeedName
+{
+    Attack,
+    Movement
+}
