@@ -32,7 +32,7 @@ public class BossHealth : MonoBehaviour {
 		}
 	}
 	
-	public void SetupHealth(int Base, int Amount) {
+	public void SetupHealth(int Base, int Amount = 0) {
 		baseHealth = Base;
 		currentHealth = Base;
 		regenAmount = Amount;

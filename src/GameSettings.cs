@@ -4,6 +4,8 @@ using System.Linq;
 using System.IO;
 using System.Text.RegularExpressions;
 using MasterConstList;
+using MasterSpellsList = MasterConstList.MasterSpellsList;
+using MasterGearList = MasterConstList.MasterGearList;
 
 /// <summary>
 /// Persists across scene loads and owns the active player's UserInfo; every purchase, kill and

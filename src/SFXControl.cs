@@ -77,7 +77,7 @@ public class SFXControl : MonoBehaviour
         }
     }
 
-    public void PlaySound(string purpose, AudioClip soundClip, float cutoffTime)
+    public void PlaySound(string purpose, AudioClip soundClip, float cutoffTime = 0f)
     {
         // For these purposes every idle part of that purpose gets the clip and plays, not just the
         // first.

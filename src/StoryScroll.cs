@@ -1,4 +1,3 @@
-using Study;
 using System.Collections.Generic;
 using UnityEngine;
 

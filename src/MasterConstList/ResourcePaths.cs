@@ -1,7 +1,4 @@
-using MasterGear;
-using CodeControl;
 using UnityEngine;
-using MasterMobs.Player;
 
 namespace MasterConstList
 {

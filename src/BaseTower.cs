@@ -1,0 +1,63 @@
+using MasterConstList;
+
+/// <summary>
+/// The tower's stats, from its level (1 to SizeConstants.Max_Tower_Level) and the difficulty:
+/// health starts at Base_Tower_Max_Health and damage at Base_Tower_Damage, each growing by
+/// Tower_Health_Modifier of the base per level. On Hard and Uber the growth is halved, as the
+/// tower's passive health bonus is (Tower.Start).
+/// </summary>
+public class BaseTower
+{
+	private int _level = 1;
+	private Health _health = new Health();
+	private Damage _damage = new Damage();
+
+	public int Level
+	{
+		get { return _level; }
+		set
+		{
+			_level = value;
+			if (_level < 1)
+				_level = 1;
+			if (_level > SizeConstants.Max_Tower_Level)
+				_level = SizeConstants.Max_Tower_Level;
+			_health.Level = _level;
+			_damage.Level = _level;
+		}
+	}
+
+	private static float GrowthFor(string difficulty)
+	{
+		if (difficulty == "Hard" || difficulty == "Uber")
+			return SizeConstants.Tower_Health_Modifier / 2f;
+		return SizeConstants.Tower_Health_Modifier;
+	}
+
+	// The tower starts at full health.
+	public void SetupHealth(string difficulty)
+	{
+		_health.Modifier = GrowthFor(difficulty);
+		_health.BaseHealth = SizeConstants.Base_Tower_Max_Health;
+		_health.CalculateModifiedValue();
+		_health.CurrHealth = _health.MaxHealth;
+	}
+
+	public void SetupDamage(string difficulty)
+	{
+		_damage.Modifier = GrowthFor(difficulty);
+		_damage.BaseValue = SizeConstants.Base_Tower_Damage;
+		_damage.CalculateModifiedValue();
+	}
+
+	public int MaxHealth { get { return _health.MaxHealth; } }
+	// The level-scaled maximum without buffs.
+	public int BaseMaxHealth { get { return _health.CurrValue; } }
+	public int CurrHealth { get { return _health.CurrHealth; } set { _health.CurrHealth = value; } }
+	public bool Invincible { get { return _health.Invincible; } set { _health.Invincible = value; } }
+	public bool Dead { get { return _health.Dead; } }
+	public int Power { get { return _damage.Power; } }
+	public int BasePower { get { return _damage.BasePower; } }
+	public int BuffMaxHealth { get { return _health.BuffValue; } set { _health.BuffValue = value; } }
+	public int BuffDamage { get { return _damage.BuffValue; } set { _damage.BuffValue = value; } }
+}

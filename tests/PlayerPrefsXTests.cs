@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+
+public class PlayerPrefsXTests : EngineTest
+{
+    [Fact]
+    public void ArraysAndVectorsRoundTripThroughPlayerPrefs()
+    {
+        Assert.True(PlayerPrefsX.SetIntArray("ints", 3, -1, 40));
+        Assert.True(PlayerPrefsX.SetBoolArray("bools", true, false));
+        Assert.True(PlayerPrefsX.SetFloatArray("floats", 0.5f, 2f));
+        Assert.True(PlayerPrefsX.SetStringArray("strings", "a", "b c"));
+        Assert.True(PlayerPrefsX.SetVector3("v", new Vector3(1f, 2.5f, -3f)));
+
+        Assert.Equal(new[] { 3, -1, 40 }, PlayerPrefsX.GetIntArray("ints"));
+        Assert.Equal(new[] { true, false }, PlayerPrefsX.GetBoolArray("bools"));
+        Assert.Equal(new[] { 0.5f, 2f }, PlayerPrefsX.GetFloatArray("floats"));
+        Assert.Equal(new[] { "a", "b c" }, PlayerPrefsX.GetStringArray("strings"));
+        Assert.Equal(new Vector3(1f, 2.5f, -3f), PlayerPrefsX.GetVector3("v"));
+        Assert.Equal("3|-1|40", PlayerPrefs.GetString("ints"));
+    }
+
+    [Fact]
+    public void EmptyArraysAreNotWrittenAndMissingKeysReadAsEmptyOrDefaults()
+    {
+        PlayerPrefsX.SetIntArray("ints", 7);
+        Assert.False(PlayerPrefsX.SetIntArray("ints"));
+        Assert.Equal(new[] { 7 }, PlayerPrefsX.GetIntArray("ints"));
+
+        Assert.Empty(PlayerPrefsX.GetIntArray("missing"));
+        Assert.Empty(PlayerPrefsX.GetBoolArray("missing"));
+        Assert.Equal(Vector3.zero, PlayerPrefsX.GetVector3("missing"));
+        Assert.Equal(new[] { 9, 9 }, PlayerPrefsX.GetIntArray("missing", 9, 2));
+        // A stored array wins over the defaults, whatever its length.
+        Assert.Equal(new[] { 7 }, PlayerPrefsX.GetIntArray("ints", 9, 2));
+    }
+}
