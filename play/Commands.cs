@@ -216,6 +216,14 @@ public class Commands
             if (label != null && label.text.Length > 0) output.WriteLine(go.name + ": " + label.text.Replace("\n", " | "));
             UISprite sprite = go.GetComponent<UISprite>();
             if (sprite != null && sprite.spriteName.Length > 0) output.WriteLine(go.name + " [" + sprite.spriteName + "]");
+            UIPopupList list = go.GetComponent<UIPopupList>();
+            if (list != null) output.WriteLine(go.name + " (list): " + list.selection + " of " + string.Join(", ", list.items));
+            UISlider slider = go.GetComponent<UISlider>();
+            if (slider != null) output.WriteLine(go.name + " (slider): " + slider.sliderValue.ToString("0.##", CultureInfo.InvariantCulture));
+            UICheckbox box = go.GetComponent<UICheckbox>();
+            if (box != null) output.WriteLine(go.name + " (checkbox): " + (box.isChecked ? "on" : "off"));
+            if (go.GetComponent<UIInput>() != null) output.WriteLine(go.name + " (input): " + go.GetComponent<UIInput>().text);
+            if (go.GetComponent<UIButtonMessage>() != null && Clickable(go)) output.WriteLine(go.name + " (button)");
         }
         if (UITooltip.text != null) output.WriteLine("tooltip: " + UITooltip.text.Replace("\n", " | "));
     }

@@ -82,9 +82,10 @@ public static class Scenes
     }
 
     /// <summary>A slider, checkbox, popup or input that sends function to receiver when it changes.</summary>
-    static UISlider Slider(GameObject parent, string name, GameObject receiver, string function)
+    static UISlider Slider(GameObject parent, string name, GameObject receiver, string function, float value = 1f)
     {
         UISlider slider = Child<UISlider>(parent, name);
+        slider.sliderValue = value;
         slider.eventReceiver = receiver;
         slider.functionName = function;
         return slider;
@@ -312,7 +313,7 @@ public static class Scenes
         GameObject v = b.mobshow.gameObject;
         b.mobname = Label(v, "MobName");
         b.statsLbl = Label(v, "MobStats");
-        b.mobspinner = Slider(v, "Spinner", book, "OnSpinChange");
+        b.mobspinner = Slider(v, "Spinner", book, "OnSpinChange", 0f);
         b.animlist = Popup(v, "AnimationList", book, "OnSelectionChangeAnim");
         Button(v, "BackButton", book, "BackButtonDoll");
         b.mobCamera = Obj("MobCamera", v);

@@ -18,7 +18,6 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
-        static readonly List<Event> guiEvents = new List<Event>();
         static int buildDepth;
         static int? requestedLevel;
 
@@ -41,7 +40,7 @@ namespace UnityEngine
         public static void Reset()
         {
             objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear(); destroyQueue.Clear();
-            touching.Clear(); guiEvents.Clear(); buildDepth = 0; requestedLevel = null; QuitRequested = false;
+            touching.Clear(); buildDepth = 0; requestedLevel = null; QuitRequested = false;
             Resources.prefabs.Clear(); Resources.kinds.Clear(); Resources.placeholders.Clear();
             PlayerPrefs.store.Clear(); Input.ResetInputAxes(); Input.mousePosition = Vector3.zero;
             Time.time = 0f; Time.deltaTime = 0f; Time.frameCount = 0;
@@ -435,7 +434,7 @@ namespace UnityEngine
         // ---- the frame ------------------------------------------------------------------------------
 
         /// <summary>Runs one frame of the given game time: triggers, Start, Update, coroutines,
-        /// LateUpdate, OnGUI for delivered events, then the frame's Destroy calls and scene load.</summary>
+        /// LateUpdate, then the frame's Destroy calls and scene load.</summary>
         public static void Frame(float deltaTime)
         {
             Time.frameCount++;
@@ -449,17 +448,6 @@ namespace UnityEngine
             StepCoroutines();
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (Runnable(mb) && mb.started) Call(mb, "LateUpdate");
-            foreach (Event e in guiEvents.ToArray())
-            {
-                foreach (MonoBehaviour mb in behaviours.ToArray())
-                {
-                    if (!Runnable(mb) || Methods(mb.GetType(), "OnGUI").Length == 0) continue;
-                    Event.current = e;
-                    Call(mb, "OnGUI");
-                }
-            }
-            guiEvents.Clear();
-            Event.current = null;
             EndOfFrame();
             Input.down.Clear();
             Input.up.Clear();
@@ -528,12 +516,12 @@ namespace UnityEngine
 
         // ---- input ----------------------------------------------------------------------------------
 
-        /// <summary>A key goes down this frame (GetKeyDown, anyKeyDown, an OnGUI key event).</summary>
+        /// <summary>A key goes down this frame (GetKeyDown, anyKeyDown) and OnGUI gets its key event.</summary>
         public static void KeyDown(KeyCode key)
         {
             Input.down.Add(key);
             Input.held.Add(key);
-            guiEvents.Add(new Event { type = EventType.KeyDown, keyCode = key });
+            Gui(new Event { type = EventType.KeyDown, keyCode = key });
         }
 
         /// <summary>The key comes up this frame (GetKeyUp).</summary>
@@ -551,7 +539,19 @@ namespace UnityEngine
             KeyCode k = KeyCode.Mouse0 + button;
             if (down) { Input.down.Add(k); Input.held.Add(k); }
             else { Input.held.Remove(k); Input.up.Add(k); }
-            guiEvents.Add(new Event { type = down ? EventType.MouseDown : EventType.MouseUp, button = button, mousePosition = Input.mousePosition });
+            Gui(new Event { type = down ? EventType.MouseDown : EventType.MouseUp, button = button, mousePosition = Input.mousePosition });
+        }
+
+        /// <summary>OnGUI of every running script, with the event as Event.current, as it is delivered.</summary>
+        static void Gui(Event e)
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+            {
+                if (!Runnable(mb) || Methods(mb.GetType(), "OnGUI").Length == 0) continue;
+                Event.current = e;
+                Call(mb, "OnGUI");
+            }
+            Event.current = null;
         }
 
         /// <summary>Sends a message to an object as the engine would (OnMouseDown, OnClick, ...).</summary>
