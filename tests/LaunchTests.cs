@@ -62,4 +62,20 @@ public class LaunchTests : StartTest
         Assert.True(music.isPlaying);
         Assert.Equal(0.6f, music.volume, 3);
     }
+
+    [Fact]
+    public void PlayLeadsANamedPlayerIntoTheBattlefieldWithTheToolbarAndAGuestToTheProfileScreen()
+    {
+        LaunchToMainMenu();
+        Do("click PlayButton", "wait 2");
+        Assert.Equal("Profile", Application.loadedLevelName);
+        Do("type NameInput Ada", "wait 1");
+        Assert.Equal(2, Application.loadedLevel);
+        Assert.NotNull(GameObject.FindWithTag("Toolbar").GetComponent<ToolbarScript>());
+
+        LaunchToMainMenu();
+        Do("click PlayButton", "wait 2");
+        Assert.Equal(2, Application.loadedLevel);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Toolbar"));
+    }
 }
