@@ -10,7 +10,7 @@ using UnityEngine;
 /// button with a UIButtonMessage naming the script's handler); the prefabs registered with
 /// Resources. No art: sprites, clips and models are blank placeholders.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
     static GameObject toolbarPrefab, gameSettingsPrefab;
 
@@ -21,6 +21,8 @@ public static class Scenes
         {
             case 0: Splash(); break;
             case 1: MainMenu(); break;
+            case 2: Battlefield(); break;
+            case 3: Spellbook(); break;
             case 4: Bestiary(); break;
             case 5: Profile(); break;
             case 6: Credits(); break;
@@ -39,7 +41,15 @@ public static class Scenes
         StandIn.Prefab("GameSettings", gameSettingsPrefab);
 
         foreach (string mob in MobNameConstants.All_Mob_Names) MobPrefab(mob);
+        SpellbookPrefabs();
+        BattlefieldPrefabs();
     }
+
+    // Scenes 2 and 3 and their prefabs (Scenes.Battlefield.cs, Scenes.Spellbook.cs).
+    static partial void Battlefield();
+    static partial void BattlefieldPrefabs();
+    static partial void Spellbook();
+    static partial void SpellbookPrefabs();
 
     // ---- building blocks ----------------------------------------------------------------------
 
