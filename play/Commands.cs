@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
@@ -67,9 +68,20 @@ public class Commands
 
     class CommandException : Exception { public CommandException(string m) : base(m) { } }
 
-    /// <summary>The first active object with that name; "Parent/Child" names an object by its parent.</summary>
+    static readonly Regex Point = new Regex(@"^(-?[0-9.]+),(-?[0-9.]+)$");
+
+    /// <summary>The first active object with that name; "Parent/Child" names an object by its parent;
+    /// "X,Y" is the nearest object whose collider covers that point on the screen.</summary>
     public static GameObject Find(string name)
     {
+        Match point = Point.Match(name);
+        if (point.Success)
+        {
+            float x = float.Parse(point.Groups[1].Value, CultureInfo.InvariantCulture), y = float.Parse(point.Groups[2].Value, CultureInfo.InvariantCulture);
+            return StandIn.Objects().Where(g => g.collider != null && g.collider.enabled)
+                .Where(g => { Bounds b = g.collider.bounds; return x >= b.min.x && x <= b.max.x && y >= b.min.y && y <= b.max.y; })
+                .OrderBy(g => g.transform.position.z).FirstOrDefault() ?? Ground(x, y);
+        }
         string[] path = name.Split('/');
         foreach (GameObject go in StandIn.Objects())
         {
@@ -80,6 +92,16 @@ public class Commands
             if (match) return go;
         }
         return null;
+    }
+
+    static GameObject ground;
+
+    /// <summary>A point of the screen with nothing on it: the mouse goes there and nothing is hit.</summary>
+    static GameObject Ground(float x, float y)
+    {
+        if (!ground) { ground = new GameObject("(ground)"); StandIn.Prefab("(ground)", ground); }
+        ground.transform.position = new Vector3(x, y, 0f);
+        return ground;
     }
 
     static GameObject Need(GameObject go, string name)
@@ -114,9 +136,16 @@ public class Commands
         return c == null || c.enabled;
     }
 
+    /// <summary>Where the mouse goes to point at the object: its collider's centre, else its position.</summary>
+    static Vector3 PointAt(GameObject go)
+    {
+        Collider c = go.collider;
+        return c != null ? c.bounds.center : go.transform.position;
+    }
+
     void Press(GameObject go)
     {
-        StandIn.MousePosition = go.transform.position;
+        StandIn.MousePosition = PointAt(go);
         StandIn.MouseButton(0, true);
         UICamera.Press(go);
         StandIn.Message(go, "OnMouseDown");
@@ -143,7 +172,7 @@ public class Commands
     {
         if (go == null) throw new CommandException("nothing to hover by that name");
         if (hovered && hovered != go) StandIn.Message(hovered, "OnMouseExit");
-        StandIn.MousePosition = go.transform.position;
+        StandIn.MousePosition = PointAt(go);
         UICamera.Hover(go);
         if (hovered != go) StandIn.Message(go, "OnMouseEnter");
         hovered = go;
@@ -157,7 +186,7 @@ public class Commands
         if (!Clickable(from)) throw new CommandException(from.name + " does not take clicks now");
         Press(from);
         StandIn.Frame(Step);
-        StandIn.MousePosition = to.transform.position;
+        StandIn.MousePosition = PointAt(to);
         UICamera.DragTo(to);
         StandIn.Frame(Step);
         Release(from);
@@ -226,5 +255,44 @@ public class Commands
             if (go.GetComponent<UIButtonMessage>() != null && Clickable(go)) output.WriteLine(go.name + " (button)");
         }
         if (UITooltip.text != null) output.WriteLine("tooltip: " + UITooltip.text.Replace("\n", " | "));
+        ShowField();
+    }
+
+    static readonly string[] RuneNames = { "Fire", "Water", "Earth", "Air", "Void", "Coin", "Gem", "Health", "TreasureChest", "Bomb" };
+    const string RuneLetters = "FWEAV$G+CB";
+
+    /// <summary>The battlefield as the player sees it: the rune grid by cell (the rune of cell x,y is
+    /// clicked or dragged at its middle, x+0.5,y+0.5), the mobs and bosses by lane, the drops and missiles.</summary>
+    void ShowField()
+    {
+        Rune[] runes = StandIn.Objects().Select(g => g.GetComponent<Rune>()).Where(r => r != null && r.collider != null && r.collider.enabled).ToArray();
+        if (runes.Length == 0) return;
+        output.WriteLine("runes (cell x 4..11 from left, y; click the middle x+0.5,y+0.5; F fire W water E earth A air V void, $ coin G gem + health C chest B bomb):");
+        for (int y = 6; y >= -8; y--)
+        {
+            char[] row = new char[8];
+            for (int x = 4; x <= 11; x++)
+            {
+                Rune r = runes.FirstOrDefault(q => Math.Round(q.transform.position.x) == x && Math.Round(q.transform.position.y) == y);
+                int i = r == null ? -1 : Array.IndexOf(RuneNames, r.element);
+                row[x - 4] = i < 0 ? '.' : RuneLetters[i];
+            }
+            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  y={0,2}: {1}", y, string.Join(" ", row)));
+        }
+        foreach (GameObject go in StandIn.Objects())
+        {
+            Vector3 p = go.transform.position;
+            string at = string.Format(CultureInfo.InvariantCulture, "{0:0.#},{1:0.#}", p.x, p.y);
+            if (go.tag == "Mob" || go.tag == "Boss")
+            {
+                Mob mob = go.GetComponent<Mob>();
+                BossHealth boss = go.GetComponent<BossHealth>();
+                string hp = mob != null ? mob.currHealth + "/" + mob.MaxHealth : boss != null ? "boss" : "";
+                output.WriteLine(go.tag.ToLower() + " " + go.name + " at " + at + " health " + hp);
+            }
+            else if (go.GetComponent<Gold>() != null || go.GetComponent<Scroll>() != null) output.WriteLine("drop " + go.name + " at " + at);
+        }
+        int missiles = StandIn.Objects().Count(g => g.tag == "Projectile");
+        if (missiles > 0) output.WriteLine("missiles in flight: " + missiles);
     }
 }

@@ -123,11 +123,11 @@ public static partial class Scenes
     static void Hide(Component c) { c.gameObject.SetActiveRecursively(false); }
 
     /// <summary>The camera tagged MainCamera, with the NGUI event camera and the music player.</summary>
-    static GameObject MainCamera(string musicScene)
+    static GameObject MainCamera(string musicScene, bool eventCamera = true)
     {
         GameObject cam = Obj("Main Camera", null, "MainCamera");
         Add<Camera>(cam);
-        Add<UICamera>(cam);
+        if (eventCamera) Add<UICamera>(cam);
         AudioSource source = Add<AudioSource>(cam);
         source.clip = new AudioClip { name = musicScene + " Music", length = 180f };
         source.loop = true;
@@ -206,8 +206,9 @@ public static partial class Scenes
         return button;
     }
 
-    /// <summary>A model for the bestiary viewer and the battlefield: a mesh, the clips
-    /// "prefix@Idle/Walk/Attack/Hit/Death", a shadow plane, and the Mob script for regular mobs.</summary>
+    /// <summary>A mob or boss model: a mesh, the clips "prefix@Idle/Walk/Attack/Hit/Death", a shadow
+    /// plane, a collider around the body. Regular mobs carry Mob, MobMovement, MobAttack (switched on
+    /// when the mob reaches the tower) and AnimationTimer, tagged Mob, under both paths that load them.</summary>
     static void MobPrefab(string name)
     {
         string path = ResourcePaths.GetMobPrefabByName(name);
@@ -219,13 +220,15 @@ public static partial class Scenes
         Mesh mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.one } };
         mesh.RecalculateBounds();
         Add<MeshFilter>(go).mesh = mesh;
-        Add<BoxCollider>(go);
+        BoxCollider body = Add<BoxCollider>(go);
+        body.center = new Vector3(0f, 0.5f, 0f);
+        body.size = new Vector3(1f, 0.8f, 1f);
         Animation anim = Add<Animation>(go);
         string prefix = AnimationNaming.GetAnimationName(mobClass, name);
         if (prefix.Length == 0) prefix = name.Replace(" ", "").Replace("'", "");
         foreach (string clip in new[] { "Idle", "Walk", "Attack", "Hit", "Death" })
-            anim.AddClip(new AnimationClip(), prefix + "@" + clip);
-        Obj("Prefab_ShadowPlane", go);
+            anim.AddClip(new AnimationClip { wrapMode = clip == "Hit" || clip == "Death" ? WrapMode.Once : WrapMode.Loop }, prefix + "@" + clip);
+        Add<MeshRenderer>(Obj("Prefab_ShadowPlane", go));
         if (!boss && index < MobNameConstants.firstTutorialBossIndex)
         {
             go.tag = "Mob";
@@ -234,6 +237,10 @@ public static partial class Scenes
             mob.mobClass = mobClass;
             mob.mobType = "Regular";
             mob.level = 1;
+            Add<MobMovement>(go);
+            Add<MobAttack>(go).enabled = false;
+            Add<AnimationTimer>(go);
+            StandIn.Prefab(ResourcePaths.GetMobPrefabByClassAndName(mobClass, name), go);
         }
         StandIn.Prefab(path, go);
     }

@@ -39,7 +39,7 @@ public class UICamera : MonoBehaviour
 
     static void Over(GameObject go)
     {
-        Vector3 p = go ? go.transform.position : Vector3.zero;
+        Vector3 p = go ? (go.collider != null ? go.collider.bounds.center : go.transform.position) : Vector3.zero;
         lastHit = new RaycastHit { collider = go ? go.collider : null, point = p };
         if (currentTouch == null) currentTouch = new MouseOrTouch();
         Vector2 screen = new Vector2(p.x, p.y);

@@ -23,8 +23,7 @@ namespace UnityEngine
         {
             get
             {
-                return StandIn.LiveObjects().Where(g => g.activeSelf && g.tag == "MainCamera")
-                    .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
+                return StandIn.Tagged("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
             }
         }
         public static Camera mainCamera { get { return main; } }
@@ -32,8 +31,7 @@ namespace UnityEngine
         {
             get
             {
-                return StandIn.LiveObjects().Where(g => g.activeSelf).Select(g => g.GetComponent<Camera>())
-                    .Where(c => c && c.enabled).OrderBy(c => c.depth).ToArray();
+                return (Camera[])StandIn.Cameras().Clone();
             }
         }
 
@@ -52,7 +50,7 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector3 center;
         public Vector3 size = Vector3.one;
-        public bool enabled { get { return isOn; } set { isOn = value; } }
+        public bool enabled { get { return isOn; } set { isOn = value; StandIn.Changed(); } }
         public Bounds bounds { get { return new Bounds(transform.position + center, size); } }
         public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
     }
@@ -63,10 +61,16 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>Enabled colliders on active objects whose box reaches into the sphere.</summary>
+        /// <summary>Enabled colliders on active objects whose box reaches into the circle around the
+        /// point in x and y (depth does not separate things, as for triggers).</summary>
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return StandIn.ActiveColliders().Where(c => c.bounds.SqrDistance(position) <= radius * radius).ToArray();
+            return StandIn.ActiveColliders().Where(c =>
+            {
+                Bounds b = c.bounds;
+                b.center = new Vector3(b.center.x, b.center.y, position.z);
+                return b.SqrDistance(position) <= radius * radius;
+            }).ToArray();
         }
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity)
         {

@@ -21,7 +21,7 @@ namespace UnityEngine
         internal bool destroyed;
         string objectName = "";
 
-        public virtual string name { get { return objectName; } set { objectName = value; } }
+        public virtual string name { get { return objectName; } set { objectName = value; StandIn.Changed(); } }
 
         // A destroyed object compares equal to null, as in Unity.
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
@@ -55,9 +55,8 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             List<Object> found = new List<Object>();
-            foreach (GameObject go in StandIn.LiveObjects())
+            foreach (GameObject go in StandIn.Active())
             {
-                if (!go.activeSelf) continue;
                 if (type.IsAssignableFrom(typeof(GameObject))) found.Add(go);
                 else found.AddRange(go.components.Where(c => type.IsInstanceOfType(c)));
             }
@@ -80,7 +79,8 @@ namespace UnityEngine
         internal bool template;     // a prefab: not in the scene, never updated or found
         Transform ownTransform;
 
-        public string tag = "Untagged";
+        string tagName = "Untagged";
+        public string tag { get { return tagName; } set { tagName = value; StandIn.Changed(); } }
         public int layer;
 
         public GameObject() : this("New Game Object") { }
@@ -180,13 +180,13 @@ namespace UnityEngine
                 }
                 return null;
             }
-            return StandIn.LiveObjects().FirstOrDefault(g => g.activeSelf && g.name == name);
+            return StandIn.Named(name);
         }
-        public static GameObject FindWithTag(string tag) { return StandIn.LiveObjects().FirstOrDefault(g => g.activeSelf && g.tag == tag); }
+        public static GameObject FindWithTag(string tag) { GameObject[] all = StandIn.Tagged(tag); return all.Length > 0 ? all[0] : null; }
         public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
-            return StandIn.LiveObjects().Where(g => g.activeSelf && g.tag == tag).ToArray();
+            return (GameObject[])StandIn.Tagged(tag).Clone();
         }
     }
 
@@ -231,6 +231,7 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
+                StandIn.Changed();
                 if (this is MonoBehaviour mb) StandIn.EnabledChanged(mb);
             }
         }
@@ -256,7 +257,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started;
+        internal bool awoken, started, deserialized, dying;
         public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StandIn.StartCoroutine(this, routine); }

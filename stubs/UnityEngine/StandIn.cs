@@ -39,7 +39,7 @@ namespace UnityEngine
         /// <summary>Clears all engine state: objects, prefabs, time, input, PlayerPrefs, screen.</summary>
         public static void Reset()
         {
-            objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear(); destroyQueue.Clear();
+            objects.Clear(); version++; behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear(); destroyQueue.Clear();
             touching.Clear(); buildDepth = 0; requestedLevel = null; QuitRequested = false;
             Resources.prefabs.Clear(); Resources.kinds.Clear(); Resources.placeholders.Clear();
             PlayerPrefs.store.Clear(); Input.ResetInputAxes(); Input.mousePosition = Vector3.zero;
@@ -87,17 +87,43 @@ namespace UnityEngine
             {
                 t.gameObject.template = true;
                 objects.Remove(t.gameObject);
+                version++;
             }
         }
 
-        internal static void Register(GameObject go) { objects.Add(go); }
+        internal static void Register(GameObject go) { objects.Add(go); version++; }
 
         internal static IEnumerable<GameObject> LiveObjects() { return objects.Where(g => !g.destroyed && !g.template); }
 
-        internal static IEnumerable<Collider> ActiveColliders()
+        // What the lookups read (active objects, by tag and name, colliders, cameras), rebuilt only
+        // after something was made, destroyed, switched on or off, renamed or retagged.
+        internal static int version;
+        static int indexed = -1;
+        static GameObject[] active;
+        static Collider[] colliders;
+        static Camera[] cameras;
+        static Dictionary<string, GameObject[]> byTag;
+        static Dictionary<string, GameObject> byName;
+
+        internal static void Changed() { version++; }
+
+        static void Index()
         {
-            return LiveObjects().Where(g => g.activeSelf).SelectMany(g => g.components.OfType<Collider>()).Where(c => c && c.enabled);
+            if (indexed == version) return;
+            indexed = version;
+            active = objects.Where(g => !g.destroyed && !g.template && g.activeSelf).ToArray();
+            colliders = active.SelectMany(g => g.components.OfType<Collider>()).Where(c => c && c.enabled).ToArray();
+            cameras = active.Select(g => g.GetComponent<Camera>()).Where(c => c && c.enabled).OrderBy(c => c.depth).ToArray();
+            byTag = active.GroupBy(g => g.tag).ToDictionary(g => g.Key, g => g.ToArray());
+            byName = new Dictionary<string, GameObject>();
+            foreach (GameObject g in active) if (!byName.ContainsKey(g.name)) byName[g.name] = g;
         }
+
+        internal static GameObject[] Active() { Index(); return active; }
+        internal static IEnumerable<Collider> ActiveColliders() { Index(); return colliders; }
+        internal static Camera[] Cameras() { Index(); return cameras; }
+        internal static GameObject[] Tagged(string tag) { Index(); GameObject[] found; return byTag.TryGetValue(tag, out found) ? found : new GameObject[0]; }
+        internal static GameObject Named(string name) { Index(); GameObject found; return byName.TryGetValue(name, out found) ? found : null; }
 
         internal static Type TypeByName(string className)
         {
@@ -116,10 +142,11 @@ namespace UnityEngine
         }
 
         static bool Live(GameObject go) { return go && !go.template; }
-        static bool Runnable(MonoBehaviour mb) { return mb && mb.awoken && mb.enabled && mb.gameObject.activeSelf && !mb.gameObject.template; }
+        static bool Runnable(MonoBehaviour mb) { return mb && !mb.dying && mb.awoken && mb.enabled && mb.gameObject.activeSelf && !mb.gameObject.template; }
 
         internal static void Added(Component c)
         {
+            version++;
             c.OnAdded();
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null || !Live(c.gameObject)) return;
@@ -133,6 +160,7 @@ namespace UnityEngine
             {
                 MonoBehaviour[] batch = pendingAwake.ToArray();
                 pendingAwake.Clear();
+                foreach (MonoBehaviour mb in batch) if (mb && !mb.deserialized) { mb.deserialized = true; Deserialized(mb, 0); }
                 foreach (MonoBehaviour mb in batch)
                     if (mb && !mb.awoken && Live(mb.gameObject) && mb.gameObject.activeSelf) Awake(mb);
             }
@@ -150,6 +178,7 @@ namespace UnityEngine
         {
             if (go.activeSelf == value) return;
             go.activeSelf = value;
+            version++;
             if (!Live(go)) return;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
             {
@@ -203,6 +232,7 @@ namespace UnityEngine
         {
             GameObject dst = new GameObject(src.name) { tag = src.tag, layer = src.layer };
             dst.activeSelf = src.activeSelf;
+            version++;
             map[src] = dst;
             map[src.transform] = dst.transform;
             Transform t = dst.transform, s = src.transform;
@@ -221,18 +251,43 @@ namespace UnityEngine
             return dst;
         }
 
-        static void CopyFields(object src, object dst, Dictionary<object, object> map, bool unityObject, int depth)
+        /// <summary>The fields Unity serializes: public or [SerializeField], not static, readonly or
+        /// [NonSerialized], of a serializable type; up the class chain to Component.</summary>
+        static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
-            for (Type t = src.GetType(); t != null && t != typeof(Object) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(Object) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
             {
                 if (t == typeof(Transform)) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && Serializable(f.FieldType))
+                        yield return f;
+            }
+        }
+
+        static void CopyFields(object src, object dst, Dictionary<object, object> map, bool unityObject, int depth)
+        {
+            foreach (FieldInfo f in SerializedFields(src.GetType()))
+                f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, depth));
+        }
+
+        /// <summary>What Unity's loading of a scene or prefab leaves in a script: a serialized string,
+        /// array, list or serializable class is never null.</summary>
+        static void Deserialized(object target, int depth)
+        {
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
+            {
+                Type t = f.FieldType;
+                object v = f.GetValue(target);
+                if (v == null)
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
-                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (!Serializable(f.FieldType)) continue;
-                    f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, depth));
+                    if (t == typeof(string)) v = "";
+                    else if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
+                    else if (t.IsGenericType || (t.IsClass && !typeof(Object).IsAssignableFrom(t) && depth < 7)) v = Activator.CreateInstance(t, true);
+                    else continue;
+                    f.SetValue(target, v);
                 }
+                if (t.IsClass && !t.IsArray && !t.IsGenericType && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && depth < 7)
+                    Deserialized(v, depth + 1);
             }
         }
 
@@ -271,11 +326,23 @@ namespace UnityEngine
 
         // ---- Destroy --------------------------------------------------------------------------------
 
-        internal static void ScheduleDestroy(Object obj, float at) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, at)); }
+        /// <summary>Destroy takes effect at the end of the frame; a script destroyed now gets no more
+        /// Update or LateUpdate calls meanwhile.</summary>
+        internal static void ScheduleDestroy(Object obj, float at)
+        {
+            destroyQueue.Add(new KeyValuePair<Object, float>(obj, at));
+            if (at > Time.time) return;
+            if (obj is MonoBehaviour mb) mb.dying = true;
+            GameObject go = obj as GameObject;
+            if (go != null)
+                foreach (Transform t in go.transform.SelfAndDescendants())
+                    foreach (MonoBehaviour m in t.gameObject.components.OfType<MonoBehaviour>()) m.dying = true;
+        }
 
         internal static void DestroyNow(Object obj)
         {
             if (!obj) return;
+            version++;
             GameObject go = obj as GameObject;
             Component comp = obj as Component;
             if (comp is Transform) go = comp.gameObject;
@@ -470,14 +537,29 @@ namespace UnityEngine
             if (requestedLevel.HasValue) LoadRequestedLevel();
         }
 
+        /// <summary>Trigger pairs: a trigger and any other enabled collider whose boxes overlap in x and y
+        /// (the camera looks down z, so depth does not keep two things apart).</summary>
         static void Triggers()
         {
             Collider[] all = ActiveColliders().ToArray();
+            float[] x0 = new float[all.Length], x1 = new float[all.Length], y0 = new float[all.Length], y1 = new float[all.Length];
+            for (int i = 0; i < all.Length; i++)
+            {
+                Bounds b = all[i].bounds;
+                Vector3 lo = b.min, hi = b.max;
+                x0[i] = lo.x; x1[i] = hi.x; y0[i] = lo.y; y1[i] = hi.y;
+            }
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
-                for (int j = i + 1; j < all.Length; j++)
-                    if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && all[i].bounds.Intersects(all[j].bounds))
-                        now.Add((all[i], all[j]));
+            {
+                if (!all[i].isTrigger) continue;
+                GameObject gi = all[i].owner;
+                for (int j = 0; j < all.Length; j++)
+                {
+                    if (j == i || (all[j].isTrigger && j < i) || ReferenceEquals(gi, all[j].owner)) continue;
+                    if (x0[i] <= x1[j] && x1[i] >= x0[j] && y0[i] <= y1[j] && y1[i] >= y0[j]) now.Add(i < j ? (all[i], all[j]) : (all[j], all[i]));
+                }
+            }
             foreach (var p in now.Where(p => !touching.Contains(p)).ToArray())
             {
                 if (p.Item1 && p.Item2) Send(p.Item1.gameObject, "OnTriggerEnter", p.Item2, true);
@@ -558,6 +640,6 @@ namespace UnityEngine
         public static bool Message(GameObject go, string name, object arg = null) { return Send(go, name, arg, arg != null); }
 
         /// <summary>Live, active objects in creation order (the host's `show` and lookups).</summary>
-        public static IEnumerable<GameObject> Objects() { return LiveObjects().Where(g => g.activeSelf); }
+        public static IEnumerable<GameObject> Objects() { return Active(); }
     }
 }
