@@ -304,7 +304,7 @@ public class OptionsScript : MonoBehaviour
          switch( btnPressed )
          {
              case "Escape":
-                if(level == 2 || level == 3)
+                if(level == 2)
                 {
                     ((ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript")).CloseOptions();
                 }
