@@ -33,16 +33,17 @@ public static partial class Scenes
         Add<UICamera>(uiCam);
         GameObject root = Obj("UI Root");
 
-        // The tower, the rune grid and the sound effects.
-        GameObject tower = Obj("Tower", null, "Player");
-        tower.transform.position = new Vector3(3.5f, -1f, 5f);
-        Add<Tower>(tower);
+        // The rune grid, the tower and the sound effects.
         GameObject gridObj = Obj("TowerGrid", null, "TowerGrid");
         gridObj.transform.position = new Vector3(8f, -0.5f, 5f);
         gridObj.transform.localScale = new Vector3(8f, 15f, 10f);
         Add<MeshRenderer>(gridObj);
         TowerGrid grid = Add<TowerGrid>(gridObj);
         grid.gridMat = new Material { name = "GridMat" };
+        // The tower sets the grid's missile damage once the grid has started, so it comes second.
+        GameObject tower = Obj("Tower", null, "Player");
+        tower.transform.position = new Vector3(3.5f, -1f, 5f);
+        Add<Tower>(tower);
         GameObject sfx = Obj("SFXControl", null, "SFXControl");
         Add<SFXControl>(sfx).SFXList = SoundPurposes;
         foreach (string purpose in SoundPurposes)

@@ -12,9 +12,29 @@ public abstract class BattlefieldTest : StartTest
     /// <summary>A profile past the tutorial at this level, then Play from the main menu.</summary>
     protected void PlayLevel(int level, string difficulty = "Easy", int wave = 1)
     {
-        SaveProfile(new UserInfo { characterName = "Ada", level = level, wave = wave, difficulty = difficulty, tutorialProgression = -1 });
+        PlayLevel(new UserInfo { characterName = "Ada", level = level, wave = wave, difficulty = difficulty, tutorialProgression = -1 });
+    }
+
+    /// <summary>Plays the saved profile from the main menu, with a seeded random generator.</summary>
+    protected void PlayLevel(UserInfo ada)
+    {
+        SaveProfile(ada);
         LaunchToMainMenu();
+        UnityEngine.Random.seed = 5;
         Do("click PlayButton", "wait 5");
+    }
+
+    protected static GameObject[] Mobs() { return GameObject.FindGameObjectsWithTag("Mob").Where(m => m.GetComponent<Mob>().currHealth > 0).ToArray(); }
+
+    /// <summary>Waits (up to a minute) until the condition holds.</summary>
+    protected bool WaitFor(Func<bool> condition, float seconds = 60f)
+    {
+        for (float t = 0; t < seconds; t += 0.5f)
+        {
+            if (condition()) return true;
+            Do("wait 0.5");
+        }
+        return condition();
     }
 
     /// <summary>The element of each grid cell that holds a live rune, by (x, y).</summary>
@@ -47,40 +67,44 @@ public abstract class BattlefieldTest : StartTest
         return n;
     }
 
+    /// <summary>Whether swapping the neighbours a and b makes a run of three or more (through lane y, when given).</summary>
+    protected static bool Matches(Dictionary<(int, int), string> g, (int, int) a, (int, int) b, int? laneY = null, int length = 3)
+    {
+        if (!g.ContainsKey(a) || !g.ContainsKey(b) || !Legal(a) || !Legal(b) || g[a] == g[b]) return false;
+        var s = new Dictionary<(int, int), string>(g) { [a] = g[b], [b] = g[a] };
+        if (!new[] { a, b }.Any(c => Length(s, c, 1, 0) >= length || Length(s, c, 0, 1) >= length)) return false;
+        return laneY == null || s.Keys.Any(c => c.Item2 == laneY && (Length(s, c, 1, 0) >= 3 || Length(s, c, 0, 1) >= 3));
+    }
+
     /// <summary>A swap of two neighbours that makes a match of three or more, preferring one that
     /// fires along lane y; null when the grid has none.</summary>
-    protected static ((int, int), (int, int))? FindSwap(int? laneY = null)
+    protected static ((int, int), (int, int))? FindSwap(int? laneY = null, int length = 3)
     {
         Dictionary<(int, int), string> g = Grid();
-        ((int, int), (int, int))? any = null;
-        foreach (var a in g.Keys.ToArray())
-            foreach (var b in new[] { (a.Item1 + 1, a.Item2), (a.Item1, a.Item2 + 1) })
-            {
-                if (!g.ContainsKey(b) || !Legal(b) || !Legal(a) || g[a] == g[b]) continue;
-                var s = new Dictionary<(int, int), string>(g) { [a] = g[b], [b] = g[a] };
-                if (!new[] { a, b }.Any(c => Length(s, c, 1, 0) >= 3 || Length(s, c, 0, 1) >= 3)) continue;
-                any = any ?? (a, b);
-                if (laneY == null || s.Keys.Any(c => c.Item2 == laneY && (Length(s, c, 1, 0) >= 3 || Length(s, c, 0, 1) >= 3))) return (a, b);
-            }
-        return any;
+        var swaps = g.Keys.SelectMany(a => new[] { (a, (a.Item1 + 1, a.Item2)), (a, (a.Item1, a.Item2 + 1)) }).Where(p => Matches(g, p.Item1, p.Item2, null, length)).ToArray();
+        foreach (var p in swaps) if (Matches(g, p.Item1, p.Item2, laneY)) return p;
+        return swaps.Length > 0 ? swaps[0] : (((int, int), (int, int))?)null;
     }
+
+    protected void Swap(((int, int), (int, int)) swap) { Do("drag " + Cell(swap.Item1) + " " + Cell(swap.Item2)); }
 
     protected static string Cell((int x, int y) c)
     {
         return string.Format(CultureInfo.InvariantCulture, "{0},{1}", c.x + 0.5f, c.y + 0.5f);
     }
 
-    /// <summary>Drags runes to fire at the mob nearest the tower for the given game time.</summary>
-    protected void Defend(float seconds)
+    /// <summary>Drags runes to fire at the mob nearest the tower for the given game time (or until
+    /// the condition holds), clicking every special rune that appears.</summary>
+    protected void Defend(float seconds, Func<bool> until = null)
     {
-        for (float t = 0; t < seconds; t += 0.5f)
+        for (float t = 0; t < seconds && (until == null || !until()); t += 0.5f)
         {
             var special = Grid().Where(c => !Elements.Contains(c.Value)).Select(c => c.Key).ToArray();
             if (special.Length > 0) Do("click " + Cell(special[0]));
             GameObject target = GameObject.FindGameObjectsWithTag("Mob").Where(m => m.GetComponent<Mob>() != null && m.transform.position.x > -10.5f)
                 .OrderByDescending(m => m.transform.position.x).FirstOrDefault();
             var swap = FindSwap(target == null ? (int?)null : (int)Math.Round(target.transform.position.y));
-            if (target != null && swap != null) Do("drag " + Cell(swap.Value.Item1) + " " + Cell(swap.Value.Item2));
+            if (target != null && swap != null) Swap(swap.Value);
             Do("wait 0.44");
         }
     }

@@ -1,0 +1,226 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattlefieldTests : BattlefieldTest
+{
+    static float Slider(string name) { return Find(name).GetComponent<UISlider>().sliderValue; }
+
+    [Fact]
+    public void ALevelStartsAtTheSavedLevelAndWaveAndMobsWalkUpToHitTheTower()
+    {
+        PlayLevel(7, "Easy", 2);
+        Assert.Equal("Battlefield", Application.loadedLevelName);
+        Assert.Equal("7", Text("LevelLabel"));
+        Assert.Equal("2/2", Text("WaveLabel"));
+        Assert.True(WaitFor(() => Mobs().Length > 0));
+        Mob first = Mobs()[0].GetComponent<Mob>();
+        Assert.Contains(first.mobName, new[] { "Goblin Tween", "Small Big Rat", "Young D'orc" });
+        Assert.InRange(first.level, 4, 10);
+        float x = first.transform.position.x;
+        Do("wait 2");
+        Assert.True(first.transform.position.x > x);
+
+        Assert.True(WaitFor(() => Slider("TowerHealthBar") < 1f, 80f));
+        Assert.True(LoadProfile("Ada").gameOvers == 0);
+        Assert.True(Settings.damageTaken_ELS > 0);
+    }
+
+    [Fact]
+    public void MatchingRunesFiresMissilesAlongTheRowThatKillMobsForXPAndKills()
+    {
+        PlayLevel(3);
+        var grid = Grid();
+        var bad = grid.Keys.Select(a => (a, b: (a.Item1, a.Item2 - 1))).First(p => grid.ContainsKey(p.b) && grid[p.a] != grid[p.b] && !Matches(grid, p.a, p.b));
+        Do("drag " + Cell(bad.a) + " " + Cell(bad.b), "wait 1");
+        Assert.Equal(grid[bad.a], Grid()[bad.a]);
+
+        Assert.True(WaitFor(() => Mobs().Any(m => m.transform.position.x > -9f)));
+        GameObject target = Mobs().First(m => m.transform.position.x > -9f);
+        var swap = FindSwap((int)target.transform.position.y).Value;
+        grid = Grid();
+        Do("drag " + Cell(swap.Item1) + " " + Cell(swap.Item2), "wait 0.5");
+        Assert.NotEqual(grid[swap.Item1], Grid()[swap.Item1]);
+        Assert.Contains(GameObject.FindGameObjectsWithTag("Projectile"), p => Mathf.Abs(p.transform.position.y - (target.transform.position.y + 0.5f)) < 0.01f);
+        Assert.True(WaitFor(() => !target || target.GetComponent<Mob>().currHealth <= 0, 5f));
+        Assert.True(Settings.userSettings.mobKills >= 1);
+        Assert.Equal(Settings.userSettings.mobKills * 100, Settings.userSettings.currentXP);
+
+        Defend(3);
+        UserInfo saved = LoadProfile("Ada");
+        Assert.True(saved.mobKills >= 1);
+        Assert.True(saved.currentXP >= 100);
+    }
+
+}
+public class BattlefieldJobTests : BattlefieldTest
+{
+    [Fact]
+    public void AMatchOfFourLeavesACoinWhoseFirstPopupPausesAndClickingItPays()
+    {
+        PlayLevel(3);
+        Assert.True(WaitFor(() =>
+        {
+            var four = FindSwap(null, 4) ?? FindSwap();
+            if (four != null) Swap(four.Value);
+            Do("wait 1.5");
+            return Grid().ContainsValue("Coin");
+        }, 120f));
+        Assert.StartsWith("Matching 4 of the same rune", Text("FirstTimePopupText"));
+        Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+        int gold = Settings.userSettings.currentGold;
+        var coin = Grid().First(c => c.Value == "Coin").Key;
+        Do("click " + Cell(coin));
+        Assert.Null(Find("FirstTimePopupText"));
+        Assert.False(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+        Assert.True(Settings.userSettings.currentGold > gold);
+        Assert.Equal(1, LoadProfile("Ada").coinsFound);
+    }
+
+    [Fact]
+    public void ClickingAGoldDropAddsItsGoldAndAScrollMarksTheBestiaryBothSaved()
+    {
+        PlayLevel(5, "Uber");
+        Assert.True(WaitFor(() => { Defend(2); return StandIn.Objects().Any(g => g.GetComponent<Gold>() != null); }, 200f));
+        GameObject gold = StandIn.Objects().First(g => g.GetComponent<Gold>() != null);
+        int before = Settings.userSettings.currentGold;
+        Do("click " + gold.name);
+        Assert.True(int.Parse(Text("GoldLabel")) > before);
+        UserInfo saved = LoadProfile("Ada");
+        Assert.Equal(1, saved.goldStacksPillaged);
+        Assert.True(saved.currentGold > before);
+
+        Assert.True(WaitFor(() => { Defend(2); return StandIn.Objects().Any(g => g.GetComponent<Scroll>() != null); }, 600f));
+        GameObject scroll = StandIn.Objects().First(g => g.GetComponent<Scroll>() != null);
+        Do("click " + scroll.name);
+        Assert.Contains(true, LoadProfile("Ada").beastScrolls);
+        Assert.Null(Find(scroll.name));
+    }
+
+    static UserInfo Armed()
+    {
+        UserInfo ada = new UserInfo { characterName = "Ada", level = 12, tutorialProgression = -1 };
+        ada.spellButtons[0] = "Gust";
+        ada.spellButtons[1] = "Hurricane";
+        ada.individualSpellsObtained[0] = ada.individualSpellsObtained[12] = true;
+        ada.activeSpellMatches[0] = 5;
+        ada.gearButtons[0] = "Shortsword";
+        ada.gearButtons[1] = "Blockade";
+        ada.stockpiledGear[0] = 2;
+        ada.stockpiledGear[4] = 1;
+        return ada;
+    }
+
+    [Fact]
+    public void MatchesChargeSpellsAndACastSpellDestroysRunesAndIsCountedAndSaved()
+    {
+        PlayLevel(Armed());
+        ToolbarScript toolbar = GameObject.FindWithTag("Toolbar").GetComponent<ToolbarScript>();
+        Assert.Equal(new[] { 5, 0 }, toolbar.matchesMade.Take(2));
+        Do("click SpellButton2");
+        Assert.Equal(0, Settings.spellsCast_ELS);
+
+        Do("key Alpha1");
+        Assert.Equal("Air", GameObject.FindWithTag("TowerGrid").GetComponent<TowerGrid>().destroyState);
+        var air = Grid().First(c => c.Value == "Air").Key;
+        Do("click " + Cell(air), "wait 0.5");
+        Assert.Equal(0, toolbar.matchesMade[0]);
+        UserInfo saved = LoadProfile("Ada");
+        Assert.Equal(1, saved.totalSpellsUsed);
+        Assert.Equal(1, saved.individualSpellsUsed[0]);
+
+        var swap = FindSwap().Value;
+        Swap(swap);
+        Assert.Equal(1, toolbar.matchesMade[1]);
+        Assert.Equal(1, LoadProfile("Ada").activeSpellMatches[1]);
+    }
+
+    [Fact]
+    public void GearIsUsedOnAMobOrPutOnTheFieldAndItsStockGoesDown()
+    {
+        PlayLevel(Armed());
+        Assert.True(WaitFor(() => Mobs().Any(m => m.transform.position.x > -10f)));
+        GameObject mob = Mobs().First(m => m.transform.position.x > -10f);
+        Do("click GearButton1", "click " + mob.name);
+        Assert.True(!mob || mob.GetComponent<Mob>().currHealth <= 0);
+        Assert.Equal(1, LoadProfile("Ada").stockpiledGear[0]);
+
+        Assert.True(WaitFor(() => Mobs().Any(m => m.transform.position.x < -6f)));
+        GameObject coming = Mobs().First(m => m.transform.position.x < -6f);
+        int row = 6 - (int)coming.transform.position.y;
+        Do("click GearButton2", "click Lane" + (row + 1));
+        GameObject blockade = GameObject.FindWithTag("Barrier");
+        Assert.NotNull(blockade);
+        Assert.Equal(coming.transform.position.y + 0.3f, blockade.transform.position.y, 2);
+        UserInfo saved = LoadProfile("Ada");
+        Assert.Equal(0, saved.stockpiledGear[4]);
+        Assert.Equal("", saved.gearButtons[1]);
+        Assert.True(WaitFor(() => coming.GetComponent<MobAttack>().atBarrier, 20f));
+    }
+
+    [Fact]
+    public void EscapePausesMobsAndMissilesOptionsWorkResumeGoesOnAndMainMenuLeaves()
+    {
+        PlayLevel(3);
+        Assert.True(WaitFor(() => Mobs().Length > 0));
+        GameObject mob = Mobs()[0];
+        Do("key Escape");
+        Assert.NotNull(Find("MusicSlider"));
+        Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+        float x = mob.transform.position.x;
+        Do("wait 2", "slide MusicSlider 0.3");
+        Assert.Equal(x, mob.transform.position.x);
+        Assert.Equal(0.3f, LoadProfile("Ada").musicVolume, 3);
+
+        Do("click ResumeGameButton", "wait 2");
+        Assert.Null(Find("MusicSlider"));
+        Assert.True(mob.transform.position.x > x);
+        Do("key Escape", "click MainMenuButton", "wait 2");
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void AfterTheLastWaveTheSummaryShowsTheLevelIsSavedAndFinishLeadsToTheSpellbookAndBack()
+    {
+        PlayLevel(3, "Easy", 2);
+        Assert.True(WaitFor(() => { Defend(5); return Find("SummaryStats2") != null; }, 400f));
+        string[] stats = Text("SummaryStats2").Split('\n');
+        Assert.Equal("30", stats[0]);
+        Assert.Equal(4, LoadProfile("Ada").level);
+        Do("click StoryButton");
+        Assert.Equal("(Story, chapter 1, page 1)", Text("StoryText"));
+        Do("click CloseStoryButton");
+        Do("click FinishLevelButton", "wait 2");
+        Assert.Equal("Spellbook", Application.loadedLevelName);
+        Do("click FinishedButton", "wait 2");
+        Assert.Equal("Battlefield", Application.loadedLevelName);
+        Assert.Equal("4", Text("LevelLabel"));
+    }
+
+    [Fact]
+    public void WhenTheTowerFallsTheDefeatIsCountedUberLosesALevelAndTheSpellbookLoads()
+    {
+        PlayLevel(new UserInfo { characterName = "Ada", level = 89, difficulty = "Uber", currentXP = 5000, currentGold = 770, tutorialProgression = -1 });
+        Assert.True(WaitFor(() => GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused && Settings.loser, 200f));
+        UserInfo saved = LoadProfile("Ada");
+        Assert.Equal(1, saved.gameOvers);
+        Assert.Equal(88, saved.level);
+        Assert.Equal(500, saved.currentXP);
+        Assert.Equal(77, saved.currentGold);
+        Assert.True(WaitFor(() => Application.loadedLevelName == "Spellbook", 10f));
+    }
+
+    [Fact]
+    public void AfterBeatingTheGameOnHardArrowKeysMoveTheLevelByOneOrTen()
+    {
+        UserInfo ada = new UserInfo { characterName = "Ada", level = 33, difficulty = "Hard", tutorialProgression = -1 };
+        ada.gameCompleted[1] = ada.gameCompleted[2] = true;
+        PlayLevel(ada);
+        Do("key UpArrow", "wait 1");
+        Assert.Equal(34, LoadProfile("Ada").level);
+        Assert.Equal("34", Text("LevelLabel"));
+        Do("key LeftArrow", "wait 1");
+        Assert.Equal(24, LoadProfile("Ada").level);
+        Assert.Equal("Battlefield", Application.loadedLevelName);
+    }
+}
