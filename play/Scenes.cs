@@ -43,6 +43,8 @@ public static partial class Scenes
         foreach (string mob in MobNameConstants.All_Mob_Names) MobPrefab(mob);
         SpellbookPrefabs();
         BattlefieldPrefabs();
+        BossPrefabs();
+        TutorialPrefabs();
     }
 
     // Scenes 2 and 3 and their prefabs (Scenes.Battlefield.cs, Scenes.Spellbook.cs).
@@ -50,6 +52,10 @@ public static partial class Scenes
     static partial void BattlefieldPrefabs();
     static partial void Spellbook();
     static partial void SpellbookPrefabs();
+    // The boss prefabs (Scenes.Bosses.cs) and the tutorial's Goblin Tutor and Teeny Giant Rat
+    // (Scenes.Tutorial.cs); they replace the plain models MobPrefab registers under the same paths.
+    static partial void BossPrefabs();
+    static partial void TutorialPrefabs();
 
     // ---- building blocks ----------------------------------------------------------------------
 
