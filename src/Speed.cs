@@ -1,3 +1,4 @@
+using UnityEngine;
 using MasterConstList;
 
 /// <summary>
@@ -24,23 +25,11 @@ public class Speed
 
 	public int AdjustedBaseValue
 	{
-		get
-		{
-			int s = BaseSpeed + BuffSpeed;
-			if (s < SizeConstants.Min_Speed) return SizeConstants.Min_Speed;
-			if (s > SizeConstants.Max_Speed) return SizeConstants.Max_Speed;
-			return s;
-		}
+		get { return Mathf.Clamp(BaseSpeed + BuffSpeed, SizeConstants.Min_Speed, SizeConstants.Max_Speed); }
 	}
 
 	public float AdjustedBaseFloat
 	{
-		get
-		{
-			float s = BaseFloatSpeed + BuffFloatSpeed;
-			if (s < SizeConstants.Min_Speed) return SizeConstants.Min_Speed;
-			if (s > SizeConstants.Max_Speed) return SizeConstants.Max_Speed;
-			return s;
-		}
+		get { return Mathf.Clamp(BaseFloatSpeed + BuffFloatSpeed, SizeConstants.Min_Speed, SizeConstants.Max_Speed); }
 	}
 }

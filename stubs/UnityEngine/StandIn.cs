@@ -430,7 +430,7 @@ namespace UnityEngine
         /// <summary>SendMessage: every script on the object with a method of that name; false when none has it.</summary>
         internal static bool Send(GameObject go, string name, object arg, bool hasArg)
         {
-            if (!go || (!go.activeSelf && !go.template)) return false;
+            if (!go || !go.activeSelf || go.template) return false;
             bool any = false;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
                 if (mb) any |= Call(mb, name, arg, hasArg && arg != null);
