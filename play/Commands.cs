@@ -290,6 +290,10 @@ public class Commands
                 string hp = mob != null ? mob.currHealth + "/" + mob.MaxHealth : boss != null ? "boss" : "";
                 output.WriteLine(go.tag.ToLower() + " " + go.name + " at " + at + " health " + hp);
             }
+            else if (go.GetComponent<GoblinTutor>() != null)
+                output.WriteLine("mob " + go.name + " at " + at + " health " + go.GetComponent<GoblinTutor>().currHealth + "/" + go.GetComponent<GoblinTutor>().MaxHealth);
+            else if (go.GetComponent<TeenyGiantRat>() != null)
+                output.WriteLine("mob " + go.name + " at " + at + " health " + go.GetComponent<TeenyGiantRat>().currHealth + "/" + go.GetComponent<TeenyGiantRat>().MaxHealth);
             else if (go.GetComponent<Gold>() != null || go.GetComponent<Scroll>() != null) output.WriteLine("drop " + go.name + " at " + at);
         }
         int missiles = StandIn.Objects().Count(g => g.tag == "Projectile");
