@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A bestiary scroll dropped by a mob. Clicking it adds the scroll to the profile
 /// (GameSettings.AddScroll); a running drop expires after SizeConstants.Gold_Expire_Timer, while a
-/// tutorial drop stays until clicked and then moves the tutorial on.
+/// tutorial drop stays until clicked and then moves the tutorial on. It is taken when the click
+/// ends, so a tutorial step it opens that waits for a click (step 22) is not ended by this click.
 /// </summary>
 public class Scroll : MonoBehaviour
 {
@@ -27,7 +28,7 @@ public class Scroll : MonoBehaviour
 			Destroy(gameObject);
 	}
 
-	void OnMouseDown()
+	void OnMouseUp()
 	{
 		if (collected)
 			return;
