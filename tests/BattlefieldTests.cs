@@ -78,7 +78,9 @@ public class BattlefieldJobTests : BattlefieldTest
     }
 
     [Fact]
-    public void ClickingAGoldDropAddsItsGoldAndAScrollMarksTheBestiaryBothSaved()
+    // A regular mob drops a scroll rarely (2% of kills on Uber); picking up a scroll is tested where
+    // one always drops, the tutorial's Goblin Tutor and Teeny Giant Rat (TutorialTests).
+    public void ClickingAGoldDropAddsItsGoldAndIsSaved()
     {
         PlayLevel(5, "Uber");
         Assert.True(WaitFor(() => { Defend(2); return StandIn.Objects().Any(g => g.GetComponent<Gold>() != null); }, 200f));
@@ -86,15 +88,12 @@ public class BattlefieldJobTests : BattlefieldTest
         int before = Settings.userSettings.currentGold;
         Do("click " + gold.name);
         Assert.True(int.Parse(Text("GoldLabel")) > before);
+        Assert.Null(Find(gold.name));
+        // The gold is saved with the profile's next save (every match saves).
+        Swap(FindSwap().Value);
         UserInfo saved = LoadProfile("Ada");
         Assert.Equal(1, saved.goldStacksPillaged);
         Assert.True(saved.currentGold > before);
-
-        Assert.True(WaitFor(() => { Defend(2); return StandIn.Objects().Any(g => g.GetComponent<Scroll>() != null); }, 600f));
-        GameObject scroll = StandIn.Objects().First(g => g.GetComponent<Scroll>() != null);
-        Do("click " + scroll.name);
-        Assert.Contains(true, LoadProfile("Ada").beastScrolls);
-        Assert.Null(Find(scroll.name));
     }
 
     static UserInfo Armed()
