@@ -13,7 +13,7 @@ public static partial class Scenes
     {
         // GoblinTutor takes its stats from the Goblin class and plays its own "GoblinTutor@" clips;
         // its movement walks and idles with the clips named for that class, "Goblin@".
-        GameObject tutor = TutorialFoe("Goblin Tutor", new[] { "Goblin@Idle", "Goblin@Walk" }.Concat(TutorialActions.Select(a => "GoblinTutor@" + a)));
+        GameObject tutor = Model("Goblin Tutor", new[] { "Goblin@Idle", "Goblin@Walk" }.Concat(TutorialActions.Select(a => "GoblinTutor@" + a)));
         GoblinTutor goblin = Add<GoblinTutor>(tutor);
         goblin.mobClass = "Goblin";
         goblin.mobType = "Boss";
@@ -22,7 +22,7 @@ public static partial class Scenes
         StandIn.Prefab(ResourcePaths.GetMobPrefabByName("Goblin Tutor"), tutor);
 
         // The rat plays the "Rat@" clips; casting Gust at step 20 finds it by its tag.
-        GameObject ratObj = TutorialFoe("Teeny Giant Rat", TutorialActions.Select(a => "Rat@" + a));
+        GameObject ratObj = Model("Teeny Giant Rat", TutorialActions.Select(a => "Rat@" + a));
         ratObj.tag = "Teeny Giant Rat";
         TeenyGiantRat rat = Add<TeenyGiantRat>(ratObj);
         rat.mobClass = "Rat";
@@ -30,23 +30,5 @@ public static partial class Scenes
         Add<TeenyGiantRatMovement>(ratObj);
         Add<AnimationTimer>(ratObj);
         StandIn.Prefab(ResourcePaths.GetMobPrefabByName("Teeny Giant Rat"), ratObj);
-    }
-
-    /// <summary>A model as MobPrefab makes it (mesh, body collider, shadow plane) with these clips;
-    /// the last clip's prefix is the one the Bestiary plays.</summary>
-    static GameObject TutorialFoe(string name, IEnumerable<string> clips)
-    {
-        GameObject go = Obj(name);
-        Mesh mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.one } };
-        mesh.RecalculateBounds();
-        Add<MeshFilter>(go).mesh = mesh;
-        BoxCollider body = Add<BoxCollider>(go);
-        body.center = new Vector3(0f, 0.5f, 0f);
-        body.size = new Vector3(1f, 0.8f, 1f);
-        Animation anim = Add<Animation>(go);
-        foreach (string clip in clips)
-            anim.AddClip(new AnimationClip { wrapMode = clip.EndsWith("@Hit") || clip.EndsWith("@Death") ? WrapMode.Once : WrapMode.Loop }, clip);
-        Add<MeshRenderer>(Obj("Prefab_ShadowPlane", go));
-        return go;
     }
 }

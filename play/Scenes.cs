@@ -222,19 +222,9 @@ public static partial class Scenes
         int index = MobNameConstants.FindIndexOfMobByName(name);
         bool boss = index >= MobNameConstants.firstRealBossIndex;
         string mobClass = ClassOf(name);
-        GameObject go = Obj(name);
-        Mesh mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.one } };
-        mesh.RecalculateBounds();
-        Add<MeshFilter>(go).mesh = mesh;
-        BoxCollider body = Add<BoxCollider>(go);
-        body.center = new Vector3(0f, 0.5f, 0f);
-        body.size = new Vector3(1f, 0.8f, 1f);
-        Animation anim = Add<Animation>(go);
         string prefix = AnimationNaming.GetAnimationName(mobClass, name);
         if (prefix.Length == 0) prefix = name.Replace(" ", "").Replace("'", "");
-        foreach (string clip in new[] { "Idle", "Walk", "Attack", "Hit", "Death" })
-            anim.AddClip(new AnimationClip { wrapMode = clip == "Hit" || clip == "Death" ? WrapMode.Once : WrapMode.Loop }, prefix + "@" + clip);
-        Add<MeshRenderer>(Obj("Prefab_ShadowPlane", go));
+        GameObject go = Model(name, new[] { "Idle", "Walk", "Attack", "Hit", "Death" }.Select(clip => prefix + "@" + clip));
         if (!boss && index < MobNameConstants.firstTutorialBossIndex)
         {
             go.tag = "Mob";
@@ -249,6 +239,24 @@ public static partial class Scenes
             StandIn.Prefab(ResourcePaths.GetMobPrefabByClassAndName(mobClass, name), go);
         }
         StandIn.Prefab(path, go);
+    }
+
+    /// <summary>A mob's model: a mesh, a collider around the body, the clips (hit and death play
+    /// once, the others loop) and a shadow plane.</summary>
+    static GameObject Model(string name, IEnumerable<string> clips)
+    {
+        GameObject go = Obj(name);
+        Mesh mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.one } };
+        mesh.RecalculateBounds();
+        Add<MeshFilter>(go).mesh = mesh;
+        BoxCollider body = Add<BoxCollider>(go);
+        body.center = new Vector3(0f, 0.5f, 0f);
+        body.size = new Vector3(1f, 0.8f, 1f);
+        Animation anim = Add<Animation>(go);
+        foreach (string clip in clips)
+            anim.AddClip(new AnimationClip { wrapMode = clip.EndsWith("@Hit") || clip.EndsWith("@Death") ? WrapMode.Once : WrapMode.Loop }, clip);
+        Add<MeshRenderer>(Obj("Prefab_ShadowPlane", go));
+        return go;
     }
 
     static string ClassOf(string name)
