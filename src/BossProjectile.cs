@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Moves along its local +x each frame until paused or collided; a rune hit damages the tower, a
-/// player missile hit bursts both.
+/// Moves along its local -x (toward the tower, as it is launched turned 180 degrees) each frame
+/// until paused or collided; a rune hit damages the tower, a player missile hit bursts both.
 /// </summary>
 public class BossProjectile : MonoBehaviour 
 {
@@ -20,7 +20,7 @@ public class BossProjectile : MonoBehaviour
 			return;
 		if(collided)
 			return;
-		transform.Translate(Vector3.right * (speed * Time.deltaTime));
+		transform.Translate(Vector3.left * (speed * Time.deltaTime));
 	}
 	
 	void OnTriggerEnter(Collider otherObject)

@@ -34,8 +34,8 @@ public class BossSpecialMovement : BossMovement
 			else
 			{
 				// The shadow moves in step because it is unparented while travelling.
-				shadow.transform.Translate(direction * Time.deltaTime * (5 - speed));
-				transform.Translate(direction * Time.deltaTime * (5 - speed));
+				shadow.transform.Translate(direction * Time.deltaTime * (5 - speed), Space.World);
+				transform.Translate(direction * Time.deltaTime * (5 - speed), Space.World);
 				// Travel rate is 5 - speed, so a bigger speed value is slower; speed 5 or more
 				// never reaches the destination.
 				distanceLeft -= (Time.deltaTime * (5 - speed));

@@ -8,15 +8,15 @@ public class PauseBossScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Pauses or resumes each part in turn. BossHealth and BossMainAI must be present, and
-	/// BossCallout must be present on every boss but Thargor.
+	/// Pauses or resumes each part in turn. BossHealth must be present, BossMainAI on every boss
+	/// but Super Dorc, and BossCallout on every boss but Thargor.
 	/// </summary>
 	public void PauseBoss(bool pause) {
 		((BossHealth)gameObject.GetComponent("BossHealth")).Pause(pause);
 		if(bossName != "Thargor") {	// Thargor doesnt have callout
 			((BossCallout)gameObject.GetComponent("BossCallout")).Pause(pause);
 		}
-		((BossMainAI)gameObject.GetComponent("BossMainAI")).Pause(pause);
+		if(bossName != "Super Dorc") ((BossMainAI)gameObject.GetComponent("BossMainAI")).Pause(pause);	// Super Dorc is no BossMainAI
 		// Bosses with their own extra script also get that script paused. Any other name needs
 		// nothing more.
 		switch (bossName) {
