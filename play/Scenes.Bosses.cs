@@ -75,14 +75,14 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>A boss named for its prefab and tagged Boss: its model (see Model), a trigger box,
+    /// <summary>A boss named for its prefab and tagged Boss: its body (see Body), a trigger box,
     /// PauseBossScript naming it, BossHealth, AnimationTimer and, on all but Thargor, BossCallout
     /// calling out minions of its class.</summary>
     static GameObject Boss(string name, string prefix, string minionClass, float size, float attack = 0f, params string[] clips)
     {
         string path = ResourcePaths.GetBossMobPrefab(name);
         GameObject go = Obj(path.Substring(path.LastIndexOf('/') + 1), null, "Boss");
-        Model(go, prefix, size, attack, clips);
+        Body(go, prefix, size, attack, clips);
         go.GetComponent<BoxCollider>().isTrigger = true;
         Add<PauseBossScript>(go).bossName = name;
         Add<BossHealth>(go);
@@ -94,7 +94,7 @@ public static partial class Scenes
     /// <summary>A mesh of the given size, a box around it standing on its feet, a shadow plane and
     /// the clips "prefix@Idle/Walk/Attack/Hit/Death" and its own: idle and walk loop; the attack
     /// loops unless given a length, as for the bosses that queue their idle clip after it.</summary>
-    static void Model(GameObject go, string prefix, float size, float attack, params string[] clips)
+    static void Body(GameObject go, string prefix, float size, float attack, params string[] clips)
     {
         Mesh mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.one * size } };
         mesh.RecalculateBounds();
@@ -145,7 +145,7 @@ public static partial class Scenes
     static GameObject ShieldGoblin()
     {
         GameObject go = Obj("Prefab_Enemy_ShieldMinion");
-        Model(go, "Goblin", 1f, 0f);
+        Body(go, "Goblin", 1f, 0f);
         Add<AnimationTimer>(go);
         Add<ShieldMinion>(go).shadow = go.transform.Find("Prefab_ShadowPlane").gameObject;
         return StandIn.Prefab(go.name, go);
