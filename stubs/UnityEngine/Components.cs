@@ -39,7 +39,6 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3(p.x, p.y, transform.position.z + p.z); }
         public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x, p.y, p.z - transform.position.z); }
         public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
-        public Vector3 WorldToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z - transform.position.z); }
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, transform.position.z), Vector3.forward); }
     }
 
@@ -52,12 +51,8 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
         public bool enabled { get { return isOn; } set { isOn = value; StandIn.Changed(); } }
         public Bounds bounds { get { return new Bounds(transform.position + center, size); } }
-        public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
     }
     public class BoxCollider : Collider { }
-    public class SphereCollider : Collider { public float radius { get { return size.x / 2f; } set { size = Vector3.one * value * 2f; } } }
-    public class MeshCollider : Collider { }
-    public class Rigidbody : Component { public bool isKinematic; public bool useGravity; }
 
     public static class Physics
     {
@@ -72,19 +67,6 @@ namespace UnityEngine
                 return b.SqrDistance(position) <= radius * radius;
             }).ToArray();
         }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity)
-        {
-            hit = new RaycastHit();
-            float best = distance;
-            foreach (Collider c in StandIn.ActiveColliders())
-            {
-                Bounds b = c.bounds;
-                if (b.min.x > ray.origin.x || b.max.x < ray.origin.x || b.min.y > ray.origin.y || b.max.y < ray.origin.y) continue;
-                float d = Math.Max(0f, b.min.z - ray.origin.z);
-                if (d <= best) { best = d; hit.collider = c; hit.point = ray.GetPoint(d); }
-            }
-            return hit.collider != null;
-        }
     }
 
     public class Renderer : Component
@@ -92,12 +74,11 @@ namespace UnityEngine
         [SerializeField] bool isOn = true;
         public Material material;
         public bool enabled { get { return isOn; } set { isOn = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
     public class MeshRenderer : Renderer { }
 
-    public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh { get { return mesh; } set { mesh = value; } } }
+    public class MeshFilter : Component { public Mesh mesh; }
 
     public class Mesh : Object
     {
@@ -130,11 +111,9 @@ namespace UnityEngine
         public Shader shader;
         public Color color = Color.white;
         public Texture mainTexture;
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         public Material() { }
         public Material(Shader shader) { this.shader = shader; }
-        public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; if (propertyName == "_MainTex") mainTexture = texture; }
-        public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
+        public void SetTexture(string propertyName, Texture texture) { if (propertyName == "_MainTex") mainTexture = texture; }
     }
 
     public class Texture : Object { public int width = 1, height = 1; }
@@ -143,7 +122,6 @@ namespace UnityEngine
     public class GUISkin : Object { }
     public class GUIStyle { }
     public class TextMesh : Component { public string text = ""; }
-    public class Light : Behaviour { }
 
     /// <summary>Alive for its duration after it starts (1 s for a blank effect).</summary>
     public class ParticleSystem : Component
@@ -173,7 +151,6 @@ namespace UnityEngine
         public void Play() { playing = true; startedAt = Time.time; }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
-        public void PlayOneShot(AudioClip c) { }
         public float time
         {
             get { return playing ? (clip != null && !loop ? Math.Min(Time.time - startedAt, clip.length) : Time.time - startedAt) : 0f; }

@@ -71,7 +71,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static bool anyKey { get { return held.Count > 0; } }
         /// <summary>Forgets this frame's presses, as Unity does.</summary>
         public static void ResetInputAxes() { down.Clear(); up.Clear(); held.Clear(); }
     }
@@ -142,7 +141,6 @@ namespace UnityEngine
             return found;
         }
         public static Object Load(string path, Type type) { return Load(path); }
-        public static void UnloadUnusedAssets() { }
     }
 
     public static class Debug
