@@ -203,7 +203,7 @@ public class Commands
 
     void Type(string rest)
     {
-        string[] parts = NameAndValue(rest);
+        string[] parts = Find(rest) != null ? new[] { rest, "" } : NameAndValue(rest);
         UIInput input = Widget<UIInput>(parts[0]);
         input.text = parts[1];
         input.Submit();

@@ -251,7 +251,11 @@ public class NGUIProfileScript : MonoBehaviour
     {
         if(!Validate()) return;        
         
-        gameSettings.CreateNewUsername(newPlayerInput.text);
+        if(!gameSettings.CreateNewUsername(newPlayerInput.text))
+        {
+            warningLbl.text = "Invalid Input: Name Already Exists";
+            return;
+        }
         gameSettings.userSettings.difficulty = newPlayerDiff;
         gameSettings.SaveGameData();
         

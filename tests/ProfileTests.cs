@@ -31,6 +31,13 @@ public class ProfileTests : StartTest
         Assert.Equal(new[] { "Bob", "Ada" }, Players.items);
         Assert.Equal("Bob", Players.selection);
         Assert.Equal("Normal", Text("DifficultyLabel"));
+
+        Do("click CreatePlayerButton", "type NameInput");
+        Assert.Equal("Invalid Input: A Minimum of 1 Character is Required", Text("WarningLabel"));
+        Do("type NameInput Ada");
+        Assert.Equal("Invalid Input: Name Already Exists", Text("WarningLabel"));
+        Assert.Equal("Normal", LoadProfile("Bob").difficulty);
+        Assert.NotNull(Find("NameInput"));
     }
 
     [Fact]
