@@ -158,10 +158,8 @@ public class NGUIProfileScript : MonoBehaviour
             }
             else
             {
+                hardButton.collider.enabled = true;
                 disabledHardColliderObj.active = false;
-                // The "Disabled" child is destroyed rather than hidden, so once removed it is gone
-                // for the life of this panel.
-                Destroy(hardButton.transform.FindChild("Disabled").gameObject);
             }
         }
     }
@@ -669,6 +667,8 @@ public class NGUIProfileScript : MonoBehaviour
         normalButton.gameObject.SetActiveRecursively(true);
         normalButtonPressed.gameObject.SetActiveRecursively(false);
         hardButton.gameObject.SetActiveRecursively(true);
+        // The line above also shows the "Disabled" child, which only a locked Hard should show.
+        hardButton.transform.FindChild("Disabled").gameObject.active = !gameSettings.userSettings.gameCompleted[0] && !gameSettings.userSettings.gameCompleted[1];
         hardButtonPressed.gameObject.SetActiveRecursively(false);
     }
     

@@ -43,7 +43,9 @@ public class ProfileTests : StartTest
     [Fact]
     public void SwitchingProfileShowsThatProfilesStatsAndLevel()
     {
-        new UserInfo { characterName = "Bob", level = 12, totalGold = 4321, difficulty = "Normal" }.Save(SaveFolder + "/Bob.xml");
+        UserInfo bob = new UserInfo { characterName = "Bob", level = 12, totalGold = 4321, difficulty = "Normal" };
+        bob.gameCompleted[0] = true;
+        bob.Save(SaveFolder + "/Bob.xml");
         SaveProfile(new UserInfo { characterName = "Ada", level = 4 }, "Bob");
         ToProfileScreen();
         Assert.Equal("4", Text("LevelLabel"));
@@ -54,6 +56,14 @@ public class ProfileTests : StartTest
         Assert.StartsWith("4321\n", Text("StatColumn1"));
         Assert.Equal("Bob", Settings.userSettings.characterName);
         Assert.Equal("Bob", Settings.allUsernames[0]);
+
+        Do("click CreatePlayerButton", "click CancelButton", "select PlayerList Ada", "click CreatePlayerButton");
+        Assert.NotNull(Find("HardButton/Disabled"));
+        Do("click CancelButton", "select PlayerList Bob", "click CreatePlayerButton", "click NormalButton");
+        Assert.Null(Find("HardButton/Disabled"));
+        Do("click HardButton");
+        Assert.NotNull(Find("HardSelected"));
+        Assert.DoesNotContain("Exception", Output.ToString());
     }
 
     [Fact]
