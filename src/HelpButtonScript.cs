@@ -90,6 +90,7 @@ public class HelpButtonScript : MonoBehaviour {
         if (enable)
         {
             MainMenuPanel.GetComponent<NGUIProfileScript>().InitBossBadges();
+            MainMenuPanel.GetComponent<NGUIProfileScript>().MainWindowEnabled();
         }
     }
 }

@@ -96,7 +96,7 @@ public class NGUIProfileScript : MonoBehaviour
     /// The difficulty popup is only editable after gameCompleted[2] is set; before that the
     /// difficulty is shown as a fixed label.
     /// </summary>
-    private void MainWindowEnabled()
+    public void MainWindowEnabled()
     {
         if(gameSettings == null)
             return;

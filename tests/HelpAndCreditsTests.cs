@@ -25,6 +25,10 @@ public class HelpAndCreditsTests : StartTest
         Do("click ResumeButton");
         Assert.Null(Find("HelpPanel"));
         Assert.NotNull(Find("PlayButton"));
+
+        Do("click ProfileButton", "wait 2", "type NameInput Ada", "click HelpButton", "click ResumeButton");
+        Assert.Null(Find("DifficultyList"));
+        Assert.Equal("Easy", Text("DifficultyLabel"));
     }
 
     [Fact]
