@@ -135,9 +135,10 @@ public class GameSettings : MonoBehaviour
         }
 
         
-        // Level skipping with the arrow keys is offered only once gameCompleted[2] is set, never
-        // on scene 5, and only for keys the player has not bound to something else.
-        if (Input.anyKeyDown && Application.loadedLevel != 5 && userSettings.gameCompleted[2])
+        // Level skipping with the arrow keys is offered only once gameCompleted[2] is set, only
+        // on scenes 2 and 3 (where the toolbar is), and only for keys the player has not bound
+        // to something else.
+        if (Input.anyKeyDown && (Application.loadedLevel == 2 || Application.loadedLevel == 3) && userSettings.gameCompleted[2])
         {
             if (Input.GetKeyDown(KeyCode.UpArrow) && !userSettings.IsKeySet(KeyCode.UpArrow))
             {

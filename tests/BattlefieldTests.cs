@@ -221,5 +221,8 @@ public class BattlefieldJobTests : BattlefieldTest
         Do("key LeftArrow", "wait 1");
         Assert.Equal(24, LoadProfile("Ada").level);
         Assert.Equal("Battlefield", Application.loadedLevelName);
+        Do("key Escape", "click MainMenuButton", "wait 3", "key UpArrow", "wait 1");
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.Equal(24, LoadProfile("Ada").level);
     }
 }
