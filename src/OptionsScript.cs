@@ -265,7 +265,8 @@ public class OptionsScript : MonoBehaviour
          
          gameSettings.SaveGameData();
          
-         // In level 2 the toolbar reloads its bindings so the new key works right away.
+         // In level 2 the new key works right away: LoadKeyBindings below refreshes the
+         // battlefield buttons, which read their keys there (the toolbar's copy is not read).
          if(Application.loadedLevel == 2 )
              ((ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript")).LoadKeyBindings();
         

@@ -88,9 +88,6 @@ public class battlefieldToolbarButton : MonoBehaviour
 	}
 	void Start()
 	{
-		// Key binding is read once here; a later rebinding is not picked up by Update, only the
-		// label via UpdateButtonString.
-		binding = mainScript.gameSettings.userSettings.primeKeyBindings[buttonNumber];
 		UpdateButtonString();
 		
 	}
@@ -309,9 +306,10 @@ public class battlefieldToolbarButton : MonoBehaviour
 	     if(trans.gameObject.name== pName)	return trans.gameObject;
 	    return null;
 	}
-	//Updates the string of current key bound to the Button
+	//Updates the key bound to the Button and its string
 	public void UpdateButtonString()
 	{
+		binding = mainScript.gameSettings.userSettings.primeKeyBindings[buttonNumber];
 		buttonString.text = mainScript.gameSettings.userSettings.GetKeyCodeString(buttonNumber);
 				
 	}

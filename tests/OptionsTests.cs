@@ -7,7 +7,10 @@ public class OptionsTests : StartTest
     public void VolumesTogglesAndKeyBindingsChangeAndSave()
     {
         // A player past the tutorial (key binding is refused during it).
-        SaveProfile(new UserInfo { characterName = "Ada", level = 5, tutorialProgression = -1 });
+        UserInfo ada = new UserInfo { characterName = "Ada", level = 5, tutorialProgression = -1 };
+        ada.gearButtons[0] = "Shortsword";
+        ada.stockpiledGear[0] = 1;
+        SaveProfile(ada);
         LaunchToMainMenu();
         Do("click OptionsButton");
         Assert.Null(Find("PlayButton"));
@@ -41,6 +44,13 @@ public class OptionsTests : StartTest
         Do("click MainMenuButton");
         Assert.Null(Find("MusicSlider"));
         Assert.NotNull(Find("PlayButton"));
+
+        // On the battlefield a new key works right away and the old one no longer does.
+        Do("click PlayButton", "wait 5", "key Escape", "click b7 1", "key V", "click ResumeGameButton", "key Q");
+        ToolbarScript toolbar = GameObject.FindWithTag("Toolbar").GetComponent<ToolbarScript>();
+        Assert.Equal("", toolbar.activeGear);
+        Do("key V");
+        Assert.Equal("Shortsword", toolbar.activeGear);
     }
 
     [Fact]
