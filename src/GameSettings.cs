@@ -852,6 +852,7 @@ public class GameSettings : MonoBehaviour
                 break;
             case "Garguantupine":
             case "Gargauntupine":
+            case "Beast":
                 ((SFXControl)GameObject.FindWithTag("SFXControl").GetComponent("SFXControl")).PlaySound("Garguantupine Death");
                 break;
             default:

@@ -155,6 +155,16 @@ public class BattlefieldJobTests : BattlefieldTest
         Assert.Equal(0, saved.stockpiledGear[4]);
         Assert.Equal("", saved.gearButtons[1]);
         Assert.True(WaitFor(() => coming.GetComponent<MobAttack>().atBarrier, 20f));
+
+        // A longsword on a beast at level 89: it dies with the Gargauntupine's cry.
+        UserInfo late = new UserInfo { characterName = "Ada", level = 89, tutorialProgression = -1 };
+        late.gearButtons[0] = "Silver Longsword";
+        late.stockpiledGear[2] = 1;
+        PlayLevel(late);
+        bool Beast(GameObject m) => m.GetComponent<Mob>().mobClass == "Beast" && m.transform.position.x > -10f;
+        Assert.True(WaitFor(() => Mobs().Any(Beast)));
+        Do("click GearButton1", "click " + Mobs().First(Beast).name);
+        Assert.Contains(StandIn.Objects(), g => g.GetComponent<SFXPart>()?.Purpose == "Garguantupine Death" && g.GetComponent<SFXPart>().IsPlaying);
     }
 
     [Fact]
