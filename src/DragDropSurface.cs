@@ -79,7 +79,7 @@ public class DragDropSurface : MonoBehaviour
 	/// </summary>
 	public void OnDrop (GameObject go)
 	{
-		if(go!=null && go.GetComponent("DropItem"))
+		if(go!=null && go.GetComponent("DropItem") && ((go.GetComponent("DropItem") as DropItem).Bought || (go.GetComponent("DropItem") as DropItem).onToolbar))
 		{
 			if(currentButton)
 			{

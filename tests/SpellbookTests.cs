@@ -58,6 +58,10 @@ public class SpellbookTests : StartTest
         Assert.Null(Find("PopupLabel"));
         Do("click Burst");
         Assert.Equal("You must be level 9 to learn that Spell", Text("PopupLabel"));
+        // A spell not owned is refused by the slots too.
+        Do("wait 3", "drag Ignite SpellSlot3", "wait 3", "drag Burst SpellSlot4");
+        Assert.Equal("", InSlot("SpellSlot3") + InSlot("SpellSlot4"));
+        Assert.Equal(new[] { "Gust", "Crack", "", "" }, LoadProfile("Ada").spellButtons[..4]);
     }
 
     [Fact]
