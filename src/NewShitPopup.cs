@@ -228,6 +228,8 @@ public class NewShitPopup : MonoBehaviour
 		    return "Attack Dummy";
 		if(MasterConstList.MasterGearList.Gears.Blockade.Avail == level)
 		    return "Blockade";
+		if(MasterConstList.MasterGearList.Gears.Amplifier.Avail == level)
+		    return "Amplifier";
 		return string.Empty;
 	}
 	

@@ -155,6 +155,10 @@ public class SpellbookTests : StartTest
         Do("click OKButton");
         Assert.Null(Find("NewShitPopup"));
         Assert.Null(Find("ItemLbl1"));
+
+        ToSpellbook(new UserInfo { level = 26 });
+        Assert.Equal("New Gear Available", Text("Line1"));
+        Assert.Equal("Amplifier", Text("ItemLbl1"));
     }
 
     [Fact]
