@@ -10,6 +10,8 @@ public class Scroll : Drop
 	public void SetScroll(string mobName)
 	{
 		this.mobName = mobName;
+		// Every place that drops a scroll names it here, so each scroll dropped is counted as seen.
+		((GameSettings)UnityEngine.GameObject.FindWithTag("GameSettings").GetComponent("GameSettings")).userSettings.beastScrollsSeen++;
 	}
 
 	protected override bool Tutorial { get { return tutorialScroll; } }

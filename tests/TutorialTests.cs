@@ -151,6 +151,7 @@ public class TutorialTests : BattlefieldTest
         Assert.Equal(-1, saved.tutorialProgression);
         Assert.Equal(new[] { "Gust", "" }, saved.spellButtons[..2]);
         Assert.Equal(2, saved.numberBeastScrolls.Count(n => n > 0));
+        Assert.Equal(2, saved.beastScrollsSeen);
     }
 
     [Fact]
