@@ -58,6 +58,10 @@ public class SpellbookTests : StartTest
         Assert.Null(Find("PopupLabel"));
         Do("click Burst");
         Assert.Equal("You must be level 9 to learn that Spell", Text("PopupLabel"));
+        // A spell not owned is refused by the slots too.
+        Do("wait 3", "drag Ignite SpellSlot3", "wait 3", "drag Burst SpellSlot4");
+        Assert.Equal("", InSlot("SpellSlot3") + InSlot("SpellSlot4"));
+        Assert.Equal(new[] { "Gust", "Crack", "", "" }, LoadProfile("Ada").spellButtons[..4]);
     }
 
     [Fact]
@@ -151,6 +155,10 @@ public class SpellbookTests : StartTest
         Do("click OKButton");
         Assert.Null(Find("NewShitPopup"));
         Assert.Null(Find("ItemLbl1"));
+
+        ToSpellbook(new UserInfo { level = 26 });
+        Assert.Equal("New Gear Available", Text("Line1"));
+        Assert.Equal("Amplifier", Text("ItemLbl1"));
     }
 
     [Fact]
