@@ -265,8 +265,8 @@ public class OptionsScript : MonoBehaviour
          
          gameSettings.SaveGameData();
          
-         // In level 2 the new key works right away: LoadKeyBindings below refreshes the
-         // battlefield buttons, which read their keys there (the toolbar's copy is not read).
+         // In level 2 the new key works right away: this script's LoadKeyBindings, below, refreshes
+         // the battlefield buttons, which read their keys there (the toolbar's copy is not read).
          if(Application.loadedLevel == 2 )
              ((ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript")).LoadKeyBindings();
         
