@@ -264,6 +264,11 @@ public class BossTests : BattlefieldTest
         Assert.True(TowerIsHit(80f), Seen());
         Sword(dorc);
         MissilesHit();
+        // A mob made where a missile flies has its Start before the missile meets it.
+        Fight(30f, () => GameObject.FindWithTag("Projectile") != null);
+        UnityEngine.Object.Instantiate(Resources.Load(ResourcePaths.GetMobPrefabByName("Young D'orc")), GameObject.FindWithTag("Projectile").transform.position, Quaternion.identity);
+        Do("wait 0.1");
+        Assert.DoesNotContain("NullReferenceException", Output.ToString());
         DiesAndTheLevelEnds("Super D'orc", 1, 200f, true);
     }
 

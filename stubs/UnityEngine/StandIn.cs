@@ -500,13 +500,15 @@ namespace UnityEngine
 
         // ---- the frame ------------------------------------------------------------------------------
 
-        /// <summary>Runs one frame of the given game time: triggers, Start, Update, coroutines,
-        /// LateUpdate, then the frame's Destroy calls and scene load.</summary>
+        /// <summary>Runs one frame of the given game time: Start, triggers, Start (of what the triggers
+        /// made), Update, coroutines, LateUpdate, then the frame's Destroy calls and scene load.</summary>
         public static void Frame(float deltaTime)
         {
             Time.frameCount++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start"); }
             Triggers();
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start"); }
