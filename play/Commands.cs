@@ -262,10 +262,11 @@ public class Commands
     const string RuneLetters = "FWEAV$G+CB";
 
     /// <summary>The battlefield as the player sees it: the rune grid by cell (the rune of cell x,y is
-    /// clicked or dragged at its middle, x+0.5,y+0.5), the mobs and bosses by lane, the drops and missiles.</summary>
+    /// clicked or dragged at its middle, x+0.5,y+0.5; a rune hidden until it is destroyed is left out), the mobs
+    /// and bosses by lane, the drops and missiles.</summary>
     void ShowField()
     {
-        Rune[] runes = StandIn.Objects().Select(g => g.GetComponent<Rune>()).Where(r => r != null && r.collider != null && r.collider.enabled).ToArray();
+        Rune[] runes = StandIn.Objects().Select(g => g.GetComponent<Rune>()).Where(r => r != null && r.renderer.enabled).ToArray();
         if (runes.Length == 0) return;
         output.WriteLine("runes (cell x 4..11 from left, y; click the middle x+0.5,y+0.5; F fire W water E earth A air V void, $ coin G gem + health C chest B bomb):");
         for (int y = 6; y >= -8; y--)

@@ -73,11 +73,16 @@ public class BossTests : BattlefieldTest
         return boss;
     }
 
-    /// <summary>Escape pauses the boss with the wave (it neither moves nor calls out), Resume goes on.</summary>
+    /// <summary>Escape pauses the boss with the wave (it neither moves nor calls out), `show` still
+    /// prints the whole rune grid; Resume goes on.</summary>
     void PausesWithTheWave()
     {
         Do("key Escape");
         Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+        int from = Output.ToString().Length;
+        Do("show");
+        string[] shown = Output.ToString().Substring(from).Split('\n');
+        Assert.Equal(90, shown.Where(l => l.StartsWith("  y=")).Sum(l => l.Substring(8).Count(c => c != ' ' && c != '.')));
         Do("wait 2");
         Vector3[] at = Bosses().Select(b => b.transform.position).ToArray();
         int mobs = Mobs().Length, shots = GameObject.FindGameObjectsWithTag("BProjectile").Length;
