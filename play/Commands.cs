@@ -262,8 +262,8 @@ public class Commands
     const string RuneLetters = "FWEAV$G+CB";
 
     /// <summary>The battlefield as the player sees it: the rune grid by cell (the rune of cell x,y is
-    /// clicked or dragged at its middle, x+0.5,y+0.5; a rune hidden until it is destroyed is left out), the mobs
-    /// and bosses by lane, the drops and missiles.</summary>
+    /// clicked or dragged at its middle, x+0.5,y+0.5; a rune hidden until it is destroyed is left out), the mobs,
+    /// bosses, Thargor's shield goblins and the bosses' shots by lane, the drops and missiles.</summary>
     void ShowField()
     {
         Rune[] runes = StandIn.Objects().Select(g => g.GetComponent<Rune>()).Where(r => r != null && r.renderer.enabled).ToArray();
@@ -295,6 +295,8 @@ public class Commands
                 output.WriteLine("mob " + go.name + " at " + at + " health " + go.GetComponent<GoblinTutor>().currHealth + "/" + go.GetComponent<GoblinTutor>().MaxHealth);
             else if (go.GetComponent<TeenyGiantRat>() != null)
                 output.WriteLine("mob " + go.name + " at " + at + " health " + go.GetComponent<TeenyGiantRat>().currHealth + "/" + go.GetComponent<TeenyGiantRat>().MaxHealth);
+            else if (go.GetComponent<ShieldMinion>() != null) output.WriteLine("mob " + go.name + " at " + at + " health " + go.GetComponent<ShieldMinion>().currHealth);
+            else if (go.tag == "BProjectile") output.WriteLine("boss shot " + go.name + " at " + at);
             else if (go.GetComponent<Gold>() != null || go.GetComponent<Scroll>() != null) output.WriteLine("drop " + go.name + " at " + at);
         }
         int missiles = StandIn.Objects().Count(g => g.tag == "Projectile");

@@ -74,7 +74,7 @@ public class BossTests : BattlefieldTest
     }
 
     /// <summary>Escape pauses the boss with the wave (it neither moves nor calls out), `show` still
-    /// prints the whole rune grid; Resume goes on.</summary>
+    /// prints the whole rune grid, the bosses' shots and Thargor's shield goblins; Resume goes on.</summary>
     void PausesWithTheWave()
     {
         Do("key Escape");
@@ -83,6 +83,8 @@ public class BossTests : BattlefieldTest
         Do("show");
         string[] shown = Output.ToString().Substring(from).Split('\n');
         Assert.Equal(90, shown.Where(l => l.StartsWith("  y=")).Sum(l => l.Substring(8).Count(c => c != ' ' && c != '.')));
+        Assert.Equal(GameObject.FindGameObjectsWithTag("BProjectile").Length, shown.Count(l => l.StartsWith("boss shot ")));
+        Assert.Equal(StandIn.Objects().Count(g => g.GetComponent<ShieldMinion>() != null), shown.Count(l => l.StartsWith("mob Prefab_Enemy_ShieldMinion")));
         Do("wait 2");
         Vector3[] at = Bosses().Select(b => b.transform.position).ToArray();
         int mobs = Mobs().Length, shots = GameObject.FindGameObjectsWithTag("BProjectile").Length;
