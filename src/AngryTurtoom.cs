@@ -193,7 +193,7 @@ public class AngryTurtoom : BossMainAI//ThoughtTree
 	public override void Pause(bool pause)
 	{
 		isPaused = pause;
-		bossMove.MainHalt(pause);
+		bossMove.MainHalt(pause || arrived);
 		movementStarted = bossMove.IsMoving();
 		// Attacking is turned off while paused and back on when resumed, whatever it was before.
 		atk = !pause;

@@ -203,7 +203,7 @@ public class MasterVoidMinion : BossMainAI
 	public override void Pause(bool pause)
 	{
 		isPaused = pause;
-		bossMove.MainHalt(pause);
+		bossMove.MainHalt(pause || arrived);
 		// movementStarted follows the mover's real state after halting or resuming.
 		movementStarted = bossMove.IsMoving();
 		atk = !pause;

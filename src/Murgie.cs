@@ -213,7 +213,7 @@ public class Murgie : BossMainAI
     public override void Pause(bool pause)
     {
         this.isPaused = pause;
-        this.bossMove.MainHalt(pause);
+        this.bossMove.MainHalt(pause || this.arrived);
         // Taken from the mover after halting, so movementStarted matches what the mover actually
         // reports.
         this.movementStarted = bossMove.IsMoving();

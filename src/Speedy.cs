@@ -185,7 +185,7 @@ public class Speedy : BossMainAI
     public override void Pause(bool pause)
     {
         this.isPaused = pause;
-        this.bossMove.MainHalt(pause);
+        this.bossMove.MainHalt(pause || this.arrived);
         // Read from the mover after halting so the flag matches its real state.
         this.movementStarted = bossMove.IsMoving();
         // Clearing atk on pause sends the attack chain back to "Derp" when resumed.

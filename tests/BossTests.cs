@@ -96,6 +96,15 @@ public class BossTests : BattlefieldTest
         Assert.False(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
     }
 
+    /// <summary>A boss that has arrived at the tower stays there over a pause and Resume.</summary>
+    void StaysOverAPause(GameObject boss)
+    {
+        Vector3 at = boss.transform.position;
+        PausesWithTheWave();
+        Do("wait 2");
+        Assert.Equal(at, boss.transform.position);
+    }
+
     /// <summary>Whether the tower's health bar drops within the game time.</summary>
     bool TowerIsHit(float seconds)
     {
@@ -289,6 +298,7 @@ public class BossTests : BattlefieldTest
         Assert.Contains(Mobs(), m => m.GetComponent<Mob>().mobName == "Void Minion");
         PausesWithTheWave();
         Fight(120f, () => mvm.transform.position.x > 1.77f, Aim.None, true);
+        StaysOverAPause(mvm);
         Assert.True(WaitFor(() => Find("PE_MasterVoidMinionAttack(Clone)") != null, 10f));
         Assert.True(TowerIsHit(5f), Seen());
         Sword(mvm);
@@ -306,6 +316,7 @@ public class BossTests : BattlefieldTest
         Assert.Contains(Mobs(), m => m.GetComponent<Mob>().mobClass == "Turtoom");
         PausesWithTheWave();
         Fight(150f, () => turtoom.transform.position.x > 1.77f, Aim.Mobs);
+        StaysOverAPause(turtoom);
         Assert.True(TowerIsHit(10f), Seen());
         Sword(turtoom);
         MissilesHit();
@@ -357,6 +368,7 @@ public class BossTests : BattlefieldTest
         PausesWithTheWave();
         Fight(60f, () => speedy.transform.position.x > 0.22f, Aim.None, true);
         Assert.True(speedy.transform.position.x > 0.22f);
+        StaysOverAPause(speedy);
         Assert.Contains(Mobs(), m => m.GetComponent<Mob>().mobClass == "Slemor");
         Assert.True(TowerIsHit(10f), Seen());
         Sword(speedy);
