@@ -416,9 +416,8 @@ public class GoblinWizard : BossMainAI
 	{
 		yield return new WaitForSeconds(time);
 
-		// The teleport is skipped only when netted and paused at once; either state alone still
-		// jumps.
-		if(!(caughtInNet&&isPaused))
+		// The teleport is skipped when netted or paused.
+		if(!(caughtInNet||isPaused))
 		{
 			JumpOut();
 			yield return new WaitForSeconds(0.5f);

@@ -337,7 +337,12 @@ public class BossTests : BattlefieldTest
         Fight(15f, () => Find("PE_GoblinWizardTeleport(Clone)") != null && wizard.transform.position != at && wizard.transform.position.x > -11f);
         Assert.True(wizard.transform.position != at, Seen());
         Assert.NotNull(Find("PE_GoblinWizardTeleport(Clone)"));
+        // Paused between the last attack of a round and its teleport: no jump till Resume.
+        GoblinWizard gw = wizard.GetComponent<GoblinWizard>();
+        Assert.True(WaitFor(() => gw.atksSinceJump < 5, 5f) && WaitFor(() => gw.atksSinceJump == 5, 30f));
+        at = wizard.transform.position;
         PausesWithTheWave();
+        Assert.Equal(at, wizard.transform.position);
         Sword(wizard);
         DiesAndTheLevelEnds("Goblin Wizard", 1, 200f, true);
     }
