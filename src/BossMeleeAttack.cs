@@ -106,7 +106,7 @@ public class BossMeleeAttack : BossAttackTarget
 			//hit tower
 			((Tower)target.GetComponent("Tower")).OnDamage(damageAmount);
 			
-			((GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings")).DamageDelt(name, damageAmount);
+			((GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings")).DamageDelt(((PauseBossScript)gameObject.GetComponent("PauseBossScript")).bossName, damageAmount);
 		}
 		else
 		{
