@@ -243,7 +243,6 @@ public class AngryTurtoom : BossMainAI//ThoughtTree
 			if(Treasure.RandomRoll(scrollDropValue))
 			{
 				game.scrollsDropped_ELS++;
-				game.userSettings.goldStacksSeen++;
 				
 				Vector3 location = new Vector3(t.position.x-0.5f, t.position.y, t.position.z+0.01f);
 				GameObject scroll = (GameObject)Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), 
@@ -256,6 +255,7 @@ public class AngryTurtoom : BossMainAI//ThoughtTree
 				// drop gold
 				int[] treasure = Treasure.TreasureDropped("Boss", 10);
 				game.goldSeen_ELS++;
+				game.userSettings.goldStacksSeen++;
 				
 				Vector3 location = new Vector3(t.position.x-0.5f, t.position.y, t.position.z+0.01f);
 				string prefabName = MasterConstList.ResourcePaths.GetGoldPrefabByType(treasure[0]);

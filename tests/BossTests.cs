@@ -231,7 +231,7 @@ public class BossTests : BattlefieldTest
 
     /// <summary>Fights until the last boss falls; its drop (a chest of gold or a scroll of it) lies
     /// where it fell and the player picks it up; then, the minions gone, the summary shows the level
-    /// won, saved with the boss kills and the damage the boss dealt.</summary>
+    /// won, saved with the boss kills, the damage the boss dealt and the gold stacks seen.</summary>
     void DiesAndTheLevelEnds(string boss, int kills = 1, float seconds = 200f, bool grenados = false)
     {
         UserInfo saved = LoadProfile("Ada");
@@ -264,6 +264,7 @@ public class BossTests : BattlefieldTest
         Assert.Equal(kills, now.individualMobKills[index]);
         if (!scroll) Assert.True(now.goldStacksPillaged > saved.goldStacksPillaged);
         if (boss != "Super D'orc") Assert.True(now.totalDamageEachMobHasDelt[index] > 0); // he only calls out
+        Assert.Equal(now.goldStacksSeen, int.Parse(Text("SummaryStats2").Split('\n')[4]));
         // Nothing the game's code threw, but the grid's own fault when a rune is dragged into a cell
         // it has just emptied (TowerGrid.SwapTiles), which is not the bosses'.
         Assert.Empty(Output.ToString().Split('\n').Where(l => l.Contains("Exception") && !l.Contains("TowerGrid.SwapTiles")));
