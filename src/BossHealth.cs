@@ -60,8 +60,8 @@ public class BossHealth : MonoBehaviour {
 		// still set.
 		Regen(false);
 		regenTimer = false;
-		// "The Obliterati" shows the summed health of every Boss-tagged object rather than its
-		// own.
+		// "The Obliterati" shows the summed health of its three copies rather than its own, a dead
+		// or gone copy counting 0.
 		if(bossName == "The Obliterati")
 			UpdateHealthBar();
 		else
@@ -133,11 +133,10 @@ public class BossHealth : MonoBehaviour {
 	
 	void UpdateHealthBar() {
 		GameObject[] bosses = GameObject.FindGameObjectsWithTag("Boss");
-		int current = 0, max = 0;
+		int current = 0, max = 3 * baseHealth;
 		
 		foreach(GameObject boss in bosses) {
-			max += ((BossHealth)boss.GetComponent("BossHealth")).baseHealth;
-			current += ((BossHealth)boss.GetComponent("BossHealth")).currentHealth;
+			current += Mathf.Max(0, ((BossHealth)boss.GetComponent("BossHealth")).currentHealth);
 		}
 		
 		((NGUIBattleFieldUIScript)GameObject.FindWithTag("MainCamera").GetComponent("NGUIBattleFieldUIScript")).SetBossHealth(current, max);

@@ -229,17 +229,21 @@ public class BossTests : BattlefieldTest
         return string.Format(CultureInfo.InvariantCulture, "{0},{1}", p.x, p.y);
     }
 
-    /// <summary>Fights until the last boss falls; its drop (a chest of gold or a scroll of it) lies
-    /// where it fell and the player picks it up; then, the minions gone, the summary shows the level
-    /// won, saved with the boss kills, the damage the boss dealt and the gold stacks seen.</summary>
+    /// <summary>Fights until the last boss falls, its health bar only going down; its drop (a chest
+    /// of gold or a scroll of it) lies where it fell and the player picks it up; then, the minions
+    /// gone, the summary shows the level won, saved with the boss kills, the damage the boss dealt
+    /// and the gold stacks seen.</summary>
     void DiesAndTheLevelEnds(string boss, int kills = 1, float seconds = 200f, bool grenados = false)
     {
         UserInfo saved = LoadProfile("Ada");
         GameObject[] lying = Drops();
         Vector3 at = Vector3.zero;
+        float bar = Bar("BossHealthBar");
         Fight(seconds, () =>
         {
             if (Boss == null) return true;
+            Assert.True(Bar("BossHealthBar") <= bar, Seen());
+            bar = Bar("BossHealthBar");
             lying = Drops();
             at = Boss.transform.position;
             return false;
