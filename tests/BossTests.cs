@@ -73,11 +73,18 @@ public class BossTests : BattlefieldTest
         return boss;
     }
 
-    /// <summary>Escape pauses the boss with the wave (it neither moves nor calls out), Resume goes on.</summary>
+    /// <summary>Escape pauses the boss with the wave (it neither moves nor calls out), `show` still
+    /// prints the whole rune grid, the bosses' shots and Thargor's shield goblins; Resume goes on.</summary>
     void PausesWithTheWave()
     {
         Do("key Escape");
         Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+        int from = Output.ToString().Length;
+        Do("show");
+        string[] shown = Output.ToString().Substring(from).Split('\n');
+        Assert.Equal(90, shown.Where(l => l.StartsWith("  y=")).Sum(l => l.Substring(8).Count(c => c != ' ' && c != '.')));
+        Assert.Equal(GameObject.FindGameObjectsWithTag("BProjectile").Length, shown.Count(l => l.StartsWith("boss shot ")));
+        Assert.Equal(StandIn.Objects().Count(g => g.GetComponent<ShieldMinion>() != null), shown.Count(l => l.StartsWith("mob Prefab_Enemy_ShieldMinion")));
         Do("wait 2");
         Vector3[] at = Bosses().Select(b => b.transform.position).ToArray();
         int mobs = Mobs().Length, shots = GameObject.FindGameObjectsWithTag("BProjectile").Length;
@@ -87,6 +94,15 @@ public class BossTests : BattlefieldTest
         Assert.Equal(shots, GameObject.FindGameObjectsWithTag("BProjectile").Length);
         Do("click ResumeGameButton");
         Assert.False(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+    }
+
+    /// <summary>A boss that has arrived at the tower stays there over a pause and Resume.</summary>
+    void StaysOverAPause(GameObject boss)
+    {
+        Vector3 at = boss.transform.position;
+        PausesWithTheWave();
+        Do("wait 2");
+        Assert.Equal(at, boss.transform.position);
     }
 
     /// <summary>Whether the tower's health bar drops within the game time.</summary>
@@ -213,17 +229,21 @@ public class BossTests : BattlefieldTest
         return string.Format(CultureInfo.InvariantCulture, "{0},{1}", p.x, p.y);
     }
 
-    /// <summary>Fights until the last boss falls; its drop (a chest of gold or a scroll of it) lies
-    /// where it fell and the player picks it up; then, the minions gone, the summary shows the level
-    /// won, saved with the boss kills.</summary>
+    /// <summary>Fights until the last boss falls, its health bar only going down; its drop (a chest
+    /// of gold or a scroll of it) lies where it fell and the player picks it up; then, the minions
+    /// gone, the summary shows the level won, saved with the boss kills, the damage the boss dealt
+    /// and the gold stacks seen.</summary>
     void DiesAndTheLevelEnds(string boss, int kills = 1, float seconds = 200f, bool grenados = false)
     {
         UserInfo saved = LoadProfile("Ada");
         GameObject[] lying = Drops();
         Vector3 at = Vector3.zero;
+        float bar = Bar("BossHealthBar");
         Fight(seconds, () =>
         {
             if (Boss == null) return true;
+            Assert.True(Bar("BossHealthBar") <= bar, Seen());
+            bar = Bar("BossHealthBar");
             lying = Drops();
             at = Boss.transform.position;
             return false;
@@ -247,6 +267,8 @@ public class BossTests : BattlefieldTest
         Assert.Equal(kills, now.bossKills);
         Assert.Equal(kills, now.individualMobKills[index]);
         if (!scroll) Assert.True(now.goldStacksPillaged > saved.goldStacksPillaged);
+        if (boss != "Super D'orc") Assert.True(now.totalDamageEachMobHasDelt[index] > 0); // he only calls out
+        Assert.Equal(now.goldStacksSeen, int.Parse(Text("SummaryStats2").Split('\n')[4]));
         // Nothing the game's code threw, but the grid's own fault when a rune is dragged into a cell
         // it has just emptied (TowerGrid.SwapTiles), which is not the bosses'.
         Assert.Empty(Output.ToString().Split('\n').Where(l => l.Contains("Exception") && !l.Contains("TowerGrid.SwapTiles")));
@@ -264,6 +286,11 @@ public class BossTests : BattlefieldTest
         Assert.True(TowerIsHit(80f), Seen());
         Sword(dorc);
         MissilesHit();
+        // A mob made where a missile flies has its Start before the missile meets it.
+        Fight(30f, () => GameObject.FindWithTag("Projectile") != null);
+        UnityEngine.Object.Instantiate(Resources.Load(ResourcePaths.GetMobPrefabByName("Young D'orc")), GameObject.FindWithTag("Projectile").transform.position, Quaternion.identity);
+        Do("wait 0.1");
+        Assert.DoesNotContain("NullReferenceException", Output.ToString());
         DiesAndTheLevelEnds("Super D'orc", 1, 200f, true);
     }
 
@@ -277,6 +304,7 @@ public class BossTests : BattlefieldTest
         Assert.Contains(Mobs(), m => m.GetComponent<Mob>().mobName == "Void Minion");
         PausesWithTheWave();
         Fight(120f, () => mvm.transform.position.x > 1.77f, Aim.None, true);
+        StaysOverAPause(mvm);
         Assert.True(WaitFor(() => Find("PE_MasterVoidMinionAttack(Clone)") != null, 10f));
         Assert.True(TowerIsHit(5f), Seen());
         Sword(mvm);
@@ -294,6 +322,7 @@ public class BossTests : BattlefieldTest
         Assert.Contains(Mobs(), m => m.GetComponent<Mob>().mobClass == "Turtoom");
         PausesWithTheWave();
         Fight(150f, () => turtoom.transform.position.x > 1.77f, Aim.Mobs);
+        StaysOverAPause(turtoom);
         Assert.True(TowerIsHit(10f), Seen());
         Sword(turtoom);
         MissilesHit();
@@ -314,7 +343,12 @@ public class BossTests : BattlefieldTest
         Fight(15f, () => Find("PE_GoblinWizardTeleport(Clone)") != null && wizard.transform.position != at && wizard.transform.position.x > -11f);
         Assert.True(wizard.transform.position != at, Seen());
         Assert.NotNull(Find("PE_GoblinWizardTeleport(Clone)"));
+        // Paused between the last attack of a round and its teleport: no jump till Resume.
+        GoblinWizard gw = wizard.GetComponent<GoblinWizard>();
+        Assert.True(WaitFor(() => gw.atksSinceJump < 5, 5f) && WaitFor(() => gw.atksSinceJump == 5, 30f));
+        at = wizard.transform.position;
         PausesWithTheWave();
+        Assert.Equal(at, wizard.transform.position);
         Sword(wizard);
         DiesAndTheLevelEnds("Goblin Wizard", 1, 200f, true);
     }
@@ -345,6 +379,7 @@ public class BossTests : BattlefieldTest
         PausesWithTheWave();
         Fight(60f, () => speedy.transform.position.x > 0.22f, Aim.None, true);
         Assert.True(speedy.transform.position.x > 0.22f);
+        StaysOverAPause(speedy);
         Assert.Contains(Mobs(), m => m.GetComponent<Mob>().mobClass == "Slemor");
         Assert.True(TowerIsHit(10f), Seen());
         Sword(speedy);
