@@ -507,11 +507,9 @@ namespace UnityEngine
             Time.frameCount++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start"); }
+            StartPending();
             Triggers();
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start"); }
+            StartPending();
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (Runnable(mb) && mb.started) Call(mb, "Update");
             StepCoroutines();
@@ -520,6 +518,12 @@ namespace UnityEngine
             EndOfFrame();
             Input.down.Clear();
             Input.up.Clear();
+        }
+
+        static void StartPending()
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start"); }
         }
 
         /// <summary>Runs frames of the given step until the seconds of game time have passed.</summary>
