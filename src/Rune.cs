@@ -150,13 +150,13 @@ public class Rune : MonoBehaviour {
                     }
 				}
 			} 
-            // While dragging along a row or column, the tile swaps with the cell under the mouse.
-            // Returning the mouse to the start cell swaps it back, so a drag never leaves more
-            // than one tile displaced.
+            // While dragging along a row or column, the tile swaps with the cell under the mouse
+            // when CheckForMove allows it. Returning the mouse to the start cell swaps it back, so
+            // a drag never leaves more than one tile displaced.
             if(mouseGridPos.x == myGridPos.x || mouseGridPos.y == myGridPos.y) {
 				if(dragging == true) {
                     if(mouseGridPos == origPosition && myGridPos != origPosition) { grid.SwapTiles(myGridPos, origPosition); }
-                    else if(mouseGridPos != origPosition && myGridPos == origPosition) { grid.SwapTiles(myGridPos, mouseGridPos); }
+                    else if(mouseGridPos != origPosition && myGridPos == origPosition && CheckForMove(myGridPos, mouseGridPos)) { grid.SwapTiles(myGridPos, mouseGridPos); }
 				}
 			}
 

@@ -897,6 +897,8 @@ public class TowerGrid : MonoBehaviour
 			}
 		}
 
+		// A cell with no rune (being refilled) takes no swap.
+		if (toDat.empty) { return; }
 		if (fromDat.rune.isRaised) { fromDat.GreenSelect(false); }
 		fromDat.Raise();
 		toDat.Lower();

@@ -67,6 +67,8 @@ public abstract class BattlefieldTest : StartTest
         return n;
     }
 
+    protected static bool InRun(Dictionary<(int, int), string> g, (int, int) c) { return Length(g, c, 1, 0) >= 3 || Length(g, c, 0, 1) >= 3; }
+
     /// <summary>Whether swapping the neighbours a and b makes a run of three or more (through lane y, when given).</summary>
     protected static bool Matches(Dictionary<(int, int), string> g, (int, int) a, (int, int) b, int? laneY = null, int length = 3)
     {

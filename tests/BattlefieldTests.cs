@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -34,12 +35,20 @@ public class BattlefieldTests : BattlefieldTest
         var bad = grid.Keys.Select(a => (a, b: (a.Item1, a.Item2 - 1))).First(p => grid.ContainsKey(p.b) && grid[p.a] != grid[p.b] && !Matches(grid, p.a, p.b));
         Do("drag " + Cell(bad.a) + " " + Cell(bad.b), "wait 1");
         Assert.Equal(grid[bad.a], Grid()[bad.a]);
+        // Drags into the tower's block, onto an edge cell with no rune and off the grid move nothing.
+        Do("drag 6.5,4.5 7.5,4.5", "drag 5.5,0.5 4.5,0.5", "drag 4.5,5.5 3.5,5.5", "click 4.5,5.5");
+        Assert.Equal(Grid(), grid);
 
         Assert.True(WaitFor(() => Mobs().Any(m => m.transform.position.x > -9f)));
         GameObject target = Mobs().First(m => m.transform.position.x > -9f);
         var swap = FindSwap((int)target.transform.position.y).Value;
         grid = Grid();
-        Do("drag " + Cell(swap.Item1) + " " + Cell(swap.Item2), "wait 0.5");
+        // Right after the match, a drag into a matched cell (being refilled) moves nothing.
+        var s = new Dictionary<(int, int), string>(grid) { [swap.Item1] = grid[swap.Item2], [swap.Item2] = grid[swap.Item1] };
+        var into = s.Keys.SelectMany(c => new[] { (c, (c.Item1 + 1, c.Item2)), (c, (c.Item1 - 1, c.Item2)), (c, (c.Item1, c.Item2 + 1)), (c, (c.Item1, c.Item2 - 1)) })
+            .First(p => s.ContainsKey(p.Item2) && InRun(s, p.Item2) && !InRun(s, p.Item1));
+        Do("drag " + Cell(swap.Item1) + " " + Cell(swap.Item2), "drag " + Cell(into.Item1) + " " + Cell(into.Item2), "click " + Cell(into.Item1), "wait 0.5");
+        Assert.DoesNotContain("Exception", Output.ToString());
         Assert.NotEqual(grid[swap.Item1], Grid()[swap.Item1]);
         Assert.Contains(GameObject.FindGameObjectsWithTag("Projectile"), p => Mathf.Abs(p.transform.position.y - (target.transform.position.y + 0.5f)) < 0.01f);
         Assert.True(WaitFor(() => !target || target.GetComponent<Mob>().currHealth <= 0, 5f));
