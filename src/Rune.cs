@@ -642,11 +642,13 @@ public class Rune : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// Hides the tile instead of pooling it, then destroys it after 5 seconds.
+	/// Hides the tile and turns off its clicks instead of pooling it, then destroys it after 5
+	/// seconds.
 	/// </summary>
 	IEnumerator HideObjectTimer(float time) {
         yield return new WaitForSeconds(time);
         gameObject.renderer.enabled = false;
+        collider.enabled = false;
         StartCoroutine(JustInCaseTimer());
         grid.DoNext = "FillBlanks";
 	}

@@ -17,8 +17,9 @@ public class SpecialRuneScript : MonoBehaviour
 	    
     IEnumerator DestroyTimer()
     {
-        // Special runes last five seconds from Start.
+        // Special runes last five seconds from Start, and while a first-time popup is up.
         yield return new WaitForSeconds(5);
+        while(GameObject.Find("FirstTimePopupPanel") != null) { yield return null; }
 
         // If the rune was already clicked, destroy this script
         Rune rune = (Rune)gameObject.GetComponent("Rune");

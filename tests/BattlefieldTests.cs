@@ -68,22 +68,30 @@ public class BattlefieldJobTests : BattlefieldTest
     public void AMatchOfFourLeavesACoinWhoseFirstPopupPausesAndClickingItPays()
     {
         PlayLevel(3);
-        Assert.True(WaitFor(() =>
+        System.Func<bool> coinMade = () =>
         {
             var four = FindSwap(null, 4) ?? FindSwap();
             if (four != null) Swap(four.Value);
             Do("wait 1.5");
             return Grid().ContainsValue("Coin");
-        }, 120f));
+        };
+        Assert.True(WaitFor(coinMade, 120f));
         Assert.StartsWith("Matching 4 of the same rune", Text("FirstTimePopupText"));
         Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
         int gold = Settings.userSettings.currentGold;
         var coin = Grid().First(c => c.Value == "Coin").Key;
-        Do("click " + Cell(coin));
+        // The coin does not time out while its popup is up.
+        Do("wait 6", "click " + Cell(coin));
         Assert.Null(Find("FirstTimePopupText"));
         Assert.False(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
         Assert.True(Settings.userSettings.currentGold > gold);
         Assert.Equal(1, LoadProfile("Ada").coinsFound);
+
+        // A later coin has no popup; the runes hidden by its match take no clicks, so it pays.
+        Assert.True(WaitFor(coinMade, 120f));
+        gold = Settings.userSettings.currentGold;
+        Do("click " + Cell(Grid().First(c => c.Value == "Coin").Key));
+        Assert.True(Settings.userSettings.currentGold > gold);
     }
 
     [Fact]
