@@ -1602,6 +1602,7 @@ public class TowerGrid : MonoBehaviour
 		int[] rnd = new int[amount];
 		
 		string explodePath = MasterConstList.ResourcePaths.GetRunePrefabByName("Sandblast");
+		List<int> drawn = new List<int>();
 		
 		for (int i = 0; i < amount; i++)
 		{
@@ -1612,8 +1613,10 @@ public class TowerGrid : MonoBehaviour
 			int temp = loc[row[i],col[i]]; 
 			RuneStruct fromDat = _grid[temp];
 			
-			// Stepping i back redraws this seed when it lands on a NULL cell.
-			if (fromDat.NULL) { i--; }
+			// Stepping i back redraws this seed when it lands on a NULL cell or on a cell drawn
+			// before.
+			if (fromDat.NULL || drawn.Contains(temp)) { i--; }
+			else { drawn.Add(temp); }
 
 		}
 		
@@ -1643,7 +1646,8 @@ public class TowerGrid : MonoBehaviour
 	
 		}
 		
-		destroyState = string.Empty;		
+		// A first-time popup opened by a new gem or coin keeps its "First-" state.
+		if (destroyState == "Unearth") { destroyState = string.Empty; }
 		
 		spellUsed = true;
 	}

@@ -130,7 +130,10 @@ public class BattlefieldJobTests : BattlefieldTest
     [Fact]
     public void MatchesChargeSpellsAndACastSpellDestroysRunesAndIsCountedAndSaved()
     {
-        PlayLevel(Armed());
+        UserInfo ada = Armed();
+        ada.spellButtons[2] = "Sandblast";
+        ada.activeSpellMatches[2] = 30;
+        PlayLevel(ada);
         ToolbarScript toolbar = GameObject.FindWithTag("Toolbar").GetComponent<ToolbarScript>();
         Assert.Equal(new[] { 5, 0 }, toolbar.matchesMade.Take(2));
         Do("click SpellButton2");
@@ -149,6 +152,18 @@ public class BattlefieldJobTests : BattlefieldTest
         Swap(swap);
         Assert.Equal(1, toolbar.matchesMade[1]);
         Assert.Equal(1, LoadProfile("Ada").activeSpellMatches[1]);
+
+        // Sandblast before the first gem or coin (seeded so its draws hit one cell twice) throws
+        // nothing, and its popup closes with a click on its special, which pays.
+        UnityEngine.Random.seed = 3401;
+        Do("key Alpha3", "wait 0.5");
+        Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+        int before = Settings.userSettings.currentGold + Settings.userSettings.currentXP;
+        Do("click " + Cell(Grid().First(c => c.Value == "Coin" || c.Value == "Gem").Key));
+        Assert.Null(Find("FirstTimePopupText"));
+        Assert.False(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+        Assert.True(Settings.userSettings.currentGold + Settings.userSettings.currentXP > before);
+        Assert.DoesNotContain("Exception", Output.ToString());
     }
 
     [Fact]
