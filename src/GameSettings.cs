@@ -446,7 +446,7 @@ public class GameSettings : MonoBehaviour
                     userSettings.currentGold /= 10;
                 }
                 this.userSettings.gameOvers++;
-                this.currentWave = 1;
+                this.userSettings.wave = 1;
                 this.currentHealth = 0;
                 SaveGameData();
                 break;

@@ -231,13 +231,14 @@ public class BattlefieldJobTests : BattlefieldTest
     [Fact]
     public void WhenTheTowerFallsTheDefeatIsCountedUberLosesALevelAndTheSpellbookLoads()
     {
-        PlayLevel(new UserInfo { characterName = "Ada", level = 89, difficulty = "Uber", currentXP = 5000, currentGold = 770, tutorialProgression = -1 });
+        PlayLevel(new UserInfo { characterName = "Ada", level = 89, wave = 2, difficulty = "Uber", currentXP = 5000, currentGold = 770, tutorialProgression = -1 });
         Assert.True(WaitFor(() => GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused && Settings.loser, 200f));
         UserInfo saved = LoadProfile("Ada");
         Assert.Equal(1, saved.gameOvers);
         Assert.Equal(88, saved.level);
         Assert.Equal(500, saved.currentXP);
         Assert.Equal(77, saved.currentGold);
+        Assert.Equal(1, saved.wave);
         Assert.True(WaitFor(() => Application.loadedLevelName == "Spellbook", 10f));
     }
 
