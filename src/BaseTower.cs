@@ -58,6 +58,7 @@ public class BaseTower
 	public bool Dead { get { return _health.Dead; } }
 	public int Power { get { return _damage.Power; } }
 	public int BasePower { get { return _damage.BasePower; } }
-	public int BuffMaxHealth { get { return _health.BuffValue; } set { _health.BuffValue = value; } }
+	// A raised maximum raises the current health by as much; a lowered one caps it.
+	public int BuffMaxHealth { get { return _health.BuffValue; } set { int raise = System.Math.Max(0, value - _health.BuffValue); _health.BuffValue = value; _health.CurrHealth += raise; } }
 	public int BuffDamage { get { return _damage.BuffValue; } set { _damage.BuffValue = value; } }
 }

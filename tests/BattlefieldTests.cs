@@ -10,10 +10,14 @@ public class BattlefieldTests : BattlefieldTest
     [Fact]
     public void ALevelStartsAtTheSavedLevelAndWaveAndMobsWalkUpToHitTheTower()
     {
-        PlayLevel(7, "Easy", 2);
+        UserInfo ada = new UserInfo { characterName = "Ada", level = 7, wave = 2, difficulty = "Easy", tutorialProgression = -1 };
+        for (int i = 0; i < 8; i++) ada.passiveSpellsObtained[i] = 5;
+        PlayLevel(ada);
         Assert.Equal("Battlefield", Application.loadedLevelName);
         Assert.Equal("7", Text("LevelLabel"));
         Assert.Equal("2/2", Text("WaveLabel"));
+        // The passives raise the tower's maximum health and it starts full.
+        Assert.Equal(1f, Slider("TowerHealthBar"));
         Assert.True(WaitFor(() => Mobs().Length > 0));
         Mob first = Mobs()[0].GetComponent<Mob>();
         Assert.Contains(first.mobName, new[] { "Goblin Tween", "Small Big Rat", "Young D'orc" });
