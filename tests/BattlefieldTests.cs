@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,10 +10,14 @@ public class BattlefieldTests : BattlefieldTest
     [Fact]
     public void ALevelStartsAtTheSavedLevelAndWaveAndMobsWalkUpToHitTheTower()
     {
-        PlayLevel(7, "Easy", 2);
+        UserInfo ada = new UserInfo { characterName = "Ada", level = 7, wave = 2, difficulty = "Easy", tutorialProgression = -1 };
+        for (int i = 0; i < 8; i++) ada.passiveSpellsObtained[i] = 5;
+        PlayLevel(ada);
         Assert.Equal("Battlefield", Application.loadedLevelName);
         Assert.Equal("7", Text("LevelLabel"));
         Assert.Equal("2/2", Text("WaveLabel"));
+        // The passives raise the tower's maximum health and it starts full.
+        Assert.Equal(1f, Slider("TowerHealthBar"));
         Assert.True(WaitFor(() => Mobs().Length > 0));
         Mob first = Mobs()[0].GetComponent<Mob>();
         Assert.Contains(first.mobName, new[] { "Goblin Tween", "Small Big Rat", "Young D'orc" });
@@ -34,12 +39,20 @@ public class BattlefieldTests : BattlefieldTest
         var bad = grid.Keys.Select(a => (a, b: (a.Item1, a.Item2 - 1))).First(p => grid.ContainsKey(p.b) && grid[p.a] != grid[p.b] && !Matches(grid, p.a, p.b));
         Do("drag " + Cell(bad.a) + " " + Cell(bad.b), "wait 1");
         Assert.Equal(grid[bad.a], Grid()[bad.a]);
+        // Drags into the tower's block, onto an edge cell with no rune and off the grid move nothing.
+        Do("drag 6.5,4.5 7.5,4.5", "drag 5.5,0.5 4.5,0.5", "drag 4.5,5.5 3.5,5.5", "click 4.5,5.5");
+        Assert.Equal(Grid(), grid);
 
         Assert.True(WaitFor(() => Mobs().Any(m => m.transform.position.x > -9f)));
         GameObject target = Mobs().First(m => m.transform.position.x > -9f);
         var swap = FindSwap((int)target.transform.position.y).Value;
         grid = Grid();
-        Do("drag " + Cell(swap.Item1) + " " + Cell(swap.Item2), "wait 0.5");
+        // Right after the match, a drag into a matched cell (being refilled) moves nothing.
+        var s = new Dictionary<(int, int), string>(grid) { [swap.Item1] = grid[swap.Item2], [swap.Item2] = grid[swap.Item1] };
+        var into = s.Keys.SelectMany(c => new[] { (c, (c.Item1 + 1, c.Item2)), (c, (c.Item1 - 1, c.Item2)), (c, (c.Item1, c.Item2 + 1)), (c, (c.Item1, c.Item2 - 1)) })
+            .First(p => s.ContainsKey(p.Item2) && InRun(s, p.Item2) && !InRun(s, p.Item1));
+        Do("drag " + Cell(swap.Item1) + " " + Cell(swap.Item2), "drag " + Cell(into.Item1) + " " + Cell(into.Item2), "click " + Cell(into.Item1), "wait 0.5");
+        Assert.DoesNotContain("Exception", Output.ToString());
         Assert.NotEqual(grid[swap.Item1], Grid()[swap.Item1]);
         Assert.Contains(GameObject.FindGameObjectsWithTag("Projectile"), p => Mathf.Abs(p.transform.position.y - (target.transform.position.y + 0.5f)) < 0.01f);
         Assert.True(WaitFor(() => !target || target.GetComponent<Mob>().currHealth <= 0, 5f));
@@ -59,22 +72,30 @@ public class BattlefieldJobTests : BattlefieldTest
     public void AMatchOfFourLeavesACoinWhoseFirstPopupPausesAndClickingItPays()
     {
         PlayLevel(3);
-        Assert.True(WaitFor(() =>
+        System.Func<bool> coinMade = () =>
         {
             var four = FindSwap(null, 4) ?? FindSwap();
             if (four != null) Swap(four.Value);
             Do("wait 1.5");
             return Grid().ContainsValue("Coin");
-        }, 120f));
+        };
+        Assert.True(WaitFor(coinMade, 120f));
         Assert.StartsWith("Matching 4 of the same rune", Text("FirstTimePopupText"));
         Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
         int gold = Settings.userSettings.currentGold;
         var coin = Grid().First(c => c.Value == "Coin").Key;
-        Do("click " + Cell(coin));
+        // The coin does not time out while its popup is up.
+        Do("wait 6", "click " + Cell(coin));
         Assert.Null(Find("FirstTimePopupText"));
         Assert.False(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
         Assert.True(Settings.userSettings.currentGold > gold);
         Assert.Equal(1, LoadProfile("Ada").coinsFound);
+
+        // A later coin has no popup; the runes hidden by its match take no clicks, so it pays.
+        Assert.True(WaitFor(coinMade, 120f));
+        gold = Settings.userSettings.currentGold;
+        Do("click " + Cell(Grid().First(c => c.Value == "Coin").Key));
+        Assert.True(Settings.userSettings.currentGold > gold);
     }
 
     [Fact]
@@ -113,7 +134,10 @@ public class BattlefieldJobTests : BattlefieldTest
     [Fact]
     public void MatchesChargeSpellsAndACastSpellDestroysRunesAndIsCountedAndSaved()
     {
-        PlayLevel(Armed());
+        UserInfo ada = Armed();
+        ada.spellButtons[2] = "Sandblast";
+        ada.activeSpellMatches[2] = 30;
+        PlayLevel(ada);
         ToolbarScript toolbar = GameObject.FindWithTag("Toolbar").GetComponent<ToolbarScript>();
         Assert.Equal(new[] { 5, 0 }, toolbar.matchesMade.Take(2));
         Do("click SpellButton2");
@@ -132,6 +156,18 @@ public class BattlefieldJobTests : BattlefieldTest
         Swap(swap);
         Assert.Equal(1, toolbar.matchesMade[1]);
         Assert.Equal(1, LoadProfile("Ada").activeSpellMatches[1]);
+
+        // Sandblast before the first gem or coin (seeded so its draws hit one cell twice) throws
+        // nothing, and its popup closes with a click on its special, which pays.
+        UnityEngine.Random.seed = 3401;
+        Do("key Alpha3", "wait 0.5");
+        Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+        int before = Settings.userSettings.currentGold + Settings.userSettings.currentXP;
+        Do("click " + Cell(Grid().First(c => c.Value == "Coin" || c.Value == "Gem").Key));
+        Assert.Null(Find("FirstTimePopupText"));
+        Assert.False(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
+        Assert.True(Settings.userSettings.currentGold + Settings.userSettings.currentXP > before);
+        Assert.DoesNotContain("Exception", Output.ToString());
     }
 
     [Fact]
@@ -209,13 +245,14 @@ public class BattlefieldJobTests : BattlefieldTest
     [Fact]
     public void WhenTheTowerFallsTheDefeatIsCountedUberLosesALevelAndTheSpellbookLoads()
     {
-        PlayLevel(new UserInfo { characterName = "Ada", level = 89, difficulty = "Uber", currentXP = 5000, currentGold = 770, tutorialProgression = -1 });
+        PlayLevel(new UserInfo { characterName = "Ada", level = 89, wave = 2, difficulty = "Uber", currentXP = 5000, currentGold = 770, tutorialProgression = -1 });
         Assert.True(WaitFor(() => GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused && Settings.loser, 200f));
         UserInfo saved = LoadProfile("Ada");
         Assert.Equal(1, saved.gameOvers);
         Assert.Equal(88, saved.level);
         Assert.Equal(500, saved.currentXP);
         Assert.Equal(77, saved.currentGold);
+        Assert.Equal(1, saved.wave);
         Assert.True(WaitFor(() => Application.loadedLevelName == "Spellbook", 10f));
     }
 
