@@ -99,6 +99,8 @@ public class BossTests : BattlefieldTest
     /// <summary>A boss that has arrived at the tower stays there over a pause and Resume.</summary>
     void StaysOverAPause(GameObject boss)
     {
+        // The runes at rest, no match clearing, so that the paused grid is whole.
+        Assert.True(WaitFor(() => { if (!Settled()) return false; Do("wait 1"); return Settled() && Grid().Count == 90; }, 10f));
         Vector3 at = boss.transform.position;
         PausesWithTheWave();
         Do("wait 2");
