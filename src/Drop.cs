@@ -10,7 +10,6 @@ public abstract class Drop : MonoBehaviour
 {
 	public bool running = true;
 	private float age;
-	private bool collected;
 
 	// The tutorial flag, the sound purpose and the effect of the drop.
 	protected abstract bool Tutorial { get; }
@@ -29,9 +28,6 @@ public abstract class Drop : MonoBehaviour
 
 	void OnMouseUp()
 	{
-		if (collected)
-			return;
-		collected = true;
 		GameSettings gameSettings = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
 		Collect(gameSettings);
 		((SFXControl)GameObject.FindWithTag("SFXControl").GetComponent("SFXControl")).PlaySound(CollectionSound);

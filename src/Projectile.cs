@@ -12,8 +12,6 @@ public class Projectile : MonoBehaviour
 	public string element;
 	public int speed;
 	public int damage;
-	// Copies made by an Amplifier carry this, so they are not amplified again.
-	public bool amplified;
 	private bool projectilePaused;
 	private bool exploded;
 
@@ -23,7 +21,6 @@ public class Projectile : MonoBehaviour
 		damage = Damage;
 		exploded = false;
 		projectilePaused = false;
-		amplified = false;
 	}
 
 	void Update()
@@ -46,11 +43,7 @@ public class Projectile : MonoBehaviour
 		Amplifier amp = other.GetComponent<Amplifier>();
 		if (amp != null)
 		{
-			if (!amplified)
-			{
-				amplified = true;
-				amp.Amplify(gameObject);
-			}
+			amp.Amplify(gameObject);
 			return;
 		}
 		if (other.GetComponent<Mob>() != null)
@@ -89,11 +82,7 @@ public class Projectile : MonoBehaviour
 
 	private void ReturnToPool()
 	{
-		GameObject grid = GameObject.FindWithTag("TowerGrid");
-		if (grid)
-			((TowerGrid)grid.GetComponent("TowerGrid")).AddToProjPool(gameObject, element);
-		else
-			Destroy(gameObject);
+		((TowerGrid)GameObject.FindWithTag("TowerGrid").GetComponent("TowerGrid")).AddToProjPool(gameObject, element);
 	}
 
 	public void Pause(bool isPaused)
