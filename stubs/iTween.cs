@@ -75,13 +75,12 @@ public class iTween : MonoBehaviour
         return tween;
     }
 
-    /// <summary>The vector under key, with x, y and z keys overriding single axes of it.</summary>
+    /// <summary>The vector under key, with x and y keys overriding single axes of it.</summary>
     static Vector3 Axes(Hashtable args, string key, Vector3 start)
     {
         Vector3 v = args.ContainsKey(key) ? (Vector3)args[key] : start;
         if (args.ContainsKey("x")) v.x = Convert.ToSingle(args["x"]);
         if (args.ContainsKey("y")) v.y = Convert.ToSingle(args["y"]);
-        if (args.ContainsKey("z")) v.z = Convert.ToSingle(args["z"]);
         return v;
     }
 
@@ -90,7 +89,6 @@ public class iTween : MonoBehaviour
         switch (ease)
         {
             case EaseType.linear: return t;
-            case EaseType.easeInBack: return t * t * (2.70158f * t - 1.70158f);
             default: return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
         }
     }

@@ -20,7 +20,7 @@ public abstract class BattlefieldTest : StartTest
     {
         SaveProfile(ada);
         LaunchToMainMenu();
-        UnityEngine.Random.seed = 5;
+        Seed(5);
         Do("click PlayButton", "wait 5");
     }
 

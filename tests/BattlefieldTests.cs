@@ -159,7 +159,7 @@ public class BattlefieldJobTests : BattlefieldTest
 
         // Sandblast before the first gem or coin (seeded so its draws hit one cell twice) throws
         // nothing, and its popup closes with a click on its special, which pays.
-        UnityEngine.Random.seed = 3401;
+        Seed(3401);
         Do("key Alpha3", "wait 0.5");
         Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
         int before = Settings.userSettings.currentGold + Settings.userSettings.currentXP;

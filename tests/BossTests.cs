@@ -206,7 +206,7 @@ public class BossTests : BattlefieldTest
             mobs = mobs.Where(m => m && m.collider != null).ToArray();
             boss = Bosses().Where(b => b.collider != null).OrderByDescending(b => b.transform.position.x).FirstOrDefault();
             GameObject target = aim == Aim.All ? boss : mobs.Where(m => m.transform.position.x > -4f && (boss == null || Gap(m, boss) > 3f))
-                .OrderByDescending(m => mobs.Count(n => Vector3.Distance(Flat(n), Flat(m)) < 2f)).FirstOrDefault();
+                .OrderByDescending(m => mobs.Count(n => (Flat(n) - Flat(m)).magnitude < 2f)).FirstOrDefault();
             if (grenados && target != null && Settings.userSettings.stockpiledGear[9] > 0) Do("click GearButton2", "click " + At(target));
             Do("wait 0.24");
         }
@@ -252,7 +252,7 @@ public class BossTests : BattlefieldTest
         }, Aim.All, grenados, true);
         Assert.True(Boss == null, Seen());
         Assert.True(kills == Settings.userSettings.bossKills, Seen());
-        GameObject drop = Drops().Where(d => !lying.Contains(d)).OrderBy(d => Vector3.Distance(d.transform.position, at)).FirstOrDefault();
+        GameObject drop = Drops().Where(d => !lying.Contains(d)).OrderBy(d => (d.transform.position - at).magnitude).FirstOrDefault();
         Assert.True(drop != null, Seen());
         bool scroll = drop.GetComponent<Scroll>() != null;
         int gold = int.Parse(Text("GoldLabel"));

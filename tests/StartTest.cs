@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>Runs the game through the start's own scene builder and command class.</summary>
@@ -24,6 +25,12 @@ public abstract class StartTest : EngineTest
     protected void Do(params string[] lines)
     {
         foreach (string line in lines) Game.Run(line);
+    }
+
+    /// <summary>Seeds the engine's random generator, so that a run repeats.</summary>
+    protected static void Seed(int seed)
+    {
+        typeof(UnityEngine.Random).GetField("rng", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(seed));
     }
 
     protected static GameObject Find(string name) { return Commands.Find(name); }

@@ -11,7 +11,7 @@ public class TutorialTests : BattlefieldTest
     void NewPlayer(string difficultyButton = null)
     {
         LaunchToMainMenu();
-        UnityEngine.Random.seed = 5;
+        Seed(5);
         Do("click PlayButton", "wait 3");
         if (difficultyButton != null) Do("click " + difficultyButton);
         Do("type NameInput Ada", "wait 1");

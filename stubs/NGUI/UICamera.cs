@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public enum ClickNotification { None, Always, BasedOnDelta }
+    public enum ClickNotification { Always, BasedOnDelta }
 
     public class MouseOrTouch
     {
@@ -18,18 +18,15 @@ public class UICamera : MonoBehaviour
     public static RaycastHit lastHit;
     public static MouseOrTouch currentTouch;
     public static GameObject hoveredObject;
-    static Camera eventCamera;
 
     /// <summary>The camera that sees the UI: the one carrying a UICamera, else the main camera.</summary>
     public static Camera currentCamera
     {
         get
         {
-            if (eventCamera) return eventCamera;
             foreach (Camera c in Camera.allCameras) if (c.GetComponent<UICamera>() != null) return c;
             return Camera.main;
         }
-        set { eventCamera = value; }
     }
 
     public static void Notify(GameObject go, string funcName, object obj)

@@ -50,16 +50,13 @@ public class UIImageButton : MonoBehaviour { }
 /// <summary>Sends functionName to target (itself when unset) when its trigger happens.</summary>
 public class UIButtonMessage : MonoBehaviour
 {
-    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+    public enum Trigger { OnClick }
 
     public GameObject target;
     public string functionName;
     public Trigger trigger = Trigger.OnClick;
 
     void OnClick() { if (trigger == Trigger.OnClick) Send(); }
-    void OnDoubleClick() { if (trigger == Trigger.OnDoubleClick) Send(); }
-    void OnHover(bool isOver) { if (trigger == (isOver ? Trigger.OnMouseOver : Trigger.OnMouseOut)) Send(); }
-    void OnPress(bool isPressed) { if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
 
     void Send()
     {

@@ -12,11 +12,10 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public float nearClipPlane = 0.3f;
         public float depth;
-        public float near { get { return nearClipPlane; } set { nearClipPlane = value; } }
+        public float near { get { return nearClipPlane; } }
 
         /// <summary>The enabled camera on the active object tagged MainCamera.</summary>
         public static Camera main
@@ -85,9 +84,8 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public int[] triangles = new int[0];
         public Vector2[] uv = new Vector2[0];
-        public Vector3[] normals = new Vector3[0];
         public Bounds bounds;
-        public void RecalculateNormals() { normals = vertices.Select(v => Vector3.back).ToArray(); }
+        public void RecalculateNormals() { }
         public void RecalculateBounds()
         {
             if (vertices.Length == 0) { bounds = new Bounds(); return; }
@@ -116,7 +114,7 @@ namespace UnityEngine
         public void SetTexture(string propertyName, Texture texture) { if (propertyName == "_MainTex") mainTexture = texture; }
     }
 
-    public class Texture : Object { public int width = 1, height = 1; }
+    public class Texture : Object { }
     public class Texture2D : Texture { }
     public class TextAsset : Object { public string text = ""; }
     public class GUISkin : Object { }
@@ -130,7 +128,6 @@ namespace UnityEngine
         public bool loop;
         float startTime;
         internal override void OnAdded() { startTime = Time.time; }
-        public void Play() { startTime = Time.time; }
         public bool IsAlive() { return loop || Time.time - startTime < duration; }
     }
 
@@ -143,14 +140,11 @@ namespace UnityEngine
         [SerializeField] float level = 1f;
         /// <summary>0 to 1, as in Unity.</summary>
         public float volume { get { return level; } set { level = Mathf.Clamp01(value); } }
-        public float pitch = 1f;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop, mute;
         bool playing;
         float startedAt;
 
         public void Play() { playing = true; startedAt = Time.time; }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
         public float time
         {
             get { return playing ? (clip != null && !loop ? Math.Min(Time.time - startedAt, clip.length) : Time.time - startedAt) : 0f; }
@@ -173,7 +167,6 @@ namespace UnityEngine
         public bool enabled;
         internal float startedAt;
         public float length { get { return clip.length; } }
-        public float time { get { return enabled ? (Time.time - startedAt) * speed : 0f; } set { startedAt = Time.time - value / (speed == 0f ? 1f : speed); } }
         internal bool Playing(WrapMode animationMode)
         {
             if (!enabled || Time.time < startedAt) return false;
@@ -184,12 +177,11 @@ namespace UnityEngine
     }
 
     /// <summary>Plays clips by name: IsPlaying stays true for the clip's length unless it loops.
-    /// A clip the scene did not give is a blank one of 1 s.</summary>
+    /// A clip the object does not hold has no state and does not play, as in Unity.</summary>
     public class Animation : Behaviour, IEnumerable
     {
         public AnimationClip clip;
         public WrapMode wrapMode;
-        public bool playAutomatically = true;
         [SerializeField] List<AnimationClip> clips = new List<AnimationClip>();
         readonly List<AnimationState> states = new List<AnimationState>();
 
@@ -207,7 +199,8 @@ namespace UnityEngine
             AnimationState s = states.FirstOrDefault(x => x.name == stateName);
             if (s != null) return s;
             AnimationClip c = clips.FirstOrDefault(x => x.name == stateName)
-                ?? (clip != null && clip.name == stateName ? clip : new AnimationClip { name = stateName });
+                ?? (clip != null && clip.name == stateName ? clip : null);
+            if (c == null) return null;
             s = new AnimationState { name = stateName, clip = c, wrapMode = c.wrapMode };
             states.Add(s);
             return s;
@@ -215,11 +208,11 @@ namespace UnityEngine
 
         public AnimationState this[string stateName] { get { return State(stateName); } }
 
-        public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(string animationName)
         {
-            foreach (AnimationState s in states) s.enabled = false;
             AnimationState st = State(animationName);
+            if (st == null) return false;
+            foreach (AnimationState s in states) s.enabled = false;
             st.enabled = true;
             st.startedAt = Time.time;
             return true;
@@ -228,17 +221,17 @@ namespace UnityEngine
         /// <summary>Starts the clip once everything playing now has ended.</summary>
         public AnimationState PlayQueued(string animationName)
         {
+            AnimationState st = State(animationName);
+            if (st == null) return null;
             float end = Time.time;
             foreach (AnimationState s in states.Where(s => s.Playing(wrapMode)))
                 end = Math.Max(end, s.startedAt + s.length / Math.Max(0.0001f, Math.Abs(s.speed)));
-            AnimationState st = State(animationName);
             foreach (AnimationState s in states.Where(s => s != st && s.Playing(wrapMode)))
                 s.wrapMode = s.wrapMode == WrapMode.Loop ? WrapMode.Once : s.wrapMode;
             st.enabled = true;
             st.startedAt = end;
             return st;
         }
-        public void Stop() { foreach (AnimationState s in states) s.enabled = false; }
         public bool IsPlaying(string animationName)
         {
             AnimationState s = states.FirstOrDefault(x => x.name == animationName);

@@ -20,7 +20,6 @@ namespace UnityEngine
         public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; } = "";
         public static bool isWebPlayer { get { return false; } }
-        public static bool isEditor { get { return false; } }
 
         /// <summary>The save folder the host set; by default save/ under the working directory. Created on demand.</summary>
         public static string persistentDataPath
@@ -61,51 +60,35 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount { get { return 0; } }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool anyKeyDown { get { return down.Count > 0; } }
         /// <summary>Forgets this frame's presses, as Unity does.</summary>
-        public static void ResetInputAxes() { down.Clear(); up.Clear(); held.Clear(); }
+        public static void ResetInputAxes() { down.Clear(); up.Clear(); }
     }
 
-    public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8, Used = 12 }
+    public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5 }
 
     public class Event
     {
         public static Event current { get; internal set; }
         public EventType type;
         public KeyCode keyCode;
-        public char character;
-        public int button;
-        public Vector2 mousePosition;
         public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
         public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag; } }
-        public void Use() { type = EventType.Used; }
     }
 
     public static class PlayerPrefs
     {
         internal static readonly Dictionary<string, object> store = new Dictionary<string, object>();
         public static bool HasKey(string key) { return store.ContainsKey(key); }
-        public static void DeleteKey(string key) { store.Remove(key); }
         public static void DeleteAll() { store.Clear(); }
-        public static void Save() { }
         public static void SetString(string key, string value) { store[key] = value; }
-        public static void SetInt(string key, int value) { store[key] = value; }
-        public static void SetFloat(string key, float value) { store[key] = value; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { object v; return store.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { object v; return store.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { object v; return store.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
+        public static string GetString(string key) { object v; return store.TryGetValue(key, out v) && v is string ? (string)v : ""; }
     }
 
     public static class Resources
@@ -115,7 +98,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
 
         /// <summary>The prefab the host registered for the path, else a blank placeholder of the kind
-        /// registered for the path (or its folder), else a blank GameObject named after the path.</summary>
+        /// registered for the path (or its folder), else null, as for a missing resource.</summary>
         public static Object Load(string path)
         {
             if (path == null) return null;
@@ -125,8 +108,9 @@ namespace UnityEngine
             Type kind = null;
             for (string p = path; kind == null && p.Length > 0; p = p.Contains("/") ? p.Substring(0, p.LastIndexOf('/')) : "")
                 kinds.TryGetValue(p, out kind);
+            if (kind == null) return null;
             string shortName = path.Substring(path.LastIndexOf('/') + 1);
-            if (kind == null || kind == typeof(GameObject))
+            if (kind == typeof(GameObject))
             {
                 GameObject blank = new GameObject(shortName);
                 StandIn.MakeTemplate(blank);
@@ -140,13 +124,11 @@ namespace UnityEngine
             placeholders[path] = found;
             return found;
         }
-        public static Object Load(string path, Type type) { return Load(path); }
     }
 
     public static class Debug
     {
         public static void Log(object message) { StandIn.Output.WriteLine(message); }
-        public static void LogWarning(object message) { StandIn.Output.WriteLine(message); }
         public static void LogError(object message) { StandIn.Output.WriteLine(message); }
     }
 

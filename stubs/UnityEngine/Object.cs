@@ -14,7 +14,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 
     public class Object
     {
@@ -95,8 +94,6 @@ namespace UnityEngine
             get { return activeSelf; }
             set { StandIn.SetActive(this, value); }
         }
-        public bool activeInHierarchy { get { return activeSelf; } }
-        public void SetActive(bool value) { active = value; }
         public void SetActiveRecursively(bool state)
         {
             foreach (Transform t in transform.SelfAndDescendants()) StandIn.SetActive(t.gameObject, state);
@@ -118,13 +115,11 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string className) { return AddComponent(StandIn.TypeByName(className)); }
 
-        public Component GetComponent(Type type) { return components.FirstOrDefault(c => c && type.IsInstanceOfType(c)); }
         public T GetComponent<T>() { return (T)(object)components.FirstOrDefault(c => c && c is T); }
         public Component GetComponent(string className)
         {
             return components.FirstOrDefault(c => c && StandIn.IsNamed(c.GetType(), className));
         }
-        public Component[] GetComponents(Type type) { return components.Where(c => c && type.IsInstanceOfType(c)).ToArray(); }
 
         public Animation animation { get { return GetComponent<Animation>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -135,7 +130,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!StandIn.Send(this, methodName, value, true) && options == SendMessageOptions.RequireReceiver)
@@ -170,13 +164,11 @@ namespace UnityEngine
         internal GameObject owner;
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
-        public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public override string name { get { return owner != null ? owner.name : base.name; } }
+        public string tag { get { return owner.tag; } }
 
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(string className) { return owner.GetComponent(className); }
-        public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
 
         public Animation animation { get { return owner.animation; } }
         public AudioSource audio { get { return owner.audio; } }
@@ -184,10 +176,6 @@ namespace UnityEngine
         public Renderer renderer { get { return owner.renderer; } }
         public Camera camera { get { return owner.camera; } }
         public ParticleSystem particleSystem { get { return owner.particleSystem; } }
-
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
 
         /// <summary>Called once the component is on its object (built-ins keep their start time here).</summary>
         internal virtual void OnAdded() { }
@@ -230,15 +218,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started, deserialized, dying;
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StandIn.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)StandIn.FindMethod(GetType(), methodName, 0).Invoke(this, null));
-        }
-        public void StopCoroutine(string methodName) { StandIn.StopCoroutines(this, methodName); }
-        public void StopAllCoroutines() { StandIn.StopCoroutines(this, null); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -252,7 +233,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
         public Vector3 position
@@ -265,15 +245,10 @@ namespace UnityEngine
             get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
             set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
         public Vector3 lossyScale
         {
             get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
         }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         /// <summary>Setting the parent keeps the world position, rotation and scale, as in Unity.</summary>
         public Transform parent
@@ -297,7 +272,6 @@ namespace UnityEngine
 
         public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
         /// <summary>A direct child by name (inactive ones too); "a/b" walks down.</summary>
@@ -325,13 +299,11 @@ namespace UnityEngine
 
         public void Translate(Vector3 v) { Translate(v, Space.Self); }
         public void Translate(Vector3 v, Space relativeTo) { position += relativeTo == Space.World ? v : TransformDirection(v); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d);
         }
-        public void LookAt(Transform target) { LookAt(target.position); }
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 

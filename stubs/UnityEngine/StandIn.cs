@@ -188,17 +188,13 @@ namespace UnityEngine
                     if (!mb.awoken) { if (buildDepth == 0) Awake(mb); else if (!pendingAwake.Contains(mb)) pendingAwake.Add(mb); }
                     else if (mb.enabled) Call(mb, "OnEnable");
                 }
-                else if (mb.awoken)
-                {
-                    if (mb.enabled) Call(mb, "OnDisable");
-                    StopCoroutines(mb, null);
-                }
+                else if (mb.awoken) StopCoroutines(mb, null);
             }
         }
 
         internal static void EnabledChanged(MonoBehaviour mb)
         {
-            if (mb.awoken && Live(mb.gameObject) && mb.gameObject.activeSelf) Call(mb, mb.enabled ? "OnEnable" : "OnDisable");
+            if (mb.awoken && Live(mb.gameObject) && mb.gameObject.activeSelf && mb.enabled) Call(mb, "OnEnable");
         }
 
         // ---- Instantiate --------------------------------------------------------------------------
@@ -376,11 +372,6 @@ namespace UnityEngine
         }
 
         // ---- messages -------------------------------------------------------------------------------
-
-        internal static MethodInfo FindMethod(Type type, string name, int parameterCount)
-        {
-            return Methods(type, name).FirstOrDefault(m => m.GetParameters().Length == parameterCount);
-        }
 
         static MethodInfo[] Methods(Type type, string name)
         {
@@ -608,26 +599,24 @@ namespace UnityEngine
         public static void KeyDown(KeyCode key)
         {
             Input.down.Add(key);
-            Input.held.Add(key);
             Gui(new Event { type = EventType.KeyDown, keyCode = key });
         }
 
         /// <summary>The key comes up this frame (GetKeyUp).</summary>
         public static void KeyUp(KeyCode key)
         {
-            Input.held.Remove(key);
             Input.up.Add(key);
         }
 
-        public static Vector3 MousePosition { get { return Input.mousePosition; } set { Input.mousePosition = value; } }
+        public static Vector3 MousePosition { set { Input.mousePosition = value; } }
 
         /// <summary>A mouse button goes down (or up) this frame at the mouse position.</summary>
         public static void MouseButton(int button, bool down)
         {
             KeyCode k = KeyCode.Mouse0 + button;
-            if (down) { Input.down.Add(k); Input.held.Add(k); }
-            else { Input.held.Remove(k); Input.up.Add(k); }
-            Gui(new Event { type = down ? EventType.MouseDown : EventType.MouseUp, button = button, mousePosition = Input.mousePosition });
+            if (down) Input.down.Add(k);
+            else Input.up.Add(k);
+            Gui(new Event { type = down ? EventType.MouseDown : EventType.MouseUp });
         }
 
         /// <summary>OnGUI of every running script, with the event as Event.current, as it is delivered.</summary>
