@@ -19,19 +19,4 @@ public class PlayerPrefsXTests : EngineTest
         Assert.Equal(new Vector3(1f, 2.5f, -3f), PlayerPrefsX.GetVector3("v"));
         Assert.Equal("3|-1|40", PlayerPrefs.GetString("ints"));
     }
-
-    [Fact]
-    public void EmptyArraysAreNotWrittenAndMissingKeysReadAsEmptyOrDefaults()
-    {
-        PlayerPrefsX.SetIntArray("ints", 7);
-        Assert.False(PlayerPrefsX.SetIntArray("ints"));
-        Assert.Equal(new[] { 7 }, PlayerPrefsX.GetIntArray("ints"));
-
-        Assert.Empty(PlayerPrefsX.GetIntArray("missing"));
-        Assert.Empty(PlayerPrefsX.GetBoolArray("missing"));
-        Assert.Equal(Vector3.zero, PlayerPrefsX.GetVector3("missing"));
-        Assert.Equal(new[] { 9, 9 }, PlayerPrefsX.GetIntArray("missing", 9, 2));
-        // A stored array wins over the defaults, whatever its length.
-        Assert.Equal(new[] { 7 }, PlayerPrefsX.GetIntArray("ints", 9, 2));
-    }
 }

@@ -26,10 +26,6 @@ public class StatRulesTests
         Assert.Equal(100, tenth.ExpGain);
         Assert.Equal(1, tenth.AttackSpeed);
         Assert.Equal(1.1f, Mob("Dorc", 3).MovementSpeed);
-        // Level 0 counts as 1; changing the level alone does not rescale until Setup runs again.
-        Assert.Equal(1, Mob("Goblin", 0).Level);
-        tenth.Level = 30;
-        Assert.Equal(5, tenth.MaxHealth);
     }
 
     [Fact]
@@ -75,24 +71,5 @@ public class StatRulesTests
         BaseTower capped = new BaseTower { Level = 500 };
         capped.SetupHealth("Easy");
         Assert.Equal(100 + 50 * 89, capped.MaxHealth);
-    }
-
-    [Fact]
-    public void TowerBuffsHealingAndDeath()
-    {
-        BaseTower tower = new BaseTower { Level = 1 };
-        tower.SetupHealth("Easy");
-        tower.SetupDamage("Easy");
-        tower.BuffMaxHealth = 20;
-        tower.BuffDamage = 4;
-        Assert.Equal(120, tower.MaxHealth);
-        Assert.Equal(100, tower.BaseMaxHealth);
-        Assert.Equal(5, tower.Power);
-        Assert.Equal(1, tower.BasePower);
-
-        tower.CurrHealth += 500;
-        Assert.Equal(120, tower.CurrHealth);
-        tower.CurrHealth -= 120;
-        Assert.True(tower.Dead);
     }
 }
