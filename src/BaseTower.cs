@@ -14,7 +14,7 @@ public class BaseTower
 
 	public int Level
 	{
-		get { return _level; }
+		get{ return this._level; }
 		set
 		{
 			_level = value;
@@ -50,15 +50,59 @@ public class BaseTower
 		_damage.CalculateModifiedValue();
 	}
 
-	public int MaxHealth { get { return _health.MaxHealth; } }
+	public int MaxHealth
+	{
+		get{ return this._health.MaxHealth; }
+	}
+
 	// The level-scaled maximum without buffs.
-	public int BaseMaxHealth { get { return _health.CurrValue; } }
-	public int CurrHealth { get { return _health.CurrHealth; } set { _health.CurrHealth = value; } }
-	public bool Invincible { get { return _health.Invincible; } set { _health.Invincible = value; } }
-	public bool Dead { get { return _health.Dead; } }
-	public int Power { get { return _damage.Power; } }
-	public int BasePower { get { return _damage.BasePower; } }
+	public int BaseMaxHealth
+	{
+		get{ return this._health.CurrValue; }
+	}
+
+	public int CurrHealth
+	{
+		get{ return this._health.CurrHealth; }
+		set{ this._health.CurrHealth = value; }
+	}
+
+	public bool Invincible
+	{
+		get{ return this._health.Invincible; }
+		set{ this._health.Invincible = value; }
+	}
+
+	public bool Dead
+	{
+		get{ return this._health.Dead; }
+	}
+
+	public int Power
+	{
+		get{ return this._damage.Power; }
+	}
+
+	public int BasePower
+	{
+		get{ return this._damage.BasePower; }
+	}
+
 	// A raised maximum raises the current health by as much; a lowered one caps it.
-	public int BuffMaxHealth { get { return _health.BuffValue; } set { int raise = System.Math.Max(0, value - _health.BuffValue); _health.BuffValue = value; _health.CurrHealth += raise; } }
-	public int BuffDamage { get { return _damage.BuffValue; } set { _damage.BuffValue = value; } }
+	public int BuffMaxHealth
+	{
+		get{ return this._health.BuffValue; }
+		set
+		{
+			int raise = System.Math.Max(0, value - this._health.BuffValue);
+			this._health.BuffValue = value;
+			this._health.CurrHealth += raise;
+		}
+	}
+
+	public int BuffDamage
+	{
+		get{ return this._damage.BuffValue; }
+		set{ this._damage.BuffValue = value; }
+	}
 }

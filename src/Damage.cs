@@ -4,15 +4,21 @@
 /// </summary>
 public class Damage : LevelModifier
 {
-	public int Spread { get; set; }
+	private int _spread;
+
+	public int Spread
+	{
+		get{ return this._spread; }
+		set{ this._spread = value; }
+	}
 
 	public int BasePower
 	{
-		get { return CurrValue; }
+		get{ return this.CurrValue; }
 	}
 
 	public int Power
 	{
-		get { return BasePower + BuffValue; }
+		get{ return this.BasePower + this.BuffValue; }
 	}
 }

@@ -5,30 +5,35 @@
 public class Health : LevelModifier
 {
 	private int _currHealth;
+	private bool _invincible;
 
 	public int BaseHealth
 	{
-		get { return BaseValue; }
-		set { BaseValue = value; }
+		get{ return this.BaseValue; }
+		set{ this.BaseValue = value; }
 	}
 
 	public int MaxHealth
 	{
-		get { return CurrValue + BuffValue; }
+		get{ return this.CurrValue + this.BuffValue; }
 	}
 
 	// Healing past the maximum stops at the maximum.
 	public int CurrHealth
 	{
-		get { return _currHealth; }
-		set { _currHealth = value > MaxHealth ? MaxHealth : value; }
+		get{ return this._currHealth; }
+		set{ this._currHealth = value > MaxHealth ? MaxHealth : value; }
 	}
 
 	// Checked by the callers before they subtract damage.
-	public bool Invincible { get; set; }
+	public bool Invincible
+	{
+		get{ return this._invincible; }
+		set{ this._invincible = value; }
+	}
 
 	public bool Dead
 	{
-		get { return _currHealth <= 0; }
+		get{ return this._currHealth <= 0; }
 	}
 }

@@ -6,17 +6,40 @@
 public class LevelModifier
 {
 	private int _modifiedValue;
+	private int _level;
+	private float _modifier;
+	private int _baseValue;
+	private int _buffValue;
 
-	public int Level { get; set; }
-	public float Modifier { get; set; }
-	public int BaseValue { get; set; }
+	public int Level
+	{
+		get{ return this._level; }
+		set{ this._level = value; }
+	}
+
+	public float Modifier
+	{
+		get{ return this._modifier; }
+		set{ this._modifier = value; }
+	}
+
+	public int BaseValue
+	{
+		get{ return this._baseValue; }
+		set{ this._baseValue = value; }
+	}
+
 	// Additive delta from buffs, on top of the modified value.
-	public int BuffValue { get; set; }
+	public int BuffValue
+	{
+		get{ return this._buffValue; }
+		set{ this._buffValue = value; }
+	}
 
 	// The level-scaled value, without buffs.
 	public int CurrValue
 	{
-		get { return _modifiedValue; }
+		get{ return this._modifiedValue; }
 	}
 
 	/// <summary>
@@ -25,7 +48,7 @@ public class LevelModifier
 	/// </summary>
 	public void CalculateModifiedValue()
 	{
-		int levelsAboveFirst = Level > 1 ? Level - 1 : 0;
-		_modifiedValue = BaseValue + (int)(BaseValue * Modifier * levelsAboveFirst);
+		int levelsAboveFirst = _level > 1 ? _level - 1 : 0;
+		_modifiedValue = _baseValue + (int)(_baseValue * _modifier * levelsAboveFirst);
 	}
 }

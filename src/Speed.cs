@@ -7,29 +7,53 @@ using MasterConstList;
 /// </summary>
 public class Speed
 {
-	public int BaseSpeed { get; set; }
-	public float BaseFloatSpeed { get; set; }
-	public int BuffSpeed { get; set; }
-	public float BuffFloatSpeed { get; set; }
+	private int _baseSpeed;
+	private float _baseFloatSpeed;
+	private int _buffSpeed;
+	private float _buffFloatSpeed;
+
+	public int BaseSpeed
+	{
+		get{ return this._baseSpeed; }
+		set{ this._baseSpeed = value; }
+	}
+
+	public float BaseFloatSpeed
+	{
+		get{ return this._baseFloatSpeed; }
+		set{ this._baseFloatSpeed = value; }
+	}
+
+	public int BuffSpeed
+	{
+		get{ return this._buffSpeed; }
+		set{ this._buffSpeed = value; }
+	}
+
+	public float BuffFloatSpeed
+	{
+		get{ return this._buffFloatSpeed; }
+		set{ this._buffFloatSpeed = value; }
+	}
 
 	// The unbuffed values, which buff deltas are computed from.
 	public int CurrSpeed
 	{
-		get { return BaseSpeed; }
+		get{ return this._baseSpeed; }
 	}
 
 	public float CurrFloatSpeed
 	{
-		get { return BaseFloatSpeed; }
+		get{ return this._baseFloatSpeed; }
 	}
 
 	public int AdjustedBaseValue
 	{
-		get { return Mathf.Clamp(BaseSpeed + BuffSpeed, SizeConstants.Min_Speed, SizeConstants.Max_Speed); }
+		get{ return Mathf.Clamp(this._baseSpeed + this._buffSpeed, SizeConstants.Min_Speed, SizeConstants.Max_Speed); }
 	}
 
 	public float AdjustedBaseFloat
 	{
-		get { return Mathf.Clamp(BaseFloatSpeed + BuffFloatSpeed, SizeConstants.Min_Speed, SizeConstants.Max_Speed); }
+		get{ return Mathf.Clamp(this._baseFloatSpeed + this._buffFloatSpeed, SizeConstants.Min_Speed, SizeConstants.Max_Speed); }
 	}
 }
