@@ -188,7 +188,7 @@ namespace UnityEngine
                     if (!mb.awoken) { if (buildDepth == 0) Awake(mb); else if (!pendingAwake.Contains(mb)) pendingAwake.Add(mb); }
                     else if (mb.enabled) Call(mb, "OnEnable");
                 }
-                else if (mb.awoken) StopCoroutines(mb, null);
+                else if (mb.awoken) StopCoroutines(mb);
             }
         }
 
@@ -368,7 +368,7 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null && mb.awoken) Call(mb, "OnDestroy");
             c.destroyed = true;
-            if (mb != null) { behaviours.Remove(mb); StopCoroutines(mb, null); }
+            if (mb != null) { behaviours.Remove(mb); StopCoroutines(mb); }
         }
 
         // ---- messages -------------------------------------------------------------------------------
@@ -439,11 +439,10 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner).ToArray())
             {
-                if (methodName != null && !co.stack.Last().GetType().Name.Contains("<" + methodName + ">")) continue;
                 co.done = true;
                 coroutines.Remove(co);
             }
