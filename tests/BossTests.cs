@@ -271,9 +271,8 @@ public class BossTests : BattlefieldTest
         if (!scroll) Assert.True(now.goldStacksPillaged > saved.goldStacksPillaged);
         if (boss != "Super D'orc") Assert.True(now.totalDamageEachMobHasDelt[index] > 0); // he only calls out
         Assert.Equal(now.goldStacksSeen, int.Parse(Text("SummaryStats2").Split('\n')[4]));
-        // Nothing the game's code threw, but the grid's own fault when a rune is dragged into a cell
-        // it has just emptied (TowerGrid.SwapTiles), which is not the bosses'.
-        Assert.Empty(Output.ToString().Split('\n').Where(l => l.Contains("Exception") && !l.Contains("TowerGrid.SwapTiles")));
+        // Nothing the game's code threw.
+        Assert.DoesNotContain("Exception", Output.ToString());
     }
 
     [Fact]
