@@ -26,6 +26,7 @@ public class SpecialRuneScript : MonoBehaviour
         if(rune.specialClicked)
         {
             Destroy(this);
+            yield break;
         }
 
         GameObject gridGO = GameObject.FindWithTag("TowerGrid");

@@ -897,8 +897,8 @@ public class TowerGrid : MonoBehaviour
 			}
 		}
 
-		// A cell with no rune (being refilled) takes no swap.
-		if (toDat.empty) { return; }
+		// A swap into or out of a cell with no rune (being refilled) is refused.
+		if (toDat.empty || fromDat.empty) { return; }
 		if (fromDat.rune.isRaised) { fromDat.GreenSelect(false); }
 		fromDat.Raise();
 		toDat.Lower();

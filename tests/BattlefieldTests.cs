@@ -47,11 +47,12 @@ public class BattlefieldTests : BattlefieldTest
         GameObject target = Mobs().First(m => m.transform.position.x > -9f);
         var swap = FindSwap((int)target.transform.position.y).Value;
         grid = Grid();
-        // Right after the match, a drag into a matched cell (being refilled) moves nothing.
+        // Right after the match, a drag into a matched cell (being refilled), or a rune picked up and
+        // clicked into it, moves nothing.
         var s = new Dictionary<(int, int), string>(grid) { [swap.Item1] = grid[swap.Item2], [swap.Item2] = grid[swap.Item1] };
         var into = s.Keys.SelectMany(c => new[] { (c, (c.Item1 + 1, c.Item2)), (c, (c.Item1 - 1, c.Item2)), (c, (c.Item1, c.Item2 + 1)), (c, (c.Item1, c.Item2 - 1)) })
             .First(p => s.ContainsKey(p.Item2) && InRun(s, p.Item2) && !InRun(s, p.Item1));
-        Do("drag " + Cell(swap.Item1) + " " + Cell(swap.Item2), "drag " + Cell(into.Item1) + " " + Cell(into.Item2), "click " + Cell(into.Item1), "wait 0.5");
+        Do("drag " + Cell(swap.Item1) + " " + Cell(swap.Item2), "drag " + Cell(into.Item1) + " " + Cell(into.Item2), "click " + Cell(into.Item1), "click " + Cell(into.Item1), "click " + Cell(into.Item2), "wait 0.5");
         Assert.DoesNotContain("Exception", Output.ToString());
         Assert.NotEqual(grid[swap.Item1], Grid()[swap.Item1]);
         Assert.Contains(GameObject.FindGameObjectsWithTag("Projectile"), p => Mathf.Abs(p.transform.position.y - (target.transform.position.y + 0.5f)) < 0.01f);
@@ -158,12 +159,19 @@ public class BattlefieldJobTests : BattlefieldTest
         Assert.Equal(1, LoadProfile("Ada").activeSpellMatches[1]);
 
         // Sandblast before the first gem or coin (seeded so its draws hit one cell twice) throws
-        // nothing, and its popup closes with a click on its special, which pays.
+        // nothing, and its popup closes with a click on its special, which pays. The unclicked specials
+        // time out; the rune that took the clicked one's cell stays.
         Seed(3401);
         Do("key Alpha3", "wait 0.5");
         Assert.True(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
         int before = Settings.userSettings.currentGold + Settings.userSettings.currentXP;
-        Do("click " + Cell(Grid().First(c => c.Value == "Coin" || c.Value == "Gem").Key));
+        var clicked = Grid().First(c => c.Value == "Coin" || c.Value == "Gem").Key;
+        Do("click " + Cell(clicked), "wait 1");
+        Rune refill = StandIn.Objects().Select(g => g.GetComponent<Rune>()).First(r => r != null && r.renderer.enabled
+            && System.Math.Round(r.transform.position.x) == clicked.Item1 && System.Math.Round(r.transform.position.y) == clicked.Item2);
+        Do("wait 5");
+        Assert.Equal(clicked, ((int)System.Math.Round(refill.transform.position.x), (int)System.Math.Round(refill.transform.position.y)));
+        Assert.DoesNotContain(Grid().Values, e => e == "Coin" || e == "Gem");
         Assert.Null(Find("FirstTimePopupText"));
         Assert.False(GameObject.FindWithTag("Waves").GetComponent<Waves>().wavePaused);
         Assert.True(Settings.userSettings.currentGold + Settings.userSettings.currentXP > before);
