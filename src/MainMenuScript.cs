@@ -41,6 +41,8 @@ public class MainMenuScript : MonoBehaviour {
         if (gameSettings.userSettings.version == string.Empty && gameSettings.userSettings.characterName != "Guest")
         {
             UserInfo.ClearSaveData("*");
+            Destroy(gameSettings.gameObject);
+            Application.LoadLevel("MainMenu");
         }
         else if (gameSettings.userSettings.characterName != "Guest")
         {
@@ -48,7 +50,7 @@ public class MainMenuScript : MonoBehaviour {
             string[] minVers = ClearBeforeVersion.Split(new char[] { '.' });
             // Only the minor and patch parts are compared, as one float, so "v1.20.02" becomes
             // 20.02; the major number is ignored.
-            if (float.Parse(minVers[1] + "." + minVers[2]) > float.Parse(eqVers[1] + "." + eqVers[2]))
+            if (float.Parse(minVers[1] + "." + minVers[2], System.Globalization.CultureInfo.InvariantCulture) > float.Parse(eqVers[1] + "." + eqVers[2], System.Globalization.CultureInfo.InvariantCulture))
             {
                 UserInfo.ClearSaveData("*");
                 // Settings are destroyed and the menu is reloaded so that a fresh settings object

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,33 @@ public class LaunchTests : StartTest
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.Equal("v1.20.02", Text("VersionLabel"));
         Assert.Equal("Play\nAda", Text("PlayLabel"));
+    }
+
+    [Fact]
+    public void TheSavedVersionIsReadUnderALocaleWithADecimalComma()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        try
+        {
+            SaveProfile(new UserInfo { characterName = "Ada", level = 5 });
+            LaunchToMainMenu();
+            Assert.Equal("Play\nAda", Text("PlayLabel"));
+            Assert.Equal(5, LoadProfile("Ada").level);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    [Fact]
+    public void ASaveWithNoVersionIsClearedAndTheMenuOpensForAGuest()
+    {
+        UserInfo ada = SaveProfile(new UserInfo { characterName = "Ada", level = 5 });
+        ada.version = string.Empty;
+        ada.Save(SaveFolder + "/Ada.xml");
+        LaunchToMainMenu();
+        Assert.Equal("Play", Text("PlayLabel"));
+        Assert.Equal(new[] { "Guest" }, Settings.allUsernames);
+        Assert.False(File.Exists(SaveFolder + "/Ada.xml"));
     }
 
     [Fact]
