@@ -206,6 +206,7 @@ public class GameSettings : MonoBehaviour
 
     void OnLevelWasLoaded(int level)
     {
+        this.level = level;
         StartCoroutine(FPSTimer());
         Screen.showCursor = true;
 
@@ -457,9 +458,10 @@ public class GameSettings : MonoBehaviour
                     File.Delete(Application.persistentDataPath + "/" + name + ".xml");
                 }
                 File.Delete(Application.persistentDataPath + "/users.xml");
-                // Every file is deleted and the list emptied before loading. LoadGameData then
-                // looks up the old characterName in the empty list.
-                allUsernames = new string[0];
+                // Every file is deleted, so the list starts again with a fresh guest, as on a
+                // first start; LoadGameData writes the guest's file and the list.
+                allUsernames = new string[1] { "Guest" };
+                userSettings.characterName = "Guest";
                 LoadGameData();
                 break;
         }
@@ -786,8 +788,8 @@ public class GameSettings : MonoBehaviour
 
     private void UpdateScreen()
     {
-        // level is the field set in Awake and ResetCurrent, not the scene index passed to
-        // OnLevelWasLoaded.
+        // level is the field set in Awake and OnLevelWasLoaded to the loaded scene's index, and
+        // in ResetCurrent.
         if (level == 2 || level == 3)
         {
             UpdateToolbar();

@@ -261,6 +261,9 @@ public class BattlefieldJobTests : BattlefieldTest
         Assert.Equal(500, saved.currentXP);
         Assert.Equal(77, saved.currentGold);
         Assert.Equal(1, saved.wave);
+        Do("wait 0.1");
+        Assert.Equal("88", Text("LevelLabel"));
+        Assert.Equal("1/10", Text("WaveLabel"));
         Assert.True(WaitFor(() => Application.loadedLevelName == "Spellbook", 10f));
     }
 
