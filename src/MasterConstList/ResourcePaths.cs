@@ -822,7 +822,7 @@ namespace MasterConstList
                 case "Speedy":
                     return "f_MobPrefabs/Boss/Prefab_Enemy_Speedy";
                 case "Thargor":
-                    return "f_MobPrefabs/Boss/Prefab_Enemy_Thargor";
+                    return "f_MobPrefabs/Boss/Prefab_Enemy_ThargorNEW";
                 case "The Obliterati":
                     return "f_MobPrefabs/Boss/Prefab_Enemy_TheObliterati";
                 case "Murgie":
@@ -1009,8 +1009,8 @@ namespace MasterConstList
                 case "Speedy":
                     return boss + "Speedy";
                 case "Thargor":
-                    // The Thargor prefab asset is named with a NEW suffix, so this path differs
-                    // from the one GetMobPrefabByName returns for the same name.
+                    // The Thargor prefab asset is named with a NEW suffix, as GetMobPrefabByName
+                    // also has it.
                     return boss + "ThargorNEW";
                 case "The Obliterati":
                     return boss + "TheObliterati";

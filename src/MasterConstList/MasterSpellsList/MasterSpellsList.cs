@@ -331,6 +331,8 @@ namespace MasterConstList.MasterSpellsList
                     return Spells.Earthquake;
                 case "Tsunami":
                     return Spells.Tsunami;
+                // Blast's own Name is "Gale"; both lead to it.
+                case "Gale":
                 case "Blast":
                     return Spells.Blast;
                 case "Burn":
