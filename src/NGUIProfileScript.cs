@@ -66,6 +66,12 @@ public class NGUIProfileScript : MonoBehaviour
             chars.items.Add(gameSettings.allUsernames[i]);
         }
         
+        // The difficulty popup holds the three difficulties however the screen opens, as
+        // MainWindowEnabled may show it later.
+        difficultyList.items.Add("Easy");
+        difficultyList.items.Add("Normal");
+        difficultyList.items.Add("Hard");
+        
         lblName.text = "Name: ";
         
         // A "Guest" player goes straight to the new-player panel with Cancel hidden, so a real
@@ -84,9 +90,6 @@ public class NGUIProfileScript : MonoBehaviour
         else
         {
             chars.selection = gameSettings.userSettings.characterName;
-            difficultyList.items.Add("Easy");
-            difficultyList.items.Add("Normal");
-            difficultyList.items.Add("Hard");
             
             InitStats();
         }
