@@ -18,7 +18,7 @@ public class SFXControl : MonoBehaviour
 
     void Start()
     {
-        // A purpose with no matching child adds no group, so it gets no slot of its own.
+        // A purpose with no matching child still adds an empty group, so group i stays purpose i.
         SFXParts = new List<List<SFXPart>>();
         int listSize = SFXList.Length;
         float volumeSetting = ((GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings")).userSettings.soundEffectVolume;
@@ -41,10 +41,7 @@ public class SFXControl : MonoBehaviour
                 }
             }
 
-            if(parts.Count > 0)
-            {
-                SFXParts.Add(parts);
-            }
+            SFXParts.Add(parts);
         }
     }
 
@@ -91,9 +88,8 @@ public class SFXControl : MonoBehaviour
                 {
                     if(part.Purpose == purpose && !part.IsPlaying)
                     {
-                        part.cutoffTime = cutoffTime;
                         part.Clip = soundClip;
-                        part.Play(false);
+                        part.Play(false, part.startTime, cutoffTime);
                     }
                 }
             }

@@ -181,7 +181,10 @@ public class BattlefieldJobTests : BattlefieldTest
     [Fact]
     public void GearIsUsedOnAMobOrPutOnTheFieldAndItsStockGoesDown()
     {
-        PlayLevel(Armed());
+        UserInfo ada = Armed();
+        ada.gearButtons[2] = "Grease";
+        ada.stockpiledGear[7] = 1;
+        PlayLevel(ada);
         Assert.True(WaitFor(() => Mobs().Any(m => m.transform.position.x > -10f)));
         GameObject mob = Mobs().First(m => m.transform.position.x > -10f);
         Do("click GearButton1", "click " + mob.name);
@@ -198,6 +201,9 @@ public class BattlefieldJobTests : BattlefieldTest
         UserInfo saved = LoadProfile("Ada");
         Assert.Equal(0, saved.stockpiledGear[4]);
         Assert.Equal("", saved.gearButtons[1]);
+        // Gear put down (in another lane) past the last gear sound's cutoff (0.2 s) is heard too.
+        Do("wait 0.5", "click GearButton3", "click Lane" + (row < 9 ? 13 : 6));
+        Assert.Equal("Grease", Find("SFXControl/Gear").GetComponent<AudioSource>().clip.name);
         Assert.True(WaitFor(() => coming.GetComponent<MobAttack>().atBarrier, 20f));
 
         // A longsword on a beast at level 89: it dies with the Gargauntupine's cry.
