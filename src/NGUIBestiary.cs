@@ -294,11 +294,11 @@ public class NGUIBestiary : MonoBehaviour
 		
 		// Next is shown only while a further pair of pages exists. With maxPages 4, page 1 shows
 		// Next and page 3 hides it.
-		if((PageNumber + 2) > maxPages && nextbutton.active == true)
+		if((PageNumber + 2) >= maxPages && nextbutton.active == true)
 		{
 			nextbutton.SetActiveRecursively(false);
 		}
-		else if(nextbutton.active == false && (PageNumber + 2) <= maxPages)
+		else if(nextbutton.active == false && (PageNumber + 2) < maxPages)
 		{
 			nextbutton.SetActiveRecursively(true);
 		}		
