@@ -78,10 +78,10 @@ public class StoryScroll : MonoBehaviour
             showButtons[0] = false;
         }
         // If the page being displayed is the first page
-        else if (currentScroll[0] == 0 && currentScroll[1] == 0)
+        if (currentScroll[0] == 0 && currentScroll[1] == 0)
         {
             // On the very first page the back button (index 1) is hidden. If the first page is
-            // also the last page, only the forward button is hidden.
+            // also the last page, both buttons are hidden.
             showButtons[1] = false;
         }
 
