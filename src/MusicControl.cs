@@ -66,7 +66,7 @@ public class MusicControl : MonoBehaviour {
 			Screen.showCursor = true;
 		}
 		fadeIn = false;
-		if(AS.volume < gameSettings.userSettings.musicVolume) {
+		if(AS.volume < (scene == "Bestiary" ? 0.5f : 1f) * gameSettings.userSettings.musicVolume) {
 			fadeOutOnDeck = true;
 			sceneOnDeck = toScene;
 		}
