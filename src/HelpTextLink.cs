@@ -38,6 +38,8 @@ public class HelpTextLink : MonoBehaviour {
 	{
         Label.color = NormalColor;
         isHovering = false;
+        if(!isPressed)
+            return;
         isPressed = false;
         HelpNavagationDisplay nav = (HelpNavagationDisplay)MainNavPanel.GetComponent("HelpNavagationDisplay");
         nav.TopicClicked(Label.text);
