@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Sends functionName once per enable on Escape release, unless any checkActive object is active.
+/// Sends functionName on each Escape release, unless any checkActive object is active.
 /// </summary>
 public class EscapeKey : MonoBehaviour {
     public GameObject target;
