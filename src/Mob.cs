@@ -24,6 +24,7 @@ public class Mob : MonoBehaviour {
     private Vector3 mousePos;
     private BaseMob _mob;
     private List<Buff> _buffs;
+    private static System.Random buffIds = new System.Random();
 
     public string mobName;
 
@@ -294,9 +295,9 @@ public class Mob : MonoBehaviour {
 
         if (amount < 1) { return; }
 
-        // Healing is not capped here and does not refresh the cached stats; any cap would come
-        // from BaseMob.
+        // Healing is not capped here; any cap would come from BaseMob.
         _mob.CurrHealth += amount;
+        UpdateStats();
     }
 
     /// <summary>
@@ -311,13 +312,11 @@ public class Mob : MonoBehaviour {
     /// <returns>ID reference of buff to remove</returns>
     public int OnBuff(string stat, string opp, float amount) {
         Buff buff = new Buff();
-        // A new System.Random on each call is seeded from the clock, so buffs created in the same
-        // tick may get equal ids. RemoveBuff then removes the first match.
-        System.Random r = new System.Random();
 
         buff.stat = stat;
         buff.opp = opp;
-        buff.id = r.Next();
+        // One generator for all buffs, so buffs created in the same tick get different ids.
+        buff.id = buffIds.Next();
 
         switch (stat) {
             case "MovementSpeed":
@@ -375,9 +374,8 @@ public class Mob : MonoBehaviour {
                 ba = amount * -1;
                 break;
             case "*":
-                // For "*", a multiplier of 0 gives exactly -Base, which is the delta UpdateBuffs
-                // checks for as amount 0. The stopBuff flag keys off the stored delta being 0, so
-                // it trips only if Base itself is 0.
+                // For "*", a multiplier of 0 gives exactly -Base, the delta UpdateBuffs checks for
+                // to hold the stat at 0.
                 ba = (Base * amount) - Base;                
                 break;
             case "/":
@@ -397,18 +395,15 @@ public class Mob : MonoBehaviour {
         //multipliers require the use of a 'stopping' variable
         bool[] stopBuff = new bool[4];
 
-        //if there aren't any buffs, then no need to update
-        if (_buffs.Count == 0) { return; }
-
         //combine the amounts of the buffs/debuffs
         for (int i = 0; i < _buffs.Count; i++) {
             switch (_buffs[i].stat) {
                 case "MovementSpeed":
 
                     if (_buffs[i].opp == "*") {
-                        if (_buffs[i].amount == 0) {
+                        if (_buffs[i].amount == -_mob.BaseMovementSpeed) {
                             stopBuff[0] = true;
-                            amounts[0] = 0;
+                            amounts[0] = _buffs[i].amount;
                             continue;
                         }
                     }
@@ -421,9 +416,9 @@ public class Mob : MonoBehaviour {
                 case "AttackSpeed":
 
                     if (_buffs[i].opp == "*") {
-                        if (_buffs[i].amount == 0) {
+                        if (_buffs[i].amount == -_mob.BaseAttackSpeed) {
                             stopBuff[1] = true;
-                            amounts[1] = 0;
+                            amounts[1] = _buffs[i].amount;
                             continue;
                         }
                     }
@@ -436,9 +431,9 @@ public class Mob : MonoBehaviour {
                 case "Damage":
 
                     if (_buffs[i].opp == "*") {
-                        if (_buffs[i].amount == 0) {
+                        if (_buffs[i].amount == -_mob.BasePower) {
                             stopBuff[2] = true;
-                            amounts[2] = 0;
+                            amounts[2] = _buffs[i].amount;
                             continue;
                         }
                     }
@@ -451,9 +446,9 @@ public class Mob : MonoBehaviour {
                 case "MaxHealth":
 
                     if (_buffs[i].opp == "*") {
-                        if (_buffs[i].amount == 0) {
+                        if (_buffs[i].amount == -_mob.BaseMaxHealth) {
                             stopBuff[3] = true;
-                            amounts[3] = 0;
+                            amounts[3] = _buffs[i].amount;
                             continue;
                         }
                     }

@@ -98,9 +98,9 @@ public class MobAttack : MonoBehaviour {
     /// <param name="sprd">Sprd.</param>
     private int CalculateDamage(int dmg, int sprd) {
         // Random.Range with int arguments excludes the upper bound. Example: dmg 10, sprd 2 gives
-        // i in 8..11, so the result is 16..19.
+        // 8..11; a hit does at least 1, even when the spread is larger than the damage.
         int i = Random.Range(dmg - sprd, dmg + sprd);
-        int result = (dmg - sprd + i);
+        int result = Mathf.Max(1, i);
         return result;
     }
 

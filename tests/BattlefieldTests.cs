@@ -27,6 +27,9 @@ public class BattlefieldTests : BattlefieldTest
         Assert.True(first.transform.position.x > x);
 
         Assert.True(WaitFor(() => Slider("TowerHealthBar") < 1f, 80f));
+        // A hit takes the mob's damage, give or take its spread.
+        Mob[] hitting = Mobs().Select(m => m.GetComponent<Mob>()).Where(m => m.GetComponent<MobAttack>().enabled).ToArray();
+        Assert.InRange(Settings.damageTaken_ELS, hitting.Length, hitting.Sum(m => m.Damage + m.DamageSpread));
         Assert.True(LoadProfile("Ada").gameOvers == 0);
         Assert.True(Settings.damageTaken_ELS > 0);
     }
@@ -181,7 +184,10 @@ public class BattlefieldJobTests : BattlefieldTest
     [Fact]
     public void GearIsUsedOnAMobOrPutOnTheFieldAndItsStockGoesDown()
     {
-        PlayLevel(Armed());
+        UserInfo ada = Armed();
+        ada.gearButtons[2] = "Fishing Net";
+        ada.stockpiledGear[5] = 1;
+        PlayLevel(ada);
         Assert.True(WaitFor(() => Mobs().Any(m => m.transform.position.x > -10f)));
         GameObject mob = Mobs().First(m => m.transform.position.x > -10f);
         Do("click GearButton1", "click " + mob.name);
@@ -199,6 +205,21 @@ public class BattlefieldJobTests : BattlefieldTest
         Assert.Equal(0, saved.stockpiledGear[4]);
         Assert.Equal("", saved.gearButtons[1]);
         Assert.True(WaitFor(() => coming.GetComponent<MobAttack>().atBarrier, 20f));
+
+        // A fishing net holds the first mob of another lane in place for three seconds; then it walks
+        // on, with the attack speed it will attack the tower with back to what it was.
+        bool Lead(GameObject m) => m.transform.position.y != coming.transform.position.y && m.transform.position.x > -9f && m.transform.position.x < -3f
+            && !Mobs().Any(o => o.transform.position.y == m.transform.position.y && o.transform.position.x > m.transform.position.x);
+        Assert.True(WaitFor(() => Mobs().Any(Lead)));
+        GameObject netted = Mobs().First(Lead);
+        int attackSpeed = netted.GetComponent<Mob>().AttackSpeed;
+        Do("click GearButton3", string.Format(System.Globalization.CultureInfo.InvariantCulture, "click {0},{1}", netted.transform.position.x, netted.transform.position.y + 0.5f));
+        float x = netted.transform.position.x;
+        Do("wait 2");
+        Assert.Equal(x, netted.transform.position.x);
+        Do("wait 2");
+        Assert.True(netted.transform.position.x > x);
+        Assert.Equal(attackSpeed, netted.GetComponent<Mob>().AttackSpeed);
 
         // A longsword on a beast at level 89: it dies with the Gargauntupine's cry.
         UserInfo late = new UserInfo { characterName = "Ada", level = 89, tutorialProgression = -1 };
