@@ -17,6 +17,7 @@ public class Tower : MonoBehaviour
     //Private variables
     private BaseTower _tower;
     private List<Buff> _buffs;
+    private static System.Random buffIds = new System.Random();
 
     private struct Buff
     {
@@ -65,7 +66,8 @@ public class Tower : MonoBehaviour
         // adds 3%, halved on Hard and truncated by the int cast. Example: MaxHealth 1000, slot
         // sums 2 and 1 gives (40 + 30) / 1 = 70, or 35 on Hard.
         newHealth = ((healthbuffs[0] * 0.02f * _tower.MaxHealth) + (healthbuffs[1] * 0.03f * _tower.MaxHealth))/diff;
-        _tower.BuffMaxHealth = (int)newHealth;
+        // Kept as a buff that is never removed, so later buffs add to it.
+        OnBuff("MaxHealth", "+", (int)newHealth);
 
         // Pushes the final health to the UI and the damage to the grid. The camera lookup above
         // must happen before this call.
@@ -190,11 +192,11 @@ public class Tower : MonoBehaviour
     public int OnBuff(string stat, string opp, int amount)
     {
         Buff b = new Buff();
-        System.Random rand = new System.Random();
 
         b.stat = stat;
         b.opp = opp;
-        b.id = rand.Next();
+        // One generator for all buffs, so buffs added in the same tick get different ids.
+        b.id = buffIds.Next();
 
         switch (stat)
         {
@@ -252,7 +254,7 @@ public class Tower : MonoBehaviour
                 break;
             case "*":
                 // Stores only the increase over Base. Example: Base 10, amount 2 gives 10, and
-                // amount 1 gives 0.
+                // amount 0 gives -10.
                 len = Base * amount - Base;
                 break;
             case "/":
@@ -272,11 +274,6 @@ public class Tower : MonoBehaviour
         int[] bArr = new int[4];
         bool[] bany = new bool[4] { false, false, false, false };
 
-        // With no buffs left this returns before writing, so BuffDamage and BuffMaxHealth keep
-        // their previous values.
-        if (_buffs.Count == 0)
-            return;
-
         for (int i = 0; i < _buffs.Count; i++)
         {
             switch (_buffs[i].stat)
@@ -284,12 +281,12 @@ public class Tower : MonoBehaviour
                 case "Damage":
                     if (_buffs[i].opp == "*")
                     {
-                        // Once a "*" buff whose stored amount is 0 is seen, this stat's total is
-                        // reset to 0 and every later buff for it is skipped.
-                        if (_buffs[i].amount == 0)
+                        // Once a "*" 0 buff (stored as -Base) is seen, this stat's total is set
+                        // to it and every later buff for it is skipped, holding the stat at 0.
+                        if (_buffs[i].amount == -_tower.BasePower)
                         {
                             bany[2] = true;
-                            bArr[2] = 0;
+                            bArr[2] = _buffs[i].amount;
                             break;
                         }
                     }
@@ -300,10 +297,10 @@ public class Tower : MonoBehaviour
                 case "MaxHealth":
                     if (_buffs[i].opp == "*")
                     {
-                        if (_buffs[i].amount == 0)
+                        if (_buffs[i].amount == -_tower.BaseMaxHealth)
                         {
                             bany[3] = true;
-                            bArr[3] = 0;
+                            bArr[3] = _buffs[i].amount;
                             break;
                         }
                     }
@@ -317,7 +314,7 @@ public class Tower : MonoBehaviour
 
         }
 
-        // These totals overwrite BuffMaxHealth, including the passive bonus set in Start.
+        // These totals include the passive health bonus, which Start adds as a buff.
         _tower.BuffDamage = bArr[2];
         _tower.BuffMaxHealth = bArr[3];
         UpdateStats();
