@@ -30,16 +30,18 @@ public class NGUIBattleFieldUIScript : MonoBehaviour {
 		playerHealth.sliderValue = towerHealth;
 		Level.text = currentLevel.ToString();
 		Wave.text = currentWave.ToString() + "/"+maxWaves.ToString();
-        // Boss health and wave progress share a slot: outside a boss fight the boss bar is hidden,
-        // during one the progress bar is.
+        // Boss health and wave progress share a slot: outside a boss fight the boss bar is hidden
+        // and the progress bar shown, during one the other way round.
         if (!BossFight)
         {
             bossHealth.gameObject.SetActiveRecursively(false);
+            LevelProgBar.gameObject.SetActiveRecursively(true);
             LevelProgBar.sliderValue = WaveProgress;
         }
         else
         {
             LevelProgBar.gameObject.SetActiveRecursively(false);
+            bossHealth.gameObject.SetActiveRecursively(true);
             bossHealth.sliderValue = bossHealthFraction;
         }
 	}
