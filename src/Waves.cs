@@ -128,9 +128,13 @@ public class Waves : MonoBehaviour
 		if(this.currWave > 1){
 			float n = this.currWave - 1;
 			// Waves before the current one are already cleared, and wave k holds k*mobsPerWave
-			// mobs, so the count is the triangular number (n*n+n)/2 times 10. For example,
-			// resuming at wave 4 gives n=3, (9+3)/2=6, so 60 defeated.
-			this.gameSettings.monstersDefeated_ELS = (int)(((n*n)/2)+(n/2))*mobsPerWave;
+			// mobs on Easy, 1.5 times that on Normal and twice that on Hard and Uber (GenerateWave),
+			// so the count is the triangular number (n*n+n)/2 times that wave size. For example,
+			// resuming at wave 4 on Easy gives n=3, (9+3)/2=6, so 60 defeated, or 90 on Normal.
+			float waveSize = mobsPerWave;
+			if (gameSettings.userSettings.difficulty == "Normal") waveSize *= 1.5f;
+			else if (gameSettings.userSettings.difficulty == "Hard" || gameSettings.userSettings.difficulty == "Uber") waveSize *= 2;
+			this.gameSettings.monstersDefeated_ELS = (int)((((n*n)/2)+(n/2))*waveSize);
 
 		}
 	}
@@ -279,7 +283,7 @@ public class Waves : MonoBehaviour
 			effectTime = 5.0f;
 		iTween.ScaleTo(newPic, iTween.Hash(
 			"scale", new Vector3(1.0f, 1.0f, 1.0f), "time", effectTime
-            , "easttype", iTween.EaseType.easeInBack,
+            , "easetype", iTween.EaseType.easeInBack,
 			"oncomplete", "DoneExpanding", "oncompletetarget", base.gameObject, "oncompleteparams", newPic
 		));     
 	}
@@ -287,12 +291,15 @@ public class Waves : MonoBehaviour
 	private void DoneExpanding( GameObject theobject ) {
 		iTween.ScaleTo(theobject, iTween.Hash(
 			"scale", new Vector3(0.0001f, 0.0001f, 0.0001f), "time", 1.0f
-            , "easttype", iTween.EaseType.linear,
+            , "easetype", iTween.EaseType.linear,
 			"oncomplete", "DoneShrinking", "oncompletetarget", base.gameObject, "oncompleteparams", theobject
 		));     
 	}
 	
 	private void DoneShrinking( GameObject theobject ) {
+		// The mesh and material were made for this title alone, so they go with it.
+		Destroy(((MeshFilter) theobject.GetComponent("MeshFilter")).mesh);
+		Destroy(theobject.renderer.material);
 		Destroy(theobject);	
 	}
 	#region End of Level Tutorial specific calls 

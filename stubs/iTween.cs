@@ -89,6 +89,7 @@ public class iTween : MonoBehaviour
         switch (ease)
         {
             case EaseType.linear: return t;
+            case EaseType.easeInBack: return t * t * (2.70158f * t - 1.70158f);
             default: return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
         }
     }
