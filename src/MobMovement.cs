@@ -244,7 +244,8 @@ public class MobMovement : MonoBehaviour {
 		monster.position = pos;
     }
     /// <summary>
-    /// After 5 seconds forces depth 5 back, even if SetBack(false) never comes.
+    /// After 5 seconds forces depth 5 back and ends the back state, even if SetBack(false) never
+    /// comes.
     /// </summary>
     IEnumerator InCaseBossDiedTimer() {
         Transform monster = this.transform;
@@ -253,6 +254,7 @@ public class MobMovement : MonoBehaviour {
             Vector3 temp = monster.position;
             temp.z = 5;
             monster.position = temp;
+            back = false;
         }
     }
     /// <summary>
