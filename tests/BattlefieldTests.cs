@@ -27,6 +27,9 @@ public class BattlefieldTests : BattlefieldTest
         Assert.True(first.transform.position.x > x);
 
         Assert.True(WaitFor(() => Slider("TowerHealthBar") < 1f, 80f));
+        // A hit takes the mob's damage, give or take its spread.
+        Mob[] hitting = Mobs().Select(m => m.GetComponent<Mob>()).Where(m => m.GetComponent<MobAttack>().enabled).ToArray();
+        Assert.InRange(Settings.damageTaken_ELS, hitting.Length, hitting.Sum(m => m.Damage + m.DamageSpread));
         Assert.True(LoadProfile("Ada").gameOvers == 0);
         Assert.True(Settings.damageTaken_ELS > 0);
     }
@@ -184,6 +187,8 @@ public class BattlefieldJobTests : BattlefieldTest
         UserInfo ada = Armed();
         ada.gearButtons[2] = "Grease";
         ada.stockpiledGear[7] = 1;
+        ada.gearButtons[3] = "Fishing Net";
+        ada.stockpiledGear[5] = 1;
         PlayLevel(ada);
         Assert.True(WaitFor(() => Mobs().Any(m => m.transform.position.x > -10f)));
         GameObject mob = Mobs().First(m => m.transform.position.x > -10f);
@@ -205,6 +210,21 @@ public class BattlefieldJobTests : BattlefieldTest
         Do("wait 0.5", "click GearButton3", "click Lane" + (row < 9 ? 13 : 6));
         Assert.Equal("Grease", Find("SFXControl/Gear").GetComponent<AudioSource>().clip.name);
         Assert.True(WaitFor(() => coming.GetComponent<MobAttack>().atBarrier, 20f));
+
+        // A fishing net holds the first mob of another lane in place for three seconds; then it walks
+        // on, with the attack speed it will attack the tower with back to what it was.
+        bool Lead(GameObject m) => m.transform.position.y != coming.transform.position.y && m.transform.position.x > -9f && m.transform.position.x < -3f
+            && !Mobs().Any(o => o.transform.position.y == m.transform.position.y && o.transform.position.x > m.transform.position.x);
+        Assert.True(WaitFor(() => Mobs().Any(Lead)));
+        GameObject netted = Mobs().First(Lead);
+        int attackSpeed = netted.GetComponent<Mob>().AttackSpeed;
+        Do("click GearButton4", string.Format(System.Globalization.CultureInfo.InvariantCulture, "click {0},{1}", netted.transform.position.x, netted.transform.position.y + 0.5f));
+        float x = netted.transform.position.x;
+        Do("wait 2");
+        Assert.Equal(x, netted.transform.position.x);
+        Do("wait 2");
+        Assert.True(netted.transform.position.x > x);
+        Assert.Equal(attackSpeed, netted.GetComponent<Mob>().AttackSpeed);
 
         // A longsword on a beast at level 89: it dies with the Gargauntupine's cry.
         UserInfo late = new UserInfo { characterName = "Ada", level = 89, tutorialProgression = -1 };
