@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Grenado : MonoBehaviour {
 	
@@ -27,8 +28,9 @@ public class Grenado : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0))
 		{
 			
-			// The blast is tested at every depth from 5 to -9, so a target can be hit once per
-			// overlapping sphere and take damage several times per throw.
+			// The blast is tested at every depth from 5 to -9; a target found in several
+			// overlapping spheres takes damage once per throw.
+			List<Collider> hit = new List<Collider>();
 			for(int i = 5; i >= -9;i--)
 			{
 			origLoc.z = i;
@@ -37,16 +39,19 @@ public class Grenado : MonoBehaviour {
 			
 			foreach(Collider victim in colliders)
 			{
+				if(hit.Contains(victim))
+					continue;
+				hit.Add(victim);
 				Mob mob = (Mob)victim.GetComponent("Mob");
 				if(mob != null)
-					mob.OnDamage(30);
+					mob.OnDamage(damage);
 				
 				BossHealth boss = (BossHealth)victim.GetComponent("BossHealth");
 				if(boss != null)
-					boss.OnDamage(30);
+					boss.OnDamage(damage);
 				ShieldMinion shield = (ShieldMinion)victim.GetComponent<ShieldMinion>();
 				if(shield != null)
-					shield.OnDamage(30);
+					shield.OnDamage(damage);
 			}
 			}
 			ToolbarScript toolbar = (ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript");

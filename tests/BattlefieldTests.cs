@@ -212,6 +212,27 @@ public class BattlefieldJobTests : BattlefieldTest
     }
 
     [Fact]
+    public void AGrenadeOnALaneHitsEachMobInReachOnceWithItsLevelsDamage()
+    {
+        UserInfo ada = new UserInfo { characterName = "Ada", level = 85, difficulty = "Easy", tutorialProgression = -1 };
+        ada.gearButtons[0] = "Grenado";
+        ada.stockpiledGear[9] = 1;
+        SaveProfile(ada);
+        LaunchToMainMenu();
+        // Seeded so that Turtooms come in the first wave.
+        Seed(4);
+        Do("click PlayButton", "wait 5");
+        // A Turtoom outlives one grenade: it takes 30 and a quarter point a level, 51 at level 85.
+        bool InReach(GameObject m) => m.GetComponent<Mob>().currHealth > 51 && m.transform.position.x > -5f && m.transform.position.x < -1f;
+        Assert.True(WaitFor(() => Mobs().Any(InReach), 120f));
+        Mob mob = Mobs().First(InReach).GetComponent<Mob>();
+        int health = mob.currHealth;
+        Do("click GearButton1", "click Lane" + (7 - (int)System.Math.Round(mob.transform.position.y)));
+        Assert.Equal(health - 51, mob.currHealth);
+        Assert.Equal(0, LoadProfile("Ada").stockpiledGear[9]);
+    }
+
+    [Fact]
     public void EscapePausesMobsAndMissilesOptionsWorkResumeGoesOnAndMainMenuLeaves()
     {
         PlayLevel(3);

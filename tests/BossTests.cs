@@ -316,7 +316,7 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void AngryTurtoomCrawlsUpToTheTowerAndStrikesItAtLevel30()
     {
-        GameObject turtoom = Arrives(Ada(30, 10, false), "Prefab_Enemy_AngryTurtoom");
+        GameObject turtoom = Arrives(Ada(30, 14, false), "Prefab_Enemy_AngryTurtoom");
         Vector3 at = turtoom.transform.position;
         Do("wait 10");
         Assert.True(turtoom.transform.position.x > at.x);
