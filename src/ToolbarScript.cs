@@ -659,14 +659,16 @@ public class ToolbarScript : MonoBehaviour
 
     public void GearUsed()
     {
-        // Stock drops by one per use, and the slot is emptied when the count reaches 0.
-        gameSettings.userSettings.stockpiledGear[gameSettings.GetGearIndex(gameSettings.GearButtons[activeButton])]--;
+        // Stock drops by one per use, and the slot is emptied when the count reaches 0; the gear's
+        // index is taken before that, as an emptied slot no longer names it.
+        int gearIndex = gameSettings.GetGearIndex(gameSettings.GearButtons[activeButton]);
+        gameSettings.userSettings.stockpiledGear[gearIndex]--;
 
-        if (gameSettings.userSettings.stockpiledGear[gameSettings.GetGearIndex(gameSettings.GearButtons[activeButton])] == 0)
+        if (gameSettings.userSettings.stockpiledGear[gearIndex] == 0)
         {
             SetToolbarButton(activeButton + 6, string.Empty, 0);
         }
-        gameSettings.userSettings.individualGearUsed[gameSettings.GetGearIndex(gameSettings.GearButtons[activeButton])]++;
+        gameSettings.userSettings.individualGearUsed[gearIndex]++;
         gameSettings.userSettings.totalGearUsed++;
         gameSettings.gearUsed_ELS++;
 

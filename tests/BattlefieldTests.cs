@@ -198,6 +198,8 @@ public class BattlefieldJobTests : BattlefieldTest
         UserInfo saved = LoadProfile("Ada");
         Assert.Equal(0, saved.stockpiledGear[4]);
         Assert.Equal("", saved.gearButtons[1]);
+        // The last one of a gear is counted as used under its own name, though its slot empties.
+        Assert.Equal(1, saved.individualGearUsed[4]);
         Assert.True(WaitFor(() => coming.GetComponent<MobAttack>().atBarrier, 20f));
 
         // A longsword on a beast at level 89: it dies with the Gargauntupine's cry.
