@@ -29,7 +29,7 @@ public class AnimationEffect : MonoBehaviour {
 	}
 	/// <summary>
 	/// First call arms the effect and fires it after firstDelay; later calls while armed fire
-	/// immediately.
+	/// immediately, in place of the pending fire.
 	/// </summary>
 	public void StartEffect() {
 		if (effectFunction == string.Empty) {
@@ -43,6 +43,7 @@ public class AnimationEffect : MonoBehaviour {
             instanced = true;
             StartCoroutine(EffectDelay(firstDelay));
 		} else {
+            StopAllCoroutines();
             CallEffect();
 		}
 	}
@@ -58,6 +59,7 @@ public class AnimationEffect : MonoBehaviour {
 	public void StopEffect() {
         effectActive = false;
         instanced = false;
+        StopAllCoroutines();
 	}
     IEnumerator EffectDelay(float time) {
         yield return new WaitForSeconds(time);

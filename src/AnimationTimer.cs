@@ -48,11 +48,13 @@ public class AnimationTimer : MonoBehaviour {
 	}
 	
 	public void PlayAttackSound(string atk) {
-		// Remembered so repeat sounds line up with each attack cycle.
+		// Remembered so repeat sounds line up with each attack cycle; a restarted attack ends the
+		// previous repeat chain.
 		atkLength = atkLength = animation[atk].length;
 		timeLeft = atkLength;
 		Play(atk);
 		atking = true;
+		StopAllCoroutines();
 		if (isDorc) {
 			// The Dorc sound waits half a second into the clip.
 			StartCoroutine(PlaySoundDelay(0.5f));

@@ -220,6 +220,7 @@ namespace UnityEngine
         internal bool awoken, started, deserialized, dying;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StandIn.StartCoroutine(this, routine); }
+        public void StopAllCoroutines() { StandIn.StopCoroutines(this); }
 
         public static void print(object message) { Debug.Log(message); }
     }
