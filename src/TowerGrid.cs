@@ -207,6 +207,11 @@ public class TowerGrid : MonoBehaviour
 				{
 					FillBlanks();
 				}
+				else
+				{
+					// A gap with no rune above it is filled from the top.
+					DoNext = "AddTiles";
+				}
 				break;
 			default:
 				break;
@@ -1030,7 +1035,7 @@ public class TowerGrid : MonoBehaviour
 		GO.SetActiveRecursively(false);
 		foreach (Transform eachChild in GO.transform)
 		{
-			Destroy(eachChild);
+			Destroy(eachChild.gameObject);
 		}
 		//JUST TP to OUTSIDE THE TOWER!!!
 		Vector3 pos = GO.transform.position;
@@ -1903,10 +1908,10 @@ public class TowerGrid : MonoBehaviour
 	//destroys rune at 0,0 and replaces with random bomb
 	public void SpawnBomb(string spawn)
 	{
-		// This reads the object at flat index 0 directly, not through loc.
-		Vector3 position = _grid[0].runeObject.transform.position;
+		// Cell 0,0 is found through loc, where MakeSpecificRune writes, and placed as every cell is.
+		Vector3 position = new Vector3(11.0f, 6.0f, 5.0f);
 
-		_grid[0].ClearObject();
+		_grid[loc[0,0]].ClearObject();
 
         MakeSpecificRune(position, 0, 0, spawn);
 	}
