@@ -626,7 +626,7 @@ public class Rune : MonoBehaviour {
             }
             if(rune.childCount > 0) {
                 foreach(Transform child in rune) {
-                    if(names.Count == 1 && child.gameObject.name == names[0]) {
+                    if(names.Count >= 1 && child.gameObject.name == names[0]) {
                         Destroy(child.gameObject);
                     }
                     if(names.Count == 2 && child.gameObject.name == names[1]) {

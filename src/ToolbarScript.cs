@@ -88,7 +88,8 @@ public class ToolbarScript : MonoBehaviour
     void Update()
     {
         // The crosshair follows the mouse only in scene 2, mapped through the second camera. In
-        // any other scene it is switched off every frame.
+        // any other scene it is switched off every frame, as it is when off, unless a Grenado is
+        // held: that keeps the cursor hidden without crosshairs.
         if (crosshairsOn && Application.loadedLevel == 2)
         {
             Vector3 cursor = Camera.allCameras[1].ScreenToWorldPoint(Input.mousePosition);
@@ -98,7 +99,7 @@ public class ToolbarScript : MonoBehaviour
         {
             SetCrosshairs(false, string.Empty);
         }
-        else if (!crosshairsOn)
+        else if (!crosshairsOn && activeGear != "Grenado")
         {
             SetCrosshairs(false, string.Empty);
         }
@@ -683,12 +684,13 @@ public class ToolbarScript : MonoBehaviour
             {
                 gameSettings.SpellButtons[buttonNumber] = name;
                 SpellStrings[buttonNumber] = name;
+                maxMatches[buttonNumber] = 0;
                 gameSettings.SaveGameData();
                 return;
             }
 
             // A spell can occupy only one slot. Any other slot holding it is cleared and loses its
-            // charge.
+            // charge and charge target.
             for (int counter = 0; counter < 6; counter++)
             {
                 if (SpellStrings[counter] == name)
@@ -697,6 +699,7 @@ public class ToolbarScript : MonoBehaviour
                     gameSettings.SpellButtons[counter] = string.Empty;
                     gameSettings.userSettings.activeSpellMatches[counter] = 0;
                     matchesMade[counter] = 0;
+                    maxMatches[counter] = 0;
                 }
             }
 

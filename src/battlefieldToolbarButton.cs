@@ -7,8 +7,7 @@ using UnityEngine;
 public class battlefieldToolbarButton : MonoBehaviour 
 {
 	/// <summary>
-	/// Seconds; copied into gearCooldownTime only when an Amplifier is used, so the cooldown fill
-	/// reads zero-length until then.
+	/// Seconds; copied into gearCooldownTime when the gear is set in the slot and when it is used.
 	/// </summary>
 	private const float AmpCooldownTime = 19;
 	private const float GrenadoCooldownTime = 1;
@@ -23,8 +22,7 @@ public class battlefieldToolbarButton : MonoBehaviour
 	public UILabel buttonString;
 	
 	/// <summary>
-	/// Divisor for the cooldown fill; stays 0 until CastSpell sets it, so the fill formula would
-	/// divide by zero before the first use.
+	/// Divisor for the cooldown fill; SetSpell sets it for an Amplifier or Grenado slot.
 	/// </summary>
 	private float gearCooldownTime;
 	
@@ -284,10 +282,12 @@ public class battlefieldToolbarButton : MonoBehaviour
 			
 			case "Grenado":
 				gearID = 9;
+				gearCooldownTime = GrenadoCooldownTime;
 				break;
 				
 			case "Amplifier":
 				gearID = 10;
+				gearCooldownTime = AmpCooldownTime;
 				break;
 			default:
 				break;	
