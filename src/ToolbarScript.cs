@@ -88,7 +88,8 @@ public class ToolbarScript : MonoBehaviour
     void Update()
     {
         // The crosshair follows the mouse only in scene 2, mapped through the second camera. In
-        // any other scene it is switched off every frame.
+        // any other scene it is switched off every frame, as it is when off, unless a Grenado is
+        // held: that keeps the cursor hidden without crosshairs.
         if (crosshairsOn && Application.loadedLevel == 2)
         {
             Vector3 cursor = Camera.allCameras[1].ScreenToWorldPoint(Input.mousePosition);
@@ -98,7 +99,7 @@ public class ToolbarScript : MonoBehaviour
         {
             SetCrosshairs(false, string.Empty);
         }
-        else if (!crosshairsOn)
+        else if (!crosshairsOn && activeGear != "Grenado")
         {
             SetCrosshairs(false, string.Empty);
         }
@@ -659,14 +660,16 @@ public class ToolbarScript : MonoBehaviour
 
     public void GearUsed()
     {
-        // Stock drops by one per use, and the slot is emptied when the count reaches 0.
-        gameSettings.userSettings.stockpiledGear[gameSettings.GetGearIndex(gameSettings.GearButtons[activeButton])]--;
+        // Stock drops by one per use, and the slot is emptied when the count reaches 0; the gear's
+        // index is taken before that, as an emptied slot no longer names it.
+        int gearIndex = gameSettings.GetGearIndex(gameSettings.GearButtons[activeButton]);
+        gameSettings.userSettings.stockpiledGear[gearIndex]--;
 
-        if (gameSettings.userSettings.stockpiledGear[gameSettings.GetGearIndex(gameSettings.GearButtons[activeButton])] == 0)
+        if (gameSettings.userSettings.stockpiledGear[gearIndex] == 0)
         {
             SetToolbarButton(activeButton + 6, string.Empty, 0);
         }
-        gameSettings.userSettings.individualGearUsed[gameSettings.GetGearIndex(gameSettings.GearButtons[activeButton])]++;
+        gameSettings.userSettings.individualGearUsed[gearIndex]++;
         gameSettings.userSettings.totalGearUsed++;
         gameSettings.gearUsed_ELS++;
 
@@ -681,12 +684,13 @@ public class ToolbarScript : MonoBehaviour
             {
                 gameSettings.SpellButtons[buttonNumber] = name;
                 SpellStrings[buttonNumber] = name;
+                maxMatches[buttonNumber] = 0;
                 gameSettings.SaveGameData();
                 return;
             }
 
             // A spell can occupy only one slot. Any other slot holding it is cleared and loses its
-            // charge.
+            // charge and charge target.
             for (int counter = 0; counter < 6; counter++)
             {
                 if (SpellStrings[counter] == name)
@@ -695,6 +699,7 @@ public class ToolbarScript : MonoBehaviour
                     gameSettings.SpellButtons[counter] = string.Empty;
                     gameSettings.userSettings.activeSpellMatches[counter] = 0;
                     matchesMade[counter] = 0;
+                    maxMatches[counter] = 0;
                 }
             }
 

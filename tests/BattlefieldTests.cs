@@ -206,6 +206,8 @@ public class BattlefieldJobTests : BattlefieldTest
         UserInfo saved = LoadProfile("Ada");
         Assert.Equal(0, saved.stockpiledGear[4]);
         Assert.Equal("", saved.gearButtons[1]);
+        // The last one of a gear is counted as used under its own name, though its slot empties.
+        Assert.Equal(1, saved.individualGearUsed[4]);
         // Gear put down (in another lane) past the last gear sound's cutoff (0.2 s) is heard too.
         Do("wait 0.5", "click GearButton3", "click Lane" + (row < 9 ? 13 : 6));
         Assert.Equal("Grease", Find("SFXControl/Gear").GetComponent<AudioSource>().clip.name);
@@ -235,6 +237,27 @@ public class BattlefieldJobTests : BattlefieldTest
         Assert.True(WaitFor(() => Mobs().Any(Beast)));
         Do("click GearButton1", "click " + Mobs().First(Beast).name);
         Assert.Contains(StandIn.Objects(), g => g.GetComponent<SFXPart>()?.Purpose == "Garguantupine Death" && g.GetComponent<SFXPart>().IsPlaying);
+    }
+
+    [Fact]
+    public void AGrenadeOnALaneHitsEachMobInReachOnceWithItsLevelsDamage()
+    {
+        UserInfo ada = new UserInfo { characterName = "Ada", level = 85, difficulty = "Easy", tutorialProgression = -1 };
+        ada.gearButtons[0] = "Grenado";
+        ada.stockpiledGear[9] = 1;
+        SaveProfile(ada);
+        LaunchToMainMenu();
+        // Seeded so that Turtooms come in the first wave.
+        Seed(4);
+        Do("click PlayButton", "wait 5");
+        // A Turtoom outlives one grenade: it takes 30 and a quarter point a level, 51 at level 85.
+        bool InReach(GameObject m) => m.GetComponent<Mob>().currHealth > 51 && m.transform.position.x > -5f && m.transform.position.x < -1f;
+        Assert.True(WaitFor(() => Mobs().Any(InReach), 120f));
+        Mob mob = Mobs().First(InReach).GetComponent<Mob>();
+        int health = mob.currHealth;
+        Do("click GearButton1", "click Lane" + (7 - (int)System.Math.Round(mob.transform.position.y)));
+        Assert.Equal(health - 51, mob.currHealth);
+        Assert.Equal(0, LoadProfile("Ada").stockpiledGear[9]);
     }
 
     [Fact]
