@@ -22,6 +22,7 @@ public class Speedy : BossMainAI
     private bool isDead = false;
     private bool arrived = false; //To determine whether Speedy has arrived
     private bool movementStarted = false;
+    private bool started = false; //Set by the delayed "Start" action
     private bool atk = false;  //To determine whether his attack should be timed for a barrier throw
 
     //Related game objects
@@ -83,6 +84,7 @@ public class Speedy : BossMainAI
             // chain.
             this.bossMove.MainHalt(false);
             movementStarted = true;
+            started = true;
             StartCoroutine(ActionDelay(1f, "Movement"));         
         }
         else if (action == "Movement") //Move
@@ -148,6 +150,7 @@ public class Speedy : BossMainAI
                     this.atk = true;
                     DetermineAction("Attack");
                 }
+                this.movementStarted = true;
                 DetermineAction("Movement"); 
             }
             else if (this.arrived)
@@ -185,7 +188,7 @@ public class Speedy : BossMainAI
     public override void Pause(bool pause)
     {
         this.isPaused = pause;
-        this.bossMove.MainHalt(pause || this.arrived);
+        this.bossMove.MainHalt(pause || this.arrived || !this.started);
         // Read from the mover after halting so the flag matches its real state.
         this.movementStarted = bossMove.IsMoving();
         // Clearing atk on pause sends the attack chain back to "Derp" when resumed.

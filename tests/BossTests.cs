@@ -373,11 +373,27 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void SpeedyRunsUpToTheTowerWithSlemorsAndFallsAtLevel60()
     {
-        GameObject speedy = Arrives(Ada(60, 10), "Prefab_Enemy_Speedy");
+        UserInfo ada = Ada(60, 10);
+        ada.gearButtons[2] = "Blockade";
+        ada.stockpiledGear[4] = 1;
+        // Paused and resumed in his first 3 s, he still stands until they are out.
+        SaveProfile(ada);
+        LaunchToMainMenu();
+        Do("click PlayButton", "wait 1", "key Escape", "wait 1", "click ResumeGameButton", "wait 1");
+        Assert.Equal(-17f, Find("BOSS_Prefab_Enemy_Speedy(Clone)").transform.position.x);
+        GameObject speedy = Arrives(ada, "Prefab_Enemy_Speedy");
         float x = speedy.transform.position.x;
         Do("wait 4");
         Assert.True(speedy.transform.position.x > x);
         PausesWithTheWave();
+        // A blockade in his lane holds him; he strikes it once an attack (3 s), not once more
+        // with each 3 s he stands there.
+        Do("click GearButton3", "click Lane8");
+        Barrier blockade = GameObject.FindWithTag("Barrier").GetComponent<Barrier>();
+        int full = blockade.health;
+        Assert.True(WaitFor(() => blockade.health < full, 20f), Seen());
+        Do("wait 9.5");
+        Assert.True(blockade && blockade.health > full - 5 * 330, Seen());
         Fight(60f, () => speedy.transform.position.x > 0.22f, Aim.None, true);
         Assert.True(speedy.transform.position.x > 0.22f);
         StaysOverAPause(speedy);
