@@ -56,9 +56,9 @@ public class ShieldMinion : MonoBehaviour
 			Transform t = transform;
 			Vector3 direction = movingTo - t.position;
 			float moveMag = direction.magnitude;
-			// moveMag is never zero while moving. Arrival snaps position to movingTo once the
-			// remaining distance drops to zero or below.
-			direction /= moveMag;
+			// moveMag is zero when the minion already stands on movingTo; it then takes no step.
+			// Arrival snaps position to movingTo once the remaining distance drops to zero or below.
+			if (moveMag > 0) direction /= moveMag;
 
 			SetLookDirection(movingTo);
 
@@ -107,9 +107,9 @@ public class ShieldMinion : MonoBehaviour
 			return;
 		}
 
-		// A walking leader cannot be hurt, which keeps the squad from losing its leader in
-		// transit.
-		if (isLeader && moving)
+		// A walking leader of a living Thargor cannot be hurt, which keeps the squad from losing
+		// its leader in transit.
+		if (isLeader && moving && thargor != null)
 		{
 			return;
 		}

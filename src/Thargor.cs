@@ -206,8 +206,9 @@ public class Thargor : BossMainAI {
 		this.isPaused = pause;
 		bossMove.MainHalt(pause);
 		gameObject.GetComponent<BossSpecialMovement>().Pause(pause);
-		// shieldLeader is only assigned after "Recruit Shield" has run.
-		shieldLeader.GetComponent<ShieldMinion>().Pause(pause);
+		// shieldLeader is only assigned after "Recruit Shield" has run, and is gone once the
+		// shield is depleted.
+		if(shieldLeader != null) shieldLeader.GetComponent<ShieldMinion>().Pause(pause);
 	}
 	
 	public override void HitAnimation(){

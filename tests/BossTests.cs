@@ -417,7 +417,25 @@ public class BossTests : BattlefieldTest
         MissilesHit();
         Assert.True(TowerIsHit(300f), Seen());
         Assert.True(thargor.transform.position.x > -2f);
+        // He falls (worn down to his last point, at the first blow) while his shield leader walks
+        // to him, with more than a second and a half of the walk left: the squad falls with him.
+        Func<GameObject> leader = () => thargor.GetComponent<Thargor>().shieldLeader;
+        Func<float> walkLeft = () =>
+        {
+            Vector3 p = thargor.transform.position, to = new Vector3(Math.Min(p.x + 4f, 0f), p.y >= -0.5f ? -0.5f : p.y, 0f);
+            Vector3 at = leader().transform.position;
+            return new Vector3(to.x - at.x, to.y - at.y, 0f).magnitude;
+        };
+        Assert.True(WaitFor(() =>
+        {
+            if (!leader()) return false;
+            Vector3 at = leader().transform.position;
+            Do("wait 0.05");
+            return leader() && leader().transform.position != at && walkLeft() > 3f;
+        }, 120f), Seen());
+        thargor.GetComponent<BossHealth>().currentHealth = 1;
         DiesAndTheLevelEnds("Thargor", 1, 200f, true);
+        Assert.All(squad(), m => Assert.True(m.GetComponent<ShieldMinion>().isDead, m.name + m.transform.position));
     }
 
     [Fact]
