@@ -127,6 +127,9 @@ public class TheObliterati : BossMainAI {
 	private IEnumerator DelayedAttackAnim(float time){
 		AnimationTimer animTime = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 		yield return new WaitForSeconds(time);
+		// A pause holds the wind-up, and a death during it ends the attack.
+		while(isPaused){ yield return new WaitForSeconds(0.01f); }
+		if(isDead){ yield break; }
 		animTime.PlayLoopAnimation(animations[(int)anims.Attack]);
 		// Attack returns the cooldown, which paces the next attack.
 		float cooldown = bossAttack.Attack();

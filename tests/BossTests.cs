@@ -445,9 +445,29 @@ public class BossTests : BattlefieldTest
         Assert.Equal(3, Bosses().Length);
         Assert.True(TowerIsHit(30f), Seen());
         PausesWithTheWave();
+        // Paused in the one-second wind-up of a copy's attack, it attacks neither in the pause nor
+        // on Resume: its volley comes the 3 s after.
+        GameObject first = Find("BOSS_Prefab_Enemy_TheObliterati(Clone)");
+        BossRangedAttack wand = first.GetComponent<BossRangedAttack>();
+        Func<int> itsShots = () => GameObject.FindGameObjectsWithTag("BProjectile").Count(q => Math.Abs(q.transform.position.y - first.transform.position.y - 3f) < 0.1f && q.transform.position.x < first.transform.position.x + 4f);
+        Assert.True(WaitFor(() => wand.cooldown > 0f, 30f));
+        for (int i = 0; i < 400 && wand.cooldown > 0f; i++) Do("wait 0.05");
+        Do("wait 0.3", "key Escape", "wait 4", "click ResumeGameButton", "wait 1");
+        Assert.Equal(0, itsShots());
+        Assert.True(WaitFor(() => itsShots() > 0, 4f), Seen());
         Sword(Find("BOSS_Prefab_Enemy_TheObliterati(Clone)_2"));
         Assert.Equal(4499f / 4500f, Bar("BossHealthBar"), 5);
         MissilesHit();
+        // Felled (worn down to its last point) in that wind-up, a copy plays no attack over its
+        // death and is gone when its death ends.
+        GameObject third = Find("BOSS_Prefab_Enemy_TheObliterati(Clone)_3");
+        wand = third.GetComponent<BossRangedAttack>();
+        Assert.True(WaitFor(() => wand.cooldown > 0f, 30f));
+        for (int i = 0; i < 400 && wand.cooldown > 0f; i++) Do("wait 0.05");
+        Do("wait 0.3");
+        third.GetComponent<BossHealth>().currentHealth = 1;
+        Sword(third);
+        Assert.True(WaitFor(() => !third, 2f), Seen());
         DiesAndTheLevelEnds("The Obliterati", 3, 200f, true);
     }
 
