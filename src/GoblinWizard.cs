@@ -416,8 +416,8 @@ public class GoblinWizard : BossMainAI
 	{
 		yield return new WaitForSeconds(time);
 
-		// The teleport is skipped when netted or paused.
-		if(!(caughtInNet||isPaused))
+		// The teleport is skipped when netted, paused or dead.
+		if(!(caughtInNet||isPaused||isDead))
 		{
 			JumpOut();
 			yield return new WaitForSeconds(0.5f);
