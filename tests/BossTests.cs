@@ -373,11 +373,27 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void SpeedyRunsUpToTheTowerWithSlemorsAndFallsAtLevel60()
     {
-        GameObject speedy = Arrives(Ada(60, 10), "Prefab_Enemy_Speedy");
+        UserInfo ada = Ada(60, 10);
+        ada.gearButtons[2] = "Blockade";
+        ada.stockpiledGear[4] = 1;
+        // Paused and resumed in his first 3 s, he still stands until they are out.
+        SaveProfile(ada);
+        LaunchToMainMenu();
+        Do("click PlayButton", "wait 1", "key Escape", "wait 1", "click ResumeGameButton", "wait 1");
+        Assert.Equal(-17f, Find("BOSS_Prefab_Enemy_Speedy(Clone)").transform.position.x);
+        GameObject speedy = Arrives(ada, "Prefab_Enemy_Speedy");
         float x = speedy.transform.position.x;
         Do("wait 4");
         Assert.True(speedy.transform.position.x > x);
         PausesWithTheWave();
+        // A blockade in his lane holds him; he strikes it once an attack (3 s), not once more
+        // with each 3 s he stands there.
+        Do("click GearButton3", "click Lane8");
+        Barrier blockade = GameObject.FindWithTag("Barrier").GetComponent<Barrier>();
+        int full = blockade.health;
+        Assert.True(WaitFor(() => blockade.health < full, 20f), Seen());
+        Do("wait 9.5");
+        Assert.True(blockade && blockade.health > full - 5 * 330, Seen());
         Fight(60f, () => speedy.transform.position.x > 0.22f, Aim.None, true);
         Assert.True(speedy.transform.position.x > 0.22f);
         StaysOverAPause(speedy);
@@ -401,7 +417,25 @@ public class BossTests : BattlefieldTest
         MissilesHit();
         Assert.True(TowerIsHit(300f), Seen());
         Assert.True(thargor.transform.position.x > -2f);
+        // He falls (worn down to his last point, at the first blow) while his shield leader walks
+        // to him, with more than a second and a half of the walk left: the squad falls with him.
+        Func<GameObject> leader = () => thargor.GetComponent<Thargor>().shieldLeader;
+        Func<float> walkLeft = () =>
+        {
+            Vector3 p = thargor.transform.position, to = new Vector3(Math.Min(p.x + 4f, 0f), p.y >= -0.5f ? -0.5f : p.y, 0f);
+            Vector3 at = leader().transform.position;
+            return new Vector3(to.x - at.x, to.y - at.y, 0f).magnitude;
+        };
+        Assert.True(WaitFor(() =>
+        {
+            if (!leader()) return false;
+            Vector3 at = leader().transform.position;
+            Do("wait 0.05");
+            return leader() && leader().transform.position != at && walkLeft() > 3f;
+        }, 120f), Seen());
+        thargor.GetComponent<BossHealth>().currentHealth = 1;
         DiesAndTheLevelEnds("Thargor", 1, 200f, true);
+        Assert.All(squad(), m => Assert.True(m.GetComponent<ShieldMinion>().isDead, m.name + m.transform.position));
     }
 
     [Fact]
@@ -411,9 +445,29 @@ public class BossTests : BattlefieldTest
         Assert.Equal(3, Bosses().Length);
         Assert.True(TowerIsHit(30f), Seen());
         PausesWithTheWave();
+        // Paused in the one-second wind-up of a copy's attack, it attacks neither in the pause nor
+        // on Resume: its volley comes the 3 s after.
+        GameObject first = Find("BOSS_Prefab_Enemy_TheObliterati(Clone)");
+        BossRangedAttack wand = first.GetComponent<BossRangedAttack>();
+        Func<int> itsShots = () => GameObject.FindGameObjectsWithTag("BProjectile").Count(q => Math.Abs(q.transform.position.y - first.transform.position.y - 3f) < 0.1f && q.transform.position.x < first.transform.position.x + 4f);
+        Assert.True(WaitFor(() => wand.cooldown > 0f, 30f));
+        for (int i = 0; i < 400 && wand.cooldown > 0f; i++) Do("wait 0.05");
+        Do("wait 0.3", "key Escape", "wait 4", "click ResumeGameButton", "wait 1");
+        Assert.Equal(0, itsShots());
+        Assert.True(WaitFor(() => itsShots() > 0, 4f), Seen());
         Sword(Find("BOSS_Prefab_Enemy_TheObliterati(Clone)_2"));
         Assert.Equal(4499f / 4500f, Bar("BossHealthBar"), 5);
         MissilesHit();
+        // Felled (worn down to its last point) in that wind-up, a copy plays no attack over its
+        // death and is gone when its death ends.
+        GameObject third = Find("BOSS_Prefab_Enemy_TheObliterati(Clone)_3");
+        wand = third.GetComponent<BossRangedAttack>();
+        Assert.True(WaitFor(() => wand.cooldown > 0f, 30f));
+        for (int i = 0; i < 400 && wand.cooldown > 0f; i++) Do("wait 0.05");
+        Do("wait 0.3");
+        third.GetComponent<BossHealth>().currentHealth = 1;
+        Sword(third);
+        Assert.True(WaitFor(() => !third, 2f), Seen());
         DiesAndTheLevelEnds("The Obliterati", 3, 200f, true);
     }
 
