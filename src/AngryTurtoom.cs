@@ -143,6 +143,7 @@ public class AngryTurtoom : BossMainAI//ThoughtTree
 					atk = true;
 					DetermineAction("Attack"); //cancel web from trapped units
 				}
+				movementStarted = true;
 				DetermineAction("Movement"); //resume moving
 			}
 			else if (arrived) //go straight to attack

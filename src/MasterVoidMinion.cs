@@ -159,6 +159,7 @@ public class MasterVoidMinion : BossMainAI
 						atk = true;
 						DetermineAction("Attack");
 					}
+					movementStarted = true;
 					DetermineAction("Movement");
 					
 				}

@@ -26,6 +26,7 @@ public class Murgie : BossMainAI
     private bool arrived = false; //To determine whether Murgie has arrived
     private bool movementStarted = false;
     private bool atk = false;  //To determine whether his attack should be timed for a barrier throw
+    private float damageOwed = 0f; //Chip damage not yet dealt, below one point
 
     //Related game objects
     public AudioClip clip;
@@ -65,16 +66,18 @@ public class Murgie : BossMainAI
 
     private void Update()
     {
-        // Chip damage to the tower runs every frame while not paused, independent of arrival,
-        // attack state or the attack cooldown.
-        if (!this.isPaused)
+        // Chip damage to the tower runs every frame while alive and not paused, independent of
+        // arrival, attack state or the attack cooldown.
+        if (!this.isPaused && !this.isDead)
         {
-            // Per-frame damage is truncated to int, so the real rate depends on frame rate: at 60
-            // fps, 100 * 0.0167 = 1.67 becomes 1, giving about 60 per second rather than 100.
+            // Whole points are dealt; the fraction left over is kept for the next frame, so the
+            // rate stays 100 per second at any frame rate.
             int damagePerSecond = 100;
-            float damage = damagePerSecond * Time.deltaTime;
-            this.tower.OnDamage((int)damage);
-            ((GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings")).DamageDelt(this.bossName, (int)damage);
+            this.damageOwed += damagePerSecond * Time.deltaTime;
+            int damage = (int)this.damageOwed;
+            this.damageOwed -= damage;
+            this.tower.OnDamage(damage);
+            ((GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings")).DamageDelt(this.bossName, damage);
         }
     }
 
@@ -164,6 +167,7 @@ public class Murgie : BossMainAI
                 }
                 // Runs even when an attack was started above, so the boss may attack and move in
                 // two parallel chains.
+                this.movementStarted = true;
                 DetermineAction("Movement"); 
             }
             else if (this.arrived)

@@ -107,6 +107,21 @@ public class BossTests : BattlefieldTest
         Assert.Equal(at, boss.transform.position);
     }
 
+    /// <summary>A Blockade (the third gear slot) put down on the lane ahead of the walking boss as
+    /// it comes near: the boss halts at it and strikes it once an attack's time, so in the 11 s
+    /// after it halts it strikes it at most three times.</summary>
+    void StrikesABlockadeOneBlowAtATime(GameObject boss, int maxBlow, Aim aim, bool grenados)
+    {
+        Fight(120f, () => boss.transform.position.x > -5.8f, aim, grenados);
+        float y = Math.Min(boss.collider.bounds.center.y, 3.3f);
+        Do("click GearButton3", "click Lane" + ((int)Math.Round(6.3f - y) + 1));
+        Barrier blockade = GameObject.FindWithTag("Barrier").GetComponent<Barrier>();
+        int health = blockade.health;
+        Assert.True(WaitFor(() => boss.GetComponent<BossAttackTarget>().TargetStr() == "Barrier", 10f), Seen());
+        Fight(11f, () => false, aim, grenados);
+        Assert.True(blockade && health - blockade.health <= 3 * maxBlow, Seen() + " blockade " + (blockade ? blockade.health : -1) + " of " + health);
+    }
+
     /// <summary>Whether the tower's health bar drops within the game time.</summary>
     bool TowerIsHit(float seconds)
     {
@@ -234,8 +249,8 @@ public class BossTests : BattlefieldTest
     /// <summary>Fights until the last boss falls, its health bar only going down; its drop (a chest
     /// of gold or a scroll of it) lies where it fell and the player picks it up; then, the minions
     /// gone, the summary shows the level won, saved with the boss kills, the damage the boss dealt
-    /// and the gold stacks seen.</summary>
-    void DiesAndTheLevelEnds(string boss, int kills = 1, float seconds = 200f, bool grenados = false)
+    /// and the gold stacks seen. What is given as fallen is checked as the last boss falls.</summary>
+    void DiesAndTheLevelEnds(string boss, int kills = 1, float seconds = 200f, bool grenados = false, Action fallen = null)
     {
         UserInfo saved = LoadProfile("Ada");
         GameObject[] lying = Drops();
@@ -251,6 +266,7 @@ public class BossTests : BattlefieldTest
             return false;
         }, Aim.All, grenados, true);
         Assert.True(Boss == null, Seen());
+        fallen?.Invoke();
         Assert.True(kills == Settings.userSettings.bossKills, Seen());
         GameObject drop = Drops().Where(d => !lying.Contains(d)).OrderBy(d => (d.transform.position - at).magnitude).FirstOrDefault();
         Assert.True(drop != null, Seen());
@@ -298,12 +314,16 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void MasterVoidMinionWalksUpToTheTowerAndStrikesItAtLevel20()
     {
-        GameObject mvm = Arrives(Ada(20, 24), "Prefab_Enemy_MasterVoidMinion");
+        UserInfo ada = Ada(20, 24);
+        ada.gearButtons[2] = "Blockade";
+        ada.stockpiledGear[4] = 1;
+        GameObject mvm = Arrives(ada, "Prefab_Enemy_MasterVoidMinion");
         float x = mvm.transform.position.x;
         Do("wait 10");
         Assert.True(mvm.transform.position.x > x);
         Assert.Contains(Mobs(), m => m.GetComponent<Mob>().mobName == "Void Minion");
         PausesWithTheWave();
+        StrikesABlockadeOneBlowAtATime(mvm, 220, Aim.None, true);
         Fight(120f, () => mvm.transform.position.x > 1.77f, Aim.None, true);
         StaysOverAPause(mvm);
         Assert.True(WaitFor(() => Find("PE_MasterVoidMinionAttack(Clone)") != null, 10f));
@@ -316,12 +336,16 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void AngryTurtoomCrawlsUpToTheTowerAndStrikesItAtLevel30()
     {
-        GameObject turtoom = Arrives(Ada(30, 10, false), "Prefab_Enemy_AngryTurtoom");
+        UserInfo ada = Ada(30, 10, false);
+        ada.gearButtons[2] = "Blockade";
+        ada.stockpiledGear[4] = 1;
+        GameObject turtoom = Arrives(ada, "Prefab_Enemy_AngryTurtoom");
         Vector3 at = turtoom.transform.position;
         Do("wait 10");
         Assert.True(turtoom.transform.position.x > at.x);
         Assert.Contains(Mobs(), m => m.GetComponent<Mob>().mobClass == "Turtoom");
         PausesWithTheWave();
+        StrikesABlockadeOneBlowAtATime(turtoom, 193, Aim.Mobs, false);
         Fight(150f, () => turtoom.transform.position.x > 1.77f, Aim.Mobs);
         StaysOverAPause(turtoom);
         Assert.True(TowerIsHit(10f), Seen());
@@ -420,14 +444,26 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void MurgieWearsTheTowerDownFromAfarAndHisFallLeadsToTheCreditsAtLevel90()
     {
-        GameObject murgie = Arrives(Ada(90, 22), "Prefab_Enemy_Murgie");
+        UserInfo ada = Ada(90, 22);
+        ada.gearButtons[2] = "Blockade";
+        ada.stockpiledGear[4] = 1;
+        GameObject murgie = Arrives(ada, "Prefab_Enemy_Murgie");
         Assert.True(murgie.transform.position.x < -15f);
         Assert.True(TowerIsHit(1f), Seen());
         PausesWithTheWave();
         Sword(murgie);
+        StrikesABlockadeOneBlowAtATime(murgie, 675, Aim.Mobs, true);
         Fight(60f, () => murgie.collider.bounds.max.x > -12.5f || Settings.userSettings.stockpiledGear[9] <= 1, Aim.All, true);
         MissilesHit();
-        DiesAndTheLevelEnds("Murgie", 1, 200f, true);
+        int index = MobNameConstants.FindIndexOfMobByName("Murgie");
+        DiesAndTheLevelEnds("Murgie", 1, 200f, true, () =>
+        {
+            // Fallen, he wears the tower down no more while his death plays.
+            int dealt = Settings.userSettings.totalDamageEachMobHasDelt[index];
+            Do("wait 0.5");
+            Assert.True(murgie);
+            Assert.Equal(dealt, Settings.userSettings.totalDamageEachMobHasDelt[index]);
+        });
         Do("click StoryButton", "click CloseStoryButton", "click FinishLevelButton", "wait 3");
         Assert.Equal("Credits", Application.loadedLevelName);
         Assert.True(LoadProfile("Ada").gameCompleted[0]);
