@@ -92,6 +92,9 @@ public class BossProjectile : MonoBehaviour
 		// Removing the collider stops further trigger hits, so one projectile deals damage at most
 		// once.
 		Destroy(gameObject.collider);
+		// It stops where it burst and is gone with its hit effect once the effect has played.
+		collided = true;
+		Destroy(gameObject, MasterConstList.SizeConstants.Missile_Hit_Timer);
 	}
 
 	public void Pause(bool isPaused)

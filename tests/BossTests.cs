@@ -386,8 +386,12 @@ public class BossTests : BattlefieldTest
         Assert.True(WaitFor(() => GameObject.FindGameObjectsWithTag("BProjectile").Length > 0, 30f));
         Assert.True(obliterator.transform.position.x > x);
         Assert.True(TowerIsHit(10f), Seen());
-        Do("wait 3");
-        Assert.Equal(15, GameObject.FindGameObjectsWithTag("BProjectile").Length);
+        // A volley of fifteen shots; each stops where it bursts on a rune and is gone once its
+        // burst has played.
+        HashSet<GameObject> volley = new HashSet<GameObject>(GameObject.FindGameObjectsWithTag("BProjectile"));
+        WaitFor(() => { volley.UnionWith(GameObject.FindGameObjectsWithTag("BProjectile")); return false; }, 3f);
+        Assert.Equal(15, volley.Count);
+        Assert.True(WaitFor(() => volley.All(s => !s), 10f), Seen());
         PausesWithTheWave();
         Sword(obliterator);
         MissilesHit();
