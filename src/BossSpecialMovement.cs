@@ -61,13 +61,13 @@ public class BossSpecialMovement : BossMovement
 	
 	public override void Move()
 	{
-		// Move and Stop set the pause flag: Move holds travel, Stop lets it go.
-		isPaused = true;
+		// Move and Stop set the pause flag: Move lets travel go, Stop holds it.
+		isPaused = false;
 	}
 	
 	public override void Stop()
 	{
-		isPaused = false;
+		isPaused = true;
 	}
 	
 	public override void SetMovementAnimation(string anim)
@@ -88,9 +88,9 @@ public class BossSpecialMovement : BossMovement
 		LookAtDestination(destination);
 		float dY = Mathf.Abs(transform.position.y - destination.y);
 		float dX = Mathf.Abs(transform.position.x - destination.x);
-		// Overwrites the 3D distance from FindDirection with the x-y distance, which is used to
-		// end the trip.
-		distanceLeft = Mathf.Sqrt(dY * dY + dX * dX);
+		float dZ = Mathf.Abs(transform.position.z - destination.z);
+		// The full 3D distance along direction, which is used to end the trip.
+		distanceLeft = Mathf.Sqrt(dY * dY + dX * dX + dZ * dZ);
 		
 
 		onArrival = ArrivalAction;

@@ -39,6 +39,7 @@ public class Thargor : BossMainAI {
 		this.bossAttack = (BossAttackTarget)gameObject.GetComponent("BossAttackTarget");		//setting attack speed
 		((BossHealth)gameObject.GetComponent("BossHealth")).SetupHealth(stats.MaxHealth,0);	//setting health
 		this.bossMove.Setup(stats.MovementSpeed, this.animations[(int)anims.Walk]);
+		this.bossMove.MainHalt(false);	//not main-halted until paused, so a net or web lets him go when it ends
 		this.bossAttack.Setup(stats.AttackSpeed, this.animations[(int)anims.Attack]);	//setting the bosses movement anim to 'walking during setup to reduce load
 		this.bossAttack.SetDamageStats(stats.DamageNSpread[0], stats.DamageNSpread[1]);	//set the boss damage now that its setup here
 		

@@ -433,6 +433,28 @@ public class BossTests : BattlefieldTest
     }
 
     [Fact]
+    public void ThargorHeldByANetWalksOnWhenItEndsAndStopsWhereHeMeantToAtLevel70()
+    {
+        UserInfo ada = Ada(70, 17);
+        ada.gearButtons[2] = "Fishing Net";
+        ada.stockpiledGear[5] = 1;
+        GameObject thargor = Arrives(ada, "Prefab_Enemy_ThargorNEW");
+        BossMovement walk = thargor.GetComponent<BossMovement>();
+        Assert.True(WaitFor(() => walk.IsMoving(), 10f));
+        Do("click GearButton3", "click " + thargor.name);
+        Vector3 at = thargor.transform.position;
+        Do("wait 2.5");
+        Assert.Equal(at, thargor.transform.position);
+        Assert.True(WaitFor(() => thargor.transform.position != at, 5f));
+        // Each walk ends where he meant to go: a whole cell, or x = 0.1 where he strikes from.
+        List<Vector3> stops = new List<Vector3>();
+        bool was = true;
+        WaitFor(() => { if (was && !walk.IsMoving()) stops.Add(thargor.transform.position); was = walk.IsMoving(); return stops.Count == 5; }, 120f);
+        Assert.Equal(5, stops.Count);
+        Assert.All(stops, p => Assert.True(Math.Abs(p.x - 0.1f) < 0.1f || Math.Abs(p.x - Math.Round(p.x)) < 0.1f && Math.Abs(p.y - Math.Round(p.y)) < 0.1f, p.ToString()));
+    }
+
+    [Fact]
     public void TheObliteratiComeThreeShareOneBarAndFallAtLevel80()
     {
         Arrives(Ada(80, 6), "Prefab_Enemy_TheObliterati");
