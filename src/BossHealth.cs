@@ -9,6 +9,7 @@ public class BossHealth : MonoBehaviour {
 	private int regenAmount;
 	public float timeToEngageRegen;
 	private bool regenTimer;
+	private int regenTimers;
 	private bool bossPaused;
 	
 	private string bossName;
@@ -56,8 +57,8 @@ public class BossHealth : MonoBehaviour {
 		if(currentHealth < 0) {
 			currentHealth = 0;
 		}
-		// Any hit stops regeneration. It resumes only when a RegenTimer finishes with regenTimer
-		// still set.
+		// Any hit stops regeneration. It resumes only when the last RegenTimer started finishes
+		// with regenTimer still set.
 		Regen(false);
 		regenTimer = false;
 		// "The Obliterati" shows the summed health of its three copies rather than its own, a dead
@@ -97,8 +98,10 @@ public class BossHealth : MonoBehaviour {
 	
 	IEnumerator RegenTimer(float delay) {
 		regenTimer = true;
+		regenTimers++;
 		yield return new WaitForSeconds(delay);
-		if(regenTimer) {
+		regenTimers--;
+		if(regenTimer && regenTimers == 0) {
 			Regen(true);
 		}
 	}
