@@ -609,9 +609,11 @@ namespace UnityEngine
 
         public static Vector3 MousePosition { set { Input.mousePosition = value; } }
 
-        /// <summary>A mouse button goes down (or up) this frame at the mouse position.</summary>
+        /// <summary>A mouse button goes down (or up) this frame at the mouse position. The frame's
+        /// Starts come before its input, as in Unity, so an object made last frame has started.</summary>
         public static void MouseButton(int button, bool down)
         {
+            StartPending();
             KeyCode k = KeyCode.Mouse0 + button;
             if (down) Input.down.Add(k);
             else Input.up.Add(k);
