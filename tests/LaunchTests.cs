@@ -29,7 +29,7 @@ public class LaunchTests : StartTest
     }
 
     [Fact]
-    public void TheSavedVersionIsReadUnderALocaleWithADecimalComma()
+    public void TheSavedVersionIsReadUnderALocaleWithADecimalCommaAndASaveWithNoVersionIsCleared()
     {
         CultureInfo culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
@@ -41,14 +41,10 @@ public class LaunchTests : StartTest
             Assert.Equal(5, LoadProfile("Ada").level);
         }
         finally { CultureInfo.CurrentCulture = culture; }
-    }
 
-    [Fact]
-    public void ASaveWithNoVersionIsClearedAndTheMenuOpensForAGuest()
-    {
-        UserInfo ada = SaveProfile(new UserInfo { characterName = "Ada", level = 5 });
-        ada.version = string.Empty;
-        ada.Save(SaveFolder + "/Ada.xml");
+        // A save with no version is cleared, and the menu opens for a guest.
+        UserInfo old = new UserInfo { characterName = "Ada", level = 5 };
+        old.Save(SaveFolder + "/Ada.xml");
         LaunchToMainMenu();
         Assert.Equal("Play", Text("PlayLabel"));
         Assert.Equal(new[] { "Guest" }, Settings.allUsernames);
