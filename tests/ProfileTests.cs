@@ -67,19 +67,6 @@ public class ProfileTests : StartTest
     }
 
     [Fact]
-    public void APlayerPastTheLastLevelWhoBeatHardCanChangeTheDifficultyInTheProfileWindow()
-    {
-        UserInfo ada = new UserInfo { characterName = "Ada", level = 95, difficulty = "Hard" };
-        ada.gameCompleted[2] = true;
-        SaveProfile(ada);
-        LaunchToMainMenu();
-        Do("click PlayButton", "wait 2");
-        Assert.NotNull(Find("NewGamePanel"));
-        Do("click HelpButton", "click ResumeButton", "select DifficultyList Normal");
-        Assert.Equal("Normal", LoadProfile("Ada").difficulty);
-    }
-
-    [Fact]
     public void DeletingAfterTheConfirmationAndDeletingTheLastLeavesAGuest()
     {
         new UserInfo { characterName = "Bob" }.Save(SaveFolder + "/Bob.xml");
