@@ -15,8 +15,9 @@ public class BossTests : BattlefieldTest
 
     /// <summary>A player past the tutorial at the boss level who has found every special rune, with
     /// a charged Healing Well in the first spell slot, twenty shortswords in the first gear slot and
-    /// grenados in the second, and (mastered) every passive at its top rank.</summary>
-    static UserInfo Ada(int level, int grenados = 0, bool mastered = true)
+    /// grenados in the second, one of the given gear (by its stock index) in the third, and
+    /// (mastered) every passive at its top rank.</summary>
+    static UserInfo Ada(int level, int grenados = 0, bool mastered = true, string gear = null, int gearIndex = 0)
     {
         UserInfo ada = new UserInfo { characterName = "Ada", level = level, tutorialProgression = -1 };
         ada.coinsFound = ada.gemsFound = ada.healthRunesFound = ada.treasureChestsFound = ada.bombsFound = 1;
@@ -30,6 +31,11 @@ public class BossTests : BattlefieldTest
         {
             ada.gearButtons[1] = "Grenado";
             ada.stockpiledGear[9] = grenados;
+        }
+        if (gear != null)
+        {
+            ada.gearButtons[2] = gear;
+            ada.stockpiledGear[gearIndex] = 1;
         }
         return ada;
     }
@@ -314,10 +320,7 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void MasterVoidMinionWalksUpToTheTowerAndStrikesItAtLevel20()
     {
-        UserInfo ada = Ada(20, 24);
-        ada.gearButtons[2] = "Blockade";
-        ada.stockpiledGear[4] = 1;
-        GameObject mvm = Arrives(ada, "Prefab_Enemy_MasterVoidMinion");
+        GameObject mvm = Arrives(Ada(20, 24, gear: "Blockade", gearIndex: 4), "Prefab_Enemy_MasterVoidMinion");
         float x = mvm.transform.position.x;
         Do("wait 10");
         Assert.True(mvm.transform.position.x > x);
@@ -336,10 +339,7 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void AngryTurtoomCrawlsUpToTheTowerAndStrikesItAtLevel30()
     {
-        UserInfo ada = Ada(30, 20);
-        ada.gearButtons[2] = "Blockade";
-        ada.stockpiledGear[4] = 1;
-        GameObject turtoom = Arrives(ada, "Prefab_Enemy_AngryTurtoom");
+        GameObject turtoom = Arrives(Ada(30, 20, gear: "Blockade", gearIndex: 4), "Prefab_Enemy_AngryTurtoom");
         Vector3 at = turtoom.transform.position;
         Do("wait 10");
         Assert.True(turtoom.transform.position.x > at.x);
@@ -401,9 +401,7 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void SpeedyRunsUpToTheTowerWithSlemorsAndFallsAtLevel60()
     {
-        UserInfo ada = Ada(60, 10);
-        ada.gearButtons[2] = "Blockade";
-        ada.stockpiledGear[4] = 1;
+        UserInfo ada = Ada(60, 10, gear: "Blockade", gearIndex: 4);
         // Paused and resumed in his first 3 s, he still stands until they are out.
         SaveProfile(ada);
         LaunchToMainMenu();
@@ -469,10 +467,7 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void ThargorHeldByANetWalksOnWhenItEndsAndStopsWhereHeMeantToAtLevel70()
     {
-        UserInfo ada = Ada(70, 17);
-        ada.gearButtons[2] = "Fishing Net";
-        ada.stockpiledGear[5] = 1;
-        GameObject thargor = Arrives(ada, "Prefab_Enemy_ThargorNEW");
+        GameObject thargor = Arrives(Ada(70, 17, gear: "Fishing Net", gearIndex: 5), "Prefab_Enemy_ThargorNEW");
         BossMovement walk = thargor.GetComponent<BossMovement>();
         Assert.True(WaitFor(() => walk.IsMoving(), 10f));
         Do("click GearButton3", "click " + thargor.name);
@@ -524,10 +519,7 @@ public class BossTests : BattlefieldTest
     [Fact]
     public void MurgieWearsTheTowerDownFromAfarAndHisFallLeadsToTheCreditsAtLevel90()
     {
-        UserInfo ada = Ada(90, 22);
-        ada.gearButtons[2] = "Blockade";
-        ada.stockpiledGear[4] = 1;
-        GameObject murgie = Arrives(ada, "Prefab_Enemy_Murgie");
+        GameObject murgie = Arrives(Ada(90, 22, gear: "Blockade", gearIndex: 4), "Prefab_Enemy_Murgie");
         Assert.True(murgie.transform.position.x < -15f);
         Assert.True(TowerIsHit(1f), Seen());
         PausesWithTheWave();
