@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using MasterConstList;
 
 public class CreditsTimeline : MonoBehaviour
 {
@@ -85,7 +86,7 @@ public class CreditsTimeline : MonoBehaviour
 	public void GotoMenu()
 	{
 		UnityEngine.Object.Destroy(GameObject.FindWithTag("GameSettings"));
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)sceneNum.MainMenu);
 	}
 	
 	private void VictoryTimer(bool disp)

@@ -138,7 +138,7 @@ public class GameSettings : MonoBehaviour
         // Level skipping with the arrow keys is offered only once gameCompleted[2] is set, only
         // on scenes 2 and 3 (where the toolbar is), and only for keys the player has not bound
         // to something else.
-        if (Input.anyKeyDown && (Application.loadedLevel == 2 || Application.loadedLevel == 3) && userSettings.gameCompleted[2])
+        if (Input.anyKeyDown && (Application.loadedLevel == (int)sceneNum.Battlefield || Application.loadedLevel == (int)sceneNum.Spellbook) && userSettings.gameCompleted[2])
         {
             if (Input.GetKeyDown(KeyCode.UpArrow) && !userSettings.IsKeySet(KeyCode.UpArrow))
             {
@@ -212,7 +212,7 @@ public class GameSettings : MonoBehaviour
 
         // Scene indices 2 and 3 are the ones with a toolbar; 2 also has the battlefield UI and 3 a
         // level label. The lookups assume those tagged objects exist and throw otherwise.
-        if (level == 2 || level == 3)
+        if (level == (int)sceneNum.Battlefield || level == (int)sceneNum.Spellbook)
         {
             // toolbarSet is reset in Awake and never set true here, so the toolbar is looked up
             // again after every load of these scenes.
@@ -224,7 +224,7 @@ public class GameSettings : MonoBehaviour
                 this.toolbar.currentEXP = this.userSettings.currentXP;
                 this.toolbar.currentGold = this.userSettings.currentGold;
             }
-            if (level == 2)
+            if (level == (int)sceneNum.Battlefield)
             {
                 GameObject battlefieldUIObj = GameObject.FindWithTag("MainCamera");
                 this.battlefieldUI = (NGUIBattleFieldUIScript)battlefieldUIObj.GetComponent("NGUIBattleFieldUIScript");
@@ -236,7 +236,7 @@ public class GameSettings : MonoBehaviour
                 }
             }
 
-            if (level == 3)
+            if (level == (int)sceneNum.Spellbook)
             {
                 GameObject.Find("LevelLbl").GetComponent<UILabel>().text = userSettings.level.ToString();
             }
@@ -790,11 +790,11 @@ public class GameSettings : MonoBehaviour
     {
         // level is the field set in Awake and OnLevelWasLoaded to the loaded scene's index, and
         // in ResetCurrent.
-        if (level == 2 || level == 3)
+        if (level == (int)sceneNum.Battlefield || level == (int)sceneNum.Spellbook)
         {
             UpdateToolbar();
         }
-        if (level == 2)
+        if (level == (int)sceneNum.Battlefield)
         {
             this.battlefieldUI.currentWave = this.currentWave;
             this.battlefieldUI.currentLevel = this.userSettings.level;
@@ -816,7 +816,7 @@ public class GameSettings : MonoBehaviour
         // scene; on scene 1 this object destroys itself and a new one comes with the reloaded
         // scene.
         Application.LoadLevel(Application.loadedLevel);
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == (int)sceneNum.MainMenu)
         {
             Destroy(this.gameObject);
         }

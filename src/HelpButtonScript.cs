@@ -1,4 +1,5 @@
 using UnityEngine;
+using MasterConstList;
 
 /// <summary>
 /// Toggles the help panel and, based on the loaded scene index, blocks or restores the input of
@@ -22,10 +23,10 @@ public class HelpButtonScript : MonoBehaviour {
         HelpPanel.gameObject.SetActiveRecursively(visible);
         switch (Application.loadedLevel)
         {
-            case 1:
+            case (int)sceneNum.MainMenu:
                 MainMenuPanel.SetActiveRecursively(!visible);
                 break;
-            case 2:
+            case (int)sceneNum.Battlefield:
                 // The wave is paused only when none of the battlefield objects are active, meaning
                 // play is between panels; if another panel is up it is left alone.
                 bool isBetween = true;
@@ -41,16 +42,16 @@ public class HelpButtonScript : MonoBehaviour {
                     PauseWave(visible);
                 }
                 break;
-            case 3:
+            case (int)sceneNum.Spellbook:
                 TrainingColliders(!visible);
                 break;
-            case 4:
+            case (int)sceneNum.Bestiary:
                 foreach(GameObject o in BattlefieldObjects)
                 {
                     o.collider.enabled = !visible;
                 }
                 break;
-            case 5:
+            case (int)sceneNum.Profile:
                 ProfileEnabled(!visible);
                 break;
             default:

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MasterConstList;
 
 /// <summary>
 /// Help browser with three levels (scene, topic, subtopic). Topic holds the state: "Root" while
@@ -92,9 +93,9 @@ public class HelpNavagationDisplay : MonoBehaviour {
 	{
 		switch (Application.loadedLevel) 
 		{
-            case 1:
+            case (int)sceneNum.MainMenu:
                 return "Main Menu";
-            case 2:
+            case (int)sceneNum.Battlefield:
                 // Story and Options overlays share the battlefield scene, so the help scene is
                 // picked from whichever overlay is active.
                 if (story.active)
@@ -106,15 +107,15 @@ public class HelpNavagationDisplay : MonoBehaviour {
                     return "Options";
                 }
                 return "Battlefield";
-            case 3:
+            case (int)sceneNum.Spellbook:
                 if (options.active)
                 {
                     return "Options";
                 }
                 return "Training";
-            case 4:
+            case (int)sceneNum.Bestiary:
                 return "Bestiary";
-            case 5:
+            case (int)sceneNum.Profile:
                 return "Profile";
             default:
                 // An unexpected scene index returns this text, which finds no topics in the help

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MasterConstList;
 using System.Collections;
 
 public class MusicControl : MonoBehaviour {
@@ -88,24 +89,24 @@ public class MusicControl : MonoBehaviour {
 		float masterVolume = gameSettings.userSettings.musicVolume;
 		if(!fadeIn) {
 			// Any scene name not listed below loads level 1.
-			int lvl = 1;
+			int lvl = (int)sceneNum.MainMenu;
 			if(toScene == "Spellbook") {
-				lvl = 3;
+				lvl = (int)sceneNum.Spellbook;
 			}
 			else if(toScene == "Battlefield") {
-				lvl = 2;
+				lvl = (int)sceneNum.Battlefield;
 			}
 			else if(toScene == "Bestiary") {
-				lvl = 4;
+				lvl = (int)sceneNum.Bestiary;
 			}
 			else if(toScene == "Menu") {
-				lvl = 1;
+				lvl = (int)sceneNum.MainMenu;
 			}
 			else if(toScene == "Profile") {
-				lvl = 5;	
+				lvl = (int)sceneNum.Profile;	
 			}
 			else if(toScene == "Credits") {
-				lvl = 6; 	
+				lvl = (int)sceneNum.Credits; 	
 			}
 			float startVolume = AS.volume;
 			while (AS.volume > 0.1f) {
@@ -114,7 +115,7 @@ public class MusicControl : MonoBehaviour {
 			}
 			Application.LoadLevel(lvl);
 			// Level 1 gets a new GameSettings object, so the current one is destroyed.
-			if(lvl == 1) {
+			if(lvl == (int)sceneNum.MainMenu) {
 				Destroy(gameSettings.gameObject);
 			}
 		}
@@ -122,7 +123,7 @@ public class MusicControl : MonoBehaviour {
 			float maxVolume = masterVolume;
 			AS.volume = 0;
 			// On level 2, every tenth user level (10, 20, ...) plays bossMusic instead.
-			if(Application.loadedLevel == 2 && gameSettings.userSettings.level % 10 == 0) {
+			if(Application.loadedLevel == (int)sceneNum.Battlefield && gameSettings.userSettings.level % 10 == 0) {
 				AS.clip = bossMusic;
 			}
 			AS.Play();

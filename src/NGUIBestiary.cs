@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using MasterConstList;
 
 /// <summary>
 /// Drives the bestiary book: splits every mob name into pages of four, shows two facing pages at
@@ -522,7 +523,7 @@ public class NGUIBestiary : MonoBehaviour
 	{
 		// Loads the level first and then destroys the settings object; the Destroy only takes
 		// effect at the end of the frame.
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)sceneNum.MainMenu);
 		UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("GameSettings"));
 	}
 	

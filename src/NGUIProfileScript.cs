@@ -1,4 +1,5 @@
 using UnityEngine;
+using MasterConstList;
 using System.Text.RegularExpressions;
 
 /// <summary>
@@ -127,7 +128,7 @@ public class NGUIProfileScript : MonoBehaviour
     public void MainMenuHit()
     {
         Destroy(gameSettings.gameObject);
-        Application.LoadLevel(1);
+        Application.LoadLevel((int)sceneNum.MainMenu);
     }
     
     /// <summary>
@@ -194,7 +195,7 @@ public class NGUIProfileScript : MonoBehaviour
         {
             // The toolbar object is created before level 2 loads.
             Instantiate(toolbarScript);
-            Application.LoadLevel(2);
+            Application.LoadLevel((int)sceneNum.Battlefield);
         }
     }
     

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MasterConstList;
 using System.Collections.Generic;
 
 /// <summary>
@@ -237,11 +238,11 @@ public class OptionsScript : MonoBehaviour
              keyBindingStyle[i] = "button";
          }
         
-         if(Application.loadedLevel == 2)
+         if(Application.loadedLevel == (int)sceneNum.Battlefield)
          {
              GameObject.FindWithTag("MainCamera").GetComponent<BattleFieldToolbar>().UpdateButtonStrings();
          }
-         else if(Application.loadedLevel == 3 )
+         else if(Application.loadedLevel == (int)sceneNum.Spellbook )
          {
              GameObject.Find("Spellbook").GetComponent<NGUISpellBookScript>().UpdateToolbarButtonStrings();
          }
@@ -267,7 +268,7 @@ public class OptionsScript : MonoBehaviour
          
          // In level 2 the new key works right away: this script's LoadKeyBindings, below, refreshes
          // the battlefield buttons, which read their keys there (the toolbar's copy is not read).
-         if(Application.loadedLevel == 2 )
+         if(Application.loadedLevel == (int)sceneNum.Battlefield )
              ((ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript")).LoadKeyBindings();
         
          LoadKeyBindings();
@@ -305,14 +306,14 @@ public class OptionsScript : MonoBehaviour
          switch( btnPressed )
          {
              case "Escape":
-                if(level == 2)
+                if(level == (int)sceneNum.Battlefield)
                 {
                     ((ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript")).CloseOptions();
                 }
                 break;
             
              case "Main Menu":
-                if(level == 2 || level == 3)
+                if(level == (int)sceneNum.Battlefield || level == (int)sceneNum.Spellbook)
                 {
                     // Leaving at tutorial step 28 moves the tutorial on to 29 before the fade back
                     // to the main menu.
