@@ -104,7 +104,7 @@ public class SFXControl : MonoBehaviour
     {
         // Priority sounds always use the first part of the first group. A new clip is dropped
         // while it is still playing.
-        SFXPart part = (SFXPart)SFXParts[0][0];
+        SFXPart part = SFXParts[0][0];
 
         if(!part.IsPlaying)
         {
@@ -118,7 +118,7 @@ public class SFXControl : MonoBehaviour
 
     public void PlayPrioritySound(AudioClip soundClip, float startTime)
     {
-        SFXPart part = (SFXPart)SFXParts[0][0];
+        SFXPart part = SFXParts[0][0];
 
         if(!part.IsPlaying)
         {
@@ -130,7 +130,7 @@ public class SFXControl : MonoBehaviour
 
     public void PlayPrioritySound(AudioClip soundClip, float startTime, float cutoffTime)
     {
-        SFXPart part = (SFXPart)SFXParts[0][0];
+        SFXPart part = SFXParts[0][0];
 
         if(!part.IsPlaying)
         {
@@ -152,7 +152,7 @@ public class SFXControl : MonoBehaviour
     {
         // Voice uses the first part of the second group and restarts it even if it is already
         // playing.
-        SFXPart part = (SFXPart)SFXParts[1][0];
+        SFXPart part = SFXParts[1][0];
 
         part.Clip = soundClip;
         MuteByPriority(true, 1);
