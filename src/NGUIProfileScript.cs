@@ -50,9 +50,7 @@ public class NGUIProfileScript : MonoBehaviour
     {
         if(GameObject.FindWithTag("GameSettings"))
         {
-            GameObject o = GameObject.FindWithTag("GameSettings");
-
-            gameSettings = (GameSettings)o.GetComponent("GameSettings");
+            gameSettings = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
         }
         else
         {            

@@ -20,10 +20,9 @@ public class SFXControl : MonoBehaviour
     {
         // A purpose with no matching child still adds an empty group, so group i stays purpose i.
         SFXParts = new List<List<SFXPart>>();
-        int listSize = SFXList.Length;
         float volumeSetting = ((GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings")).userSettings.soundEffectVolume;
 
-        for(int i = 0; i < listSize; i++)
+        for(int i = 0; i < SFXList.Length; i++)
         {
             List<SFXPart> parts = new List<SFXPart>();
 

@@ -98,8 +98,7 @@ public class SFXPart : MonoBehaviour
 
         if(msgBack && !isPlaying)
         {
-            GameObject objSFX = GameObject.FindWithTag("SFXControl");
-            ((SFXControl)objSFX.GetComponent("SFXControl")).PriorityComplete(Priority);
+            ((SFXControl)GameObject.FindWithTag("SFXControl").GetComponent("SFXControl")).PriorityComplete(Priority);
             // Clearing the flag makes the report go out only once per play.
             msgBack = false;
         }
