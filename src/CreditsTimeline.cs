@@ -19,34 +19,34 @@ public class CreditsTimeline : MonoBehaviour
 	void Start()
 	{
 		
-		GameObject gameSettings = GameObject.FindWithTag("GameSettings");
-		if(gameSettings)
+		GameObject settingsObj = GameObject.FindWithTag("GameSettings");
+		if(settingsObj)
 		{
-			GameSettings _gs = gameSettings.GetComponent<GameSettings>();
-			if(_gs.PellaRaBuild)
+			GameSettings gameSettings = settingsObj.GetComponent<GameSettings>();
+			if(gameSettings.PellaRaBuild)
 			{
 				CalvatecLogo.transform.FindChild("LinkLabel").gameObject.SetActiveRecursively(false);
 			}
 			
 			//Check for completion of game
-			if(_gs.userSettings.level>90)
+			if(gameSettings.userSettings.level>90)
 			{
 				VictoryTimer(true);
 				try
 				{
-					if(_gs.userSettings.difficulty=="Easy")
+					if(gameSettings.userSettings.difficulty=="Easy")
 					{
-						_gs.userSettings.gameCompleted[0] =true;
+						gameSettings.userSettings.gameCompleted[0] =true;
 					}
-					else if(_gs.userSettings.difficulty == "Normal")
+					else if(gameSettings.userSettings.difficulty == "Normal")
 					{
-						_gs.userSettings.gameCompleted[1] =true;
+						gameSettings.userSettings.gameCompleted[1] =true;
 					}
 					else
 					{
-						_gs.userSettings.gameCompleted[2] =true;
+						gameSettings.userSettings.gameCompleted[2] =true;
 					}
-					_gs.SaveGameData();
+					gameSettings.SaveGameData();
 				}
 				catch(Exception)
 				{
@@ -91,22 +91,22 @@ public class CreditsTimeline : MonoBehaviour
 	
 	private void VictoryTimer(bool disp)
 	{
-		string aString = GameObject.FindWithTag("GameSettings").GetComponent<GameSettings>().userSettings.difficulty;
+		string difficulty = GameObject.FindWithTag("GameSettings").GetComponent<GameSettings>().userSettings.difficulty;
 		CongratsLabel.gameObject.SetActiveRecursively(true);
 		UnlockedLabel.gameObject.SetActiveRecursively(false);
 		CongratsLabel.transform.localScale = new Vector3(65,65,1);
 		CongratsLabel.transform.localPosition = new Vector3(0,-600f,-3f);
-		CongratsLabel.text = "Congratulations!\n\nYou Defeated Tower of Elements\non "+ aString + " Difficulty.";
+		CongratsLabel.text = "Congratulations!\n\nYou Defeated Tower of Elements\non "+ difficulty + " Difficulty.";
 		
-		string Unlocked = "You have unlocked Hard Difficulty!";
+		string unlockedText = "You have unlocked Hard Difficulty!";
 		
-		if(aString == "Hard")
+		if(difficulty == "Hard")
 		{
-			Unlocked = "You may now use the Arrow Keys\nto move between levels at will."+
+			unlockedText = "You may now use the Arrow Keys\nto move between levels at will."+
 										"\n\nUp/Down: Up/Down 1 level\nLeft/Right: Down/Up 10 levels\n\n"+
 										"You can change your difficulty\nat any time on the PROFILE page."; 
 		}
-		UnlockedLabel.text = Unlocked;
+		UnlockedLabel.text = unlockedText;
 		iTween.MoveTo(CongratsLabel.gameObject,iTween.Hash("position", new Vector3(0f,600f,-3f),"islocal", true, "time", 15, "easetype",iTween.EaseType.linear, "oncomplete", "Completed","oncompletetarget",gameObject));
 		
 	}

@@ -46,11 +46,11 @@ public class MainMenuScript : MonoBehaviour {
         }
         else if (gameSettings.userSettings.characterName != "Guest")
         {
-            string[] eqVers = gameSettings.userSettings.version.Split(new char[] { '.' });
+            string[] savedVers = gameSettings.userSettings.version.Split(new char[] { '.' });
             string[] minVers = ClearBeforeVersion.Split(new char[] { '.' });
             // Only the minor and patch parts are compared, as one float, so "v1.20.02" becomes
             // 20.02; the major number is ignored.
-            if (float.Parse(minVers[1] + "." + minVers[2], System.Globalization.CultureInfo.InvariantCulture) > float.Parse(eqVers[1] + "." + eqVers[2], System.Globalization.CultureInfo.InvariantCulture))
+            if (float.Parse(minVers[1] + "." + minVers[2], System.Globalization.CultureInfo.InvariantCulture) > float.Parse(savedVers[1] + "." + savedVers[2], System.Globalization.CultureInfo.InvariantCulture))
             {
                 UserInfo.ClearSaveData("*");
                 // Settings are destroyed and the menu is reloaded so that a fresh settings object

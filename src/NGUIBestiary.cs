@@ -108,9 +108,9 @@ public class NGUIBestiary : MonoBehaviour
 			clickToPass = false;
 			
 			// The flag is saved right away so the intro is not shown again on a later visit.
-			GameSettings temp = GameObject.FindWithTag("GameSettings").GetComponent<GameSettings>();
-			temp.userSettings.firstBestiaryVisit = false;
-			temp.SaveGameData();
+			GameSettings gameSettings = GameObject.FindWithTag("GameSettings").GetComponent<GameSettings>();
+			gameSettings.userSettings.firstBestiaryVisit = false;
+			gameSettings.SaveGameData();
 			foreach(GameObject g in colliders)
 			{
 				g.collider.enabled = true;
@@ -384,9 +384,9 @@ public class NGUIBestiary : MonoBehaviour
 			UnityEngine.Object.Destroy(currentMobShown.GetComponent("MobAttack"));
 			UnityEngine.Object.Destroy(currentMobShown.GetComponent("MobMovement"));
 			UnityEngine.Object.Destroy(FindChild("Prefab_ShadowPlane",currentMobShown));
-			NormalMobDollControl temp = currentMobShown.AddComponent<NormalMobDollControl>();
-			temp.MobName= aname;
-			temp.MobType = currentMobType;
+			NormalMobDollControl doll = currentMobShown.AddComponent<NormalMobDollControl>();
+			doll.MobName= aname;
+			doll.MobType = currentMobType;
 		}
 		else if(aname == "The Obliterati")
 		{
@@ -404,49 +404,49 @@ public class NGUIBestiary : MonoBehaviour
 			
 			// The boss script's component name is the mob name with apostrophes and spaces
 			// removed.
-			string RemoveSpace = aname.Replace("'", string.Empty);
+			string withoutApostrophes = aname.Replace("'", string.Empty);
 			
-			UnityEngine.Object.Destroy(currentMobShown.GetComponent(RemoveSpace.Replace(" ", "")));
+			UnityEngine.Object.Destroy(currentMobShown.GetComponent(withoutApostrophes.Replace(" ", "")));
 			UnityEngine.Object.Destroy(FindChild("Prefab_ShadowPlane",currentMobShown));
 			UnityEngine.Object.Destroy(currentMobShown.GetComponent<BossHealth>());
 			
-			UnityEngine.Object.Destroy(sidemob1a.GetComponent(RemoveSpace.Replace(" ", "")));
+			UnityEngine.Object.Destroy(sidemob1a.GetComponent(withoutApostrophes.Replace(" ", "")));
 			UnityEngine.Object.Destroy(FindChild("Prefab_ShadowPlane",sidemob1a));
 			UnityEngine.Object.Destroy(sidemob1a.GetComponent<BossHealth>());
 			sidemob1a.transform.parent = currentMobShown.transform;
 			sidemob1 = sidemob1a;
 			
-			UnityEngine.Object.Destroy(sidemob2a.GetComponent(RemoveSpace.Replace(" ", "")));
+			UnityEngine.Object.Destroy(sidemob2a.GetComponent(withoutApostrophes.Replace(" ", "")));
 			UnityEngine.Object.Destroy(FindChild("Prefab_ShadowPlane",sidemob2a));
 			UnityEngine.Object.Destroy(sidemob2a.GetComponent<BossHealth>());
 			sidemob2a.transform.parent = currentMobShown.transform;
 			sidemob2 = sidemob2a;	
 			
-			NormalMobDollControl temp = currentMobShown.AddComponent<NormalMobDollControl>();
-			temp.MobName = aname;
-			temp.MobType = currentMobType;
+			NormalMobDollControl doll = currentMobShown.AddComponent<NormalMobDollControl>();
+			doll.MobName = aname;
+			doll.MobType = currentMobType;
 		
 		}
 		else
 		{
-			string RemoveSpace = aname.Replace("'", string.Empty);
-			UnityEngine.Object.Destroy(currentMobShown.GetComponent(RemoveSpace.Replace(" ", "")));
+			string withoutApostrophes = aname.Replace("'", string.Empty);
+			UnityEngine.Object.Destroy(currentMobShown.GetComponent(withoutApostrophes.Replace(" ", "")));
 			UnityEngine.Object.Destroy(FindChild("Prefab_ShadowPlane",currentMobShown));
 			UnityEngine.Object.Destroy(currentMobShown.GetComponent<BossHealth>());
 			
-			NormalMobDollControl temp = currentMobShown.AddComponent<NormalMobDollControl>();
-			temp.MobName= aname;
-			temp.MobType = currentMobType;
+			NormalMobDollControl doll = currentMobShown.AddComponent<NormalMobDollControl>();
+			doll.MobName= aname;
+			doll.MobType = currentMobType;
 		}
 		
 		//animlist
 		List<string> MobAnimations = Animations(currentMobShown.animation);
 		animlist.items.Clear();
-		foreach(string _a in MobAnimations)
+		foreach(string clipName in MobAnimations)
 		{
 			// Clip names are expected in the form prefix@action. The prefix from the last clip is
 			// kept for CrossFade, and idle clips are left out of the list.
-			string[] parts = _a.Split('@');
+			string[] parts = clipName.Split('@');
 			CurrentMobsAnimPrefix = parts[0] + "@";
 			if(parts[1] != "idle" && parts[1] != "Idle")
 			{
@@ -498,8 +498,8 @@ public class NGUIBestiary : MonoBehaviour
 	/// </summary>
 	private GameObject FindChild(string pName, GameObject obj)
 	{
-		Transform TargetObj = obj.GetComponent<Transform>();
-		foreach(Transform child in TargetObj)
+		Transform parent = obj.GetComponent<Transform>();
+		foreach(Transform child in parent)
 		{
 			if(child.gameObject.name == pName)
 			{
@@ -511,12 +511,12 @@ public class NGUIBestiary : MonoBehaviour
 	
 	public List<string> Animations(Animation anim)
 	{
-		List<string> temp = new List<String>();
+		List<string> names = new List<String>();
 		foreach(AnimationState state in anim)
 		{
-			temp.Add(state.name);
+			names.Add(state.name);
 		}
-		return temp;
+		return names;
 	}
 	
 	public void MainMenuHit()

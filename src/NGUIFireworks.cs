@@ -17,21 +17,21 @@ public class FireworksDisplay : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		foreach(FireworkStruct FW in fireworks)
+		foreach(FireworkStruct firework in fireworks)
 		{
-			StartCoroutine(FireworksDelay(UnityEngine.Random.Range(minStartDelay,maxStartDelay),FW));
+			StartCoroutine(FireworksDelay(UnityEngine.Random.Range(minStartDelay,maxStartDelay),firework));
 		}
 	}
 	
-	private IEnumerator FireworksDelay(float time, FireworkStruct FW)
+	private IEnumerator FireworksDelay(float time, FireworkStruct firework)
 	{
 		yield return new WaitForSeconds(time);
 		
-		UnityEngine.Object.Instantiate(FW.PE);
+		UnityEngine.Object.Instantiate(firework.PE);
 		
 		// Each cycle starts a new coroutine, so the loop ends only when this object is destroyed
 		// or disabled.
-		StartCoroutine(FireworksDelay(UnityEngine.Random.Range(FW.minDelay,FW.maxDelay), FW));
+		StartCoroutine(FireworksDelay(UnityEngine.Random.Range(firework.minDelay,firework.maxDelay), firework));
 	}
 }
 

@@ -96,9 +96,9 @@ public class OptionsScript : MonoBehaviour
      
     private GameObject FindChild(string pName, GameObject obj)
     {
-        Transform pObj=obj.GetComponent<Transform>();
+        Transform parent=obj.GetComponent<Transform>();
          
-        foreach(Transform c in pObj)
+        foreach(Transform c in parent)
         {
             if (c.gameObject.name == pName)
             {

@@ -14,13 +14,13 @@ public class PromptScript : MonoBehaviour
     {
         // Flips the panel's active state, and the listed colliders are disabled while the panel
         // shows so clicks cannot reach what lies behind it.
-        bool toggleBool = !promptPanel.gameObject.active;
+        bool showPanel = !promptPanel.gameObject.active;
         
-        promptPanel.gameObject.SetActiveRecursively(toggleBool);
+        promptPanel.gameObject.SetActiveRecursively(showPanel);
         
         foreach(GameObject collider in colliders)
         {
-            collider.collider.enabled = !toggleBool;
+            collider.collider.enabled = !showPanel;
         }
     }
     

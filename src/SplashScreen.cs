@@ -65,7 +65,7 @@ public class SplashScreen : MonoBehaviour
 	IEnumerator PlaySplash()
 	{
 	    skip = false;
-	    float cnt = 2f;
+	    float waitLeft = 2f;
 		
 		for(int i=0; i<appearanceOrder.Length; i++)
 		{
@@ -86,12 +86,12 @@ public class SplashScreen : MonoBehaviour
 			if(i==appearanceOrder.Length-1)
 			    break;
 		
-		    cnt = 2f;
+		    waitLeft = 2f;
 		    while(!skip)   // waiting time
 		    {
 			    yield return new WaitForSeconds(0.1f);
-				cnt -= 0.1f;
-			    if(cnt<=0f)
+				waitLeft -= 0.1f;
+			    if(waitLeft<=0f)
 				    break;
 		    }
 		

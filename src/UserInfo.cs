@@ -402,7 +402,7 @@ public class UserInfo
 	/// True resets only the current run (level, wave, gold, spells, gear); false also clears
 	/// lifetime stats, options and name, then reruns Setup.
 	/// </summary>
-	public void Reset(bool whywhy)
+	public void Reset(bool runOnly)
 	{
 		level = 1;
 		wave = 1;
@@ -416,7 +416,7 @@ public class UserInfo
 		spellButtons = new string[6];
 		gearButtons = new string[6];
 
-		if(!whywhy)
+		if(!runOnly)
 		{
 			characterName = string.Empty;
 			totalXP = 0;
