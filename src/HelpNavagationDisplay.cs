@@ -2,15 +2,15 @@ using UnityEngine;
 using MasterConstList;
 
 /// <summary>
-/// Help browser with three levels (scene, topic, subtopic). Topic holds the state: "Root" while
-/// scenes are listed, empty at topic level, otherwise the current topic that has subtopics.
+/// Help browser with three levels (scene, topic, subtopic). currentTopic holds the state: "Root"
+/// while scenes are listed, empty at topic level, otherwise the current topic that has subtopics.
 /// </summary>
 public class HelpNavagationDisplay : MonoBehaviour {
 
     public UISprite LocPanelArrow;
     public UILabel LocPanelTopic1Lbl;
     public UILabel SceneLbl;
-    private string Topic;
+    private string currentTopic;
     public UILabel ExploreLbl;
     public UILabel IndexLbl;
     public UILabel[] TopicLbls = new UILabel[0];
@@ -25,7 +25,7 @@ public class HelpNavagationDisplay : MonoBehaviour {
 
 	public void HomePressed()
 	{
-        Topic = string.Empty;
+        currentTopic = string.Empty;
 		HideTopicLoc();
         ExploreLbl.gameObject.SetActiveRecursively(false);
         string scene = GetSceneName();
@@ -39,7 +39,7 @@ public class HelpNavagationDisplay : MonoBehaviour {
     {
         // At root the clicked label is a scene name. Otherwise it is a topic that opens into
         // subtopics, or a leaf whose text is looked up by whether a parent topic is set.
-        switch (Topic)
+        switch (currentTopic)
         {
             case "Root":
                 SceneClicked(topic);
@@ -48,14 +48,14 @@ public class HelpNavagationDisplay : MonoBehaviour {
                 ShowTopicLoc(topic);
                 if (MasterConstList.HelpTexts.HasSubtopics(topic))
                 {
-                    Topic = topic;
+                    currentTopic = topic;
                     string[] subTopics = MasterConstList.HelpTexts.GetSubtopicsByTopic(topic);
                     HideTopicLbls(subTopics.Length);
                     SetTopicLbls(subTopics);
                 }
-                else if (Topic != string.Empty)
+                else if (currentTopic != string.Empty)
                 {
-                    ExploreLbl.text = MasterConstList.HelpTexts.GetTextByTopicAndSubtopic(Topic, topic);
+                    ExploreLbl.text = MasterConstList.HelpTexts.GetTextByTopicAndSubtopic(currentTopic, topic);
                     ExploreLbl.gameObject.SetActiveRecursively(true);
                 }
                 else
@@ -69,7 +69,7 @@ public class HelpNavagationDisplay : MonoBehaviour {
 
     public void SceneClicked(string scene)
     {
-        Topic = string.Empty;
+        currentTopic = string.Empty;
         HideTopicLoc();
         ExploreLbl.gameObject.SetActiveRecursively(false);
         SceneLbl.text = scene;
@@ -86,7 +86,7 @@ public class HelpNavagationDisplay : MonoBehaviour {
         string[] scenes = MasterConstList.HelpTexts.GetScenes();
         HideTopicLbls(scenes.Length);
         SetTopicLbls(scenes);
-        Topic = "Root";
+        currentTopic = "Root";
     }
 	
 	private string GetSceneName()

@@ -3,7 +3,7 @@ using MasterConstList;
 using System.Collections;
 
 public class MusicControl : MonoBehaviour {
-	private AudioSource AS;
+	private AudioSource audioSource;
 	public AudioClip bossMusic;
 	private float[] startTimes;
 	public int cnt;
@@ -15,9 +15,9 @@ public class MusicControl : MonoBehaviour {
 	private GameSettings gameSettings;
 
 	void Awake () {
-		// AS must be set here, before Start and before any other script can call UpdateVolume or
-		// the fade methods.
-		AS = (AudioSource)GetComponent("AudioSource");
+		// audioSource must be set here, before Start and before any other script can call
+		// UpdateVolume or the fade methods.
+		audioSource = (AudioSource)GetComponent("AudioSource");
 		fadeOutOnDeck = false;
 		if (scene == "Spellbook") {
 			startTimes = MasterConstList.SoundConstants.Spellbook_Sound_Times;
@@ -32,19 +32,19 @@ public class MusicControl : MonoBehaviour {
 		gameSettings = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
 		// movement indexes startTimes, so it must stay below cnt; outside Spellbook only 0 is
 		// valid.
-		AS.time = startTimes[movement];
+		audioSource.time = startTimes[movement];
 		if(scene != "Main Menu") {
 			FadeInMusic();
 		}
 		else {
-			AS.volume = gameSettings.userSettings.musicVolume;
-			AS.Play();
+			audioSource.volume = gameSettings.userSettings.musicVolume;
+			audioSource.Play();
 		}
 	}
 	
 	void Update () {
 		// A fade-out asked for during a fade-in waits here until the fade-in reaches full volume.
-		if(fadeOutOnDeck && AS.volume >= gameSettings.userSettings.musicVolume) {
+		if(fadeOutOnDeck && audioSource.volume >= gameSettings.userSettings.musicVolume) {
 			fadeOutOnDeck = false;
 			FadeOutMusic(sceneOnDeck);
 		}
@@ -53,10 +53,10 @@ public class MusicControl : MonoBehaviour {
 	public void UpdateVolume() {
 		GameSettings gs = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
 		if(scene == "Bestiary") {
-			AS.volume = 0.5f * gs.userSettings.musicVolume;
+			audioSource.volume = 0.5f * gs.userSettings.musicVolume;
 		}
 		else {
-			AS.volume = gs.userSettings.musicVolume;
+			audioSource.volume = gs.userSettings.musicVolume;
 		}
 	}
 	
@@ -67,7 +67,7 @@ public class MusicControl : MonoBehaviour {
 			Screen.showCursor = true;
 		}
 		fadeIn = false;
-		if(AS.volume < (scene == "Bestiary" ? 0.5f : 1f) * gameSettings.userSettings.musicVolume) {
+		if(audioSource.volume < (scene == "Bestiary" ? 0.5f : 1f) * gameSettings.userSettings.musicVolume) {
 			fadeOutOnDeck = true;
 			sceneOnDeck = toScene;
 		}
@@ -89,50 +89,50 @@ public class MusicControl : MonoBehaviour {
 		float masterVolume = gameSettings.userSettings.musicVolume;
 		if(!fadeIn) {
 			// Any scene name not listed below loads level 1.
-			int lvl = (int)sceneNum.MainMenu;
+			int sceneIndex = (int)sceneNum.MainMenu;
 			if(toScene == "Spellbook") {
-				lvl = (int)sceneNum.Spellbook;
+				sceneIndex = (int)sceneNum.Spellbook;
 			}
 			else if(toScene == "Battlefield") {
-				lvl = (int)sceneNum.Battlefield;
+				sceneIndex = (int)sceneNum.Battlefield;
 			}
 			else if(toScene == "Bestiary") {
-				lvl = (int)sceneNum.Bestiary;
+				sceneIndex = (int)sceneNum.Bestiary;
 			}
 			else if(toScene == "Menu") {
-				lvl = (int)sceneNum.MainMenu;
+				sceneIndex = (int)sceneNum.MainMenu;
 			}
 			else if(toScene == "Profile") {
-				lvl = (int)sceneNum.Profile;	
+				sceneIndex = (int)sceneNum.Profile;	
 			}
 			else if(toScene == "Credits") {
-				lvl = (int)sceneNum.Credits; 	
+				sceneIndex = (int)sceneNum.Credits; 	
 			}
-			float startVolume = AS.volume;
-			while (AS.volume > 0.1f) {
+			float startVolume = audioSource.volume;
+			while (audioSource.volume > 0.1f) {
 				yield return new WaitForSeconds(0.1f);
-				AS.volume -= startVolume / 10;
+				audioSource.volume -= startVolume / 10;
 			}
-			Application.LoadLevel(lvl);
+			Application.LoadLevel(sceneIndex);
 			// Level 1 gets a new GameSettings object, so the current one is destroyed.
-			if(lvl == (int)sceneNum.MainMenu) {
+			if(sceneIndex == (int)sceneNum.MainMenu) {
 				Destroy(gameSettings.gameObject);
 			}
 		}
 		else {
 			float maxVolume = masterVolume;
-			AS.volume = 0;
+			audioSource.volume = 0;
 			// On level 2, every tenth user level (10, 20, ...) plays bossMusic instead.
 			if(Application.loadedLevel == (int)sceneNum.Battlefield && gameSettings.userSettings.level % 10 == 0) {
-				AS.clip = bossMusic;
+				audioSource.clip = bossMusic;
 			}
-			AS.Play();
+			audioSource.Play();
 			// Stops within 0.1 of the target, then sets it exactly so rounding cannot overshoot.
-			while(AS.volume < maxVolume - 0.1f) {
+			while(audioSource.volume < maxVolume - 0.1f) {
 				yield return new WaitForSeconds(0.1f);
-				AS.volume += maxVolume / 10;
+				audioSource.volume += maxVolume / 10;
 			}
-			AS.volume = maxVolume;
+			audioSource.volume = maxVolume;
 		}
 	}
 }

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class OptionsScript : MonoBehaviour
 {
     private GameSettings gameSettings;
-    private MusicControl MC;
+    private MusicControl musicControl;
     private float musicV;
     private float sfxV;
     private bool getKey;
@@ -28,7 +28,7 @@ public class OptionsScript : MonoBehaviour
     void Awake()
     {
         gameSettings    = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
-        MC              = (MusicControl)GameObject.FindWithTag("MainCamera").GetComponent("MusicControl");
+        musicControl    = (MusicControl)GameObject.FindWithTag("MainCamera").GetComponent("MusicControl");
         fullscreenbox.isChecked   = Screen.fullScreen;
         toggleRuneSound.startsChecked = gameSettings.userSettings.runeSoundOn;
         getKey         = false;
@@ -145,14 +145,14 @@ public class OptionsScript : MonoBehaviour
              gameSettings.SaveGameData();
              musicslider.sliderValue = 0.4f;
              musicV = 0.4f;
-             MC.UpdateVolume();
+             musicControl.UpdateVolume();
              return;
          }
          
          
          musicV = musicslider.sliderValue;
          gameSettings.userSettings.musicVolume = musicV;
-         MC.UpdateVolume();
+         musicControl.UpdateVolume();
          gameSettings.SaveGameData();
      }
      
