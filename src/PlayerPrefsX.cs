@@ -39,9 +39,7 @@ public static class PlayerPrefsX {
 		try {
 			PlayerPrefs.SetString(key, stringBuilder.ToString());
 		}
-		catch (System.Exception exception) {
-			if(exception.Message != string.Empty) 
-				;
+		catch (System.Exception) {
 			return false;
 		}
 		return true;			
@@ -96,9 +94,7 @@ public static class PlayerPrefsX {
 		try {
 			PlayerPrefs.SetString(key, stringBuilder.ToString());
 		}
-		catch (System.Exception exception) {
-			if(exception.Message != string.Empty)
-				;
+		catch (System.Exception) {
 			return false;
 		}
 		return true;
@@ -150,9 +146,7 @@ public static class PlayerPrefsX {
 		try {
 			PlayerPrefs.SetString(key, stringBuilder.ToString());
 		}
-		catch (System.Exception exception) {
-			if(exception.Message != string.Empty)
-				;
+		catch (System.Exception) {
 			return false;
 		}
 		return true;
@@ -198,9 +192,7 @@ public static class PlayerPrefsX {
 			// with '|' reads back as {"a", "b"}.
 			PlayerPrefs.SetString(key, string.Join(separator.ToString(), stringArray));
 		}
-		catch (System.Exception exception) {
-			if(exception.Message != string.Empty)
-				;
+		catch (System.Exception) {
 			return false;
 		}
 		return true;
