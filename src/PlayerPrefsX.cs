@@ -51,7 +51,7 @@ public static class PlayerPrefsX {
 			
 			// Convert.ToBoolean accepts "True" or "False" in any case. Any other element throws
 			// FormatException.
-			string[] stringArray = PlayerPrefs.GetString(key).Split("|".ToCharArray()[0]);
+			string[] stringArray = PlayerPrefs.GetString(key).Split('|');
 			bool[] boolArray = new bool[stringArray.Length];
 			
 			for (int i = 0; i < stringArray.Length; ++i)
@@ -106,7 +106,7 @@ public static class PlayerPrefsX {
 			
 			// A value that is not a whole number within int range throws FormatException or
 			// OverflowException.
-			string[] stringArray = PlayerPrefs.GetString(key).Split("|".ToCharArray()[0]);
+			string[] stringArray = PlayerPrefs.GetString(key).Split('|');
 			int[] intArray = new int[stringArray.Length];
 			
 			for (int i = 0; i < stringArray.Length; ++i)
@@ -158,7 +158,7 @@ public static class PlayerPrefsX {
 			
 			// Convert.ToSingle also parses with the current culture, which matches how
 			// SetFloatArray wrote the values.
-			string[] stringArray = PlayerPrefs.GetString(key).Split("|".ToCharArray()[0]);
+			string[] stringArray = PlayerPrefs.GetString(key).Split('|');
 			float[] floatArray = new float[stringArray.Length];
 			
 			for (int i = 0; i < stringArray.Length; ++i)
