@@ -78,50 +78,50 @@ public class NewShitPopup : MonoBehaviour
 		if(GameObject.FindWithTag("GameSettings").GetComponent<GameSettings>().tutorialProgression != -1)
 			OKClicked();
 
-        string sprite1s = SpellAvailableNow();
-		string sprite1g = GearAvailableNow();
+        string spellNow = SpellAvailableNow();
+		string gearNow = GearAvailableNow();
 		
-		if(sprite1s!=string.Empty)   // if a spell is available at this very moment
+		if(spellNow!=string.Empty)   // if a spell is available at this very moment
 		{
 		    // show current available spell
-			SetLine((int)container.New1stItem, lineStrs[(int)lineStr.NewSpell], "Spell", sprite1s);
+			SetLine((int)container.New1stItem, lineStrs[(int)lineStr.NewSpell], "Spell", spellNow);
 			// Clears the flags set by SpellAvailableNow before SpellAvailableNext runs, so only a
 			// passive due next level can set them again.
 			Excellency=Mastery=false;
 			
 			// show something else about one level ahead
 			// either spell or gear
-		    string sprite2s = SpellAvailableNext();
-		    string sprite2g = GearAvailableNext();
-			if(sprite2s!=string.Empty)  // if a spell is available one level ahead
-			    SetLine((int)container.Next2ndItem, lineStrs[(int)lineStr.NextSpell], "Spell", sprite2s);
-			else if(sprite2g!=string.Empty) // else if gear is available
-			    SetLine((int)container.Next2ndItem, lineStrs[(int)lineStr.NextGear], "Gear", sprite2g);
+		    string spellNext = SpellAvailableNext();
+		    string gearNext = GearAvailableNext();
+			if(spellNext!=string.Empty)  // if a spell is available one level ahead
+			    SetLine((int)container.Next2ndItem, lineStrs[(int)lineStr.NextSpell], "Spell", spellNext);
+			else if(gearNext!=string.Empty) // else if gear is available
+			    SetLine((int)container.Next2ndItem, lineStrs[(int)lineStr.NextGear], "Gear", gearNext);
 		}
-		else if(sprite1g!=string.Empty)   // if  a gear is available at this very moment
+		else if(gearNow!=string.Empty)   // if  a gear is available at this very moment
 		{
 		    // show current gear
-			SetLine((int)container.New1stItem, lineStrs[(int)lineStr.NewGear], "Gear", sprite1g);
+			SetLine((int)container.New1stItem, lineStrs[(int)lineStr.NewGear], "Gear", gearNow);
 			
 			// show something else about one level ahead
 			// either spell or gear
-		    string sprite2s = SpellAvailableNext();
-		    string sprite2g = GearAvailableNext();
-			if(sprite2s!=string.Empty)  // if a spell is available one level ahead
-			    SetLine((int)container.Next2ndItem, lineStrs[(int)lineStr.NextSpell], "Spell", sprite2s);
-			else if(sprite2g!=string.Empty) // else if gear is available
-			    SetLine((int)container.Next2ndItem, lineStrs[(int)lineStr.NextGear], "Gear", sprite2g);
+		    string spellNext = SpellAvailableNext();
+		    string gearNext = GearAvailableNext();
+			if(spellNext!=string.Empty)  // if a spell is available one level ahead
+			    SetLine((int)container.Next2ndItem, lineStrs[(int)lineStr.NextSpell], "Spell", spellNext);
+			else if(gearNext!=string.Empty) // else if gear is available
+			    SetLine((int)container.Next2ndItem, lineStrs[(int)lineStr.NextGear], "Gear", gearNext);
 		}
 		else  // if nothing spell or gear is available at this very moment
 		{
 		    // The flags reset here only matter for the SpellAvailableNext call below.
 		    Excellency=Mastery=false;
-		    string sprite2s = SpellAvailableNext();
-		    string sprite2g = GearAvailableNext();
-			if(sprite2s!=string.Empty)  // if a spell is available one level ahead
-			    SetLine((int)container.Next1stItem, lineStrs[(int)lineStr.NextSpell], "Spell", sprite2s);
-			else if(sprite2g!=string.Empty) // else if gear is available
-			    SetLine((int)container.Next1stItem, lineStrs[(int)lineStr.NextGear], "Gear", sprite2g);
+		    string spellNext = SpellAvailableNext();
+		    string gearNext = GearAvailableNext();
+			if(spellNext!=string.Empty)  // if a spell is available one level ahead
+			    SetLine((int)container.Next1stItem, lineStrs[(int)lineStr.NextSpell], "Spell", spellNext);
+			else if(gearNext!=string.Empty) // else if gear is available
+			    SetLine((int)container.Next1stItem, lineStrs[(int)lineStr.NextGear], "Gear", gearNext);
 			else // there's nothing at all
 				OKClicked();
 		}
