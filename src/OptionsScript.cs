@@ -12,7 +12,7 @@ public class OptionsScript : MonoBehaviour
     private MusicControl musicControl;
     private float musicV;
     private float sfxV;
-    private bool getKey;
+    private bool waitingForKey;
     private int buttonToBind;
     
     public UISlider musicslider, sfxslider;
@@ -31,7 +31,7 @@ public class OptionsScript : MonoBehaviour
         musicControl    = (MusicControl)GameObject.FindWithTag("MainCamera").GetComponent("MusicControl");
         fullscreenbox.isChecked   = Screen.fullScreen;
         toggleRuneSound.startsChecked = gameSettings.userSettings.runeSoundOn;
-        getKey         = false;
+        waitingForKey   = false;
          
         for(int i=0; i<12; i++)
         {
@@ -54,7 +54,7 @@ public class OptionsScript : MonoBehaviour
         
         buttonToBind = x;
         SetSelectedKeyBind();
-        getKey = true;
+        waitingForKey = true;
     }
  
     void Start()
@@ -76,7 +76,7 @@ public class OptionsScript : MonoBehaviour
              spellbutton[i].text=keyCodeDisp[i].ToString();
          }
      
-         if (getKey) 
+         if (waitingForKey) 
              spellbutton[buttonToBind].color = Color.red;
          else
          {
@@ -113,18 +113,18 @@ public class OptionsScript : MonoBehaviour
     {
          Event e = Event.current;
      
-         if (getKey)
+         if (waitingForKey)
          {
              // Escape is never bound, and a mouse click cancels the wait without binding anything.
              if (e.isKey && e.keyCode != KeyCode.Escape) 
              {
                  BindKey(e.keyCode);
-                 getKey = false;
+                 waitingForKey = false;
              }
              else if (e.isMouse)
              {
                  print("Can't Bind to Mouse Buttons at this time");
-                 getKey = false;
+                 waitingForKey = false;
              }
          }
     }
