@@ -14,8 +14,8 @@ public class SFXPart : MonoBehaviour
     /// The part counts as busy until the source stops or passes cutoffTime.
     /// </summary>
     bool isPlaying;
-    bool msgBack;
-    float hiddenCutoffTime;
+    bool reportWhenDone;
+    float inspectorCutoffTime;
 
     public float startTime;
     public float maxVolume = 1;
@@ -78,10 +78,10 @@ public class SFXPart : MonoBehaviour
 
     void Awake()
     {
-        msgBack = false;
+        reportWhenDone = false;
         isPlaying = false;
         // Keeps the inspector cutoff so that later calls can revert to it.
-        hiddenCutoffTime = cutoffTime;
+        inspectorCutoffTime = cutoffTime;
     }
 
     void Update()
@@ -96,38 +96,38 @@ public class SFXPart : MonoBehaviour
             }
         }
 
-        if(msgBack && !isPlaying)
+        if(reportWhenDone && !isPlaying)
         {
             ((SFXControl)GameObject.FindWithTag("SFXControl").GetComponent("SFXControl")).PriorityComplete(Priority);
             // Clearing the flag makes the report go out only once per play.
-            msgBack = false;
+            reportWhenDone = false;
         }
     }
 
-    public void Play(bool msg)
+    public void Play(bool report)
     {
         // The cutoff reverts to the value captured in Awake.
-        cutoffTime = hiddenCutoffTime;
+        cutoffTime = inspectorCutoffTime;
 
         audio.time = startTime;
         audio.Play();
 
         isPlaying = true;
-        msgBack = msg;
+        reportWhenDone = report;
     }
 
-    public void Play(bool msg, float time)
+    public void Play(bool report, float time)
     {
-        cutoffTime = hiddenCutoffTime;
+        cutoffTime = inspectorCutoffTime;
 
         audio.time = time;
         audio.Play();
 
         isPlaying = true;
-        msgBack = msg;
+        reportWhenDone = report;
     }
 
-    public void Play(bool msg, float time, float cutoff)
+    public void Play(bool report, float time, float cutoff)
     {
         cutoffTime = cutoff;
 
@@ -135,6 +135,6 @@ public class SFXPart : MonoBehaviour
         audio.Play();
 
         isPlaying = true;
-        msgBack = msg;
+        reportWhenDone = report;
     }
 }
