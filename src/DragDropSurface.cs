@@ -16,12 +16,12 @@ public class DragDropSurface : MonoBehaviour
 
 	void Start()
 	{
-		GameObject obj = GameObject.FindWithTag("GameSettings");
-		if(obj)
-			gameSettings = obj.GetComponent("GameSettings") as GameSettings;
-		GameObject obj2 = GameObject.FindWithTag("Toolbar");
-		if(obj2)
-			toolbar = obj2.GetComponent("ToolbarScript") as ToolbarScript;
+		GameObject settingsObject = GameObject.FindWithTag("GameSettings");
+		if(settingsObject)
+			gameSettings = settingsObject.GetComponent("GameSettings") as GameSettings;
+		GameObject toolbarObject = GameObject.FindWithTag("Toolbar");
+		if(toolbarObject)
+			toolbar = toolbarObject.GetComponent("ToolbarScript") as ToolbarScript;
 		UpdateButtonString();
 		InitiateTBLocs();
 	}

@@ -61,8 +61,8 @@ public class DropItem : MonoBehaviour
 		{
 			glow.gameObject.SetActiveRecursively(true);
 			int userXP = GameObject.FindWithTag("GameSettings").GetComponent<GameSettings>().userSettings.currentXP;
-			int cashCost = spellInfo.FindSpellByName(gameObject.name).XPCost;
-			if(cashCost > userXP)
+			int xpCost = spellInfo.FindSpellByName(gameObject.name).XPCost;
+			if(xpCost > userXP)
 			{
 				glow.spriteName = "SlotRing_Red";
 				Afford = false;
@@ -182,8 +182,8 @@ public class DropItem : MonoBehaviour
 		if(!onToolbar){
 			// Dropping onto a slot snaps the book icon back at once, because the slot creates its
 			// own copy.
-			DragDropSurface DDdestintation = (UICamera.lastHit.collider != null) ? UICamera.lastHit.collider.gameObject.GetComponent<DragDropSurface>() : null;
-			if(DDdestintation != null){
+			DragDropSurface destination = (UICamera.lastHit.collider != null) ? UICamera.lastHit.collider.gameObject.GetComponent<DragDropSurface>() : null;
+			if(destination != null){
 				transform.position = this.StartPos;	
 			}
 			else
@@ -206,10 +206,10 @@ public class DropItem : MonoBehaviour
 		}
 		else
 		{
-			DragDropSurface DDdestintation = (UICamera.lastHit.collider != null) ? UICamera.lastHit.collider.gameObject.GetComponent<DragDropSurface>() : null;
+			DragDropSurface destination = (UICamera.lastHit.collider != null) ? UICamera.lastHit.collider.gameObject.GetComponent<DragDropSurface>() : null;
 			// A toolbar icon released anywhere other than a slot clears that slot, saves, and
 			// destroys the icon.
-			if(DDdestintation == null){
+			if(destination == null){
 				toolbaritem.toolbar.SetToolbarButton((toolbaritem.buttonnumber-1),"",0);
 				toolbaritem.gameSettings.SaveGameData();
 				Destroy(gameObject);

@@ -18,7 +18,7 @@ public class DropItemGear : MonoBehaviour
 	Plane mPlane;
 	Vector3 mLastPos;
 	UIPanel mPanel;
-	bool justReleased = false;
+	bool pressedHere = false;
 	public bool onToolbar;
 	public DragDropSurfaceGear toolbaritem;
 	public bool isDragging = false;
@@ -188,8 +188,8 @@ public class DropItemGear : MonoBehaviour
 			mainScript.DisableAllColliders();
 		}
 		if(!onToolbar){
-			DragDropSurfaceGear DDdestintation = (UICamera.lastHit.collider != null) ? UICamera.lastHit.collider.gameObject.GetComponent<DragDropSurfaceGear>() : null;
-			if(DDdestintation != null){
+			DragDropSurfaceGear destination = (UICamera.lastHit.collider != null) ? UICamera.lastHit.collider.gameObject.GetComponent<DragDropSurfaceGear>() : null;
+			if(destination != null){
 				transform.position = this.StartPos;	
 			}
 			else
@@ -206,9 +206,9 @@ public class DropItemGear : MonoBehaviour
 			// again through that slot's OnDrop.
 			toolbaritem.OnDrop(null);
 			
-			DragDropSurfaceGear DDdestintation = (UICamera.lastHit.collider != null) ? UICamera.lastHit.collider.gameObject.GetComponent<DragDropSurfaceGear>() : null;
+			DragDropSurfaceGear destination = (UICamera.lastHit.collider != null) ? UICamera.lastHit.collider.gameObject.GetComponent<DragDropSurfaceGear>() : null;
 			// Released outside any slot, the toolbar copy is removed and the slot stays empty.
-			if(DDdestintation == null){
+			if(destination == null){
 				Destroy(gameObject);
 			}
 			
@@ -229,11 +229,11 @@ public class DropItemGear : MonoBehaviour
 				Transform trans = UICamera.currentCamera.transform;
 				mPlane = new Plane ((mPanel != null ? mPanel.cachedTransform.rotation : trans.rotation) * Vector3.back, mLastPos);
 				// Drop only runs on a release that follows a press seen by this icon.
-				justReleased = true;
+				pressedHere = true;
 			}
 			else
 			{
-				if(justReleased) {Drop ();}
+				if(pressedHere) {Drop ();}
 			}
 		}
 	}
