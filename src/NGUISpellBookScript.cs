@@ -107,19 +107,19 @@ public class NGUISpellBookScript : MonoBehaviour {
     void Start () {
         buttons = new List<GameObject>();
 
-        GameObject MM;
+        GameObject settingsObject;
         // The assignment inside the if works because a missing GameObject converts to false.
         // gameSettings is later dereferenced without a check, so the scene must contain an object
         // tagged GameSettings.
-        if (MM = GameObject.FindWithTag ("GameSettings")) {
-            gameSettings = (GameSettings)MM.GetComponent ("GameSettings");
+        if (settingsObject = GameObject.FindWithTag ("GameSettings")) {
+            gameSettings = (GameSettings)settingsObject.GetComponent ("GameSettings");
         }
 
-        GameObject ToolBar;
+        GameObject toolbarObject;
         // A missing Toolbar object leaves toolbar null, and AutoPlace would then throw on its
         // first call.
-        if(ToolBar = GameObject.FindWithTag ("Toolbar")){
-            toolbar = (ToolbarScript)ToolBar.GetComponent("ToolbarScript"); 
+        if(toolbarObject = GameObject.FindWithTag ("Toolbar")){
+            toolbar = (ToolbarScript)toolbarObject.GetComponent("ToolbarScript"); 
         }
 
         // Order matters: initiateToolbar reads both the sprites and tbLocations dictionaries, so
@@ -287,10 +287,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                     // A temporary copy of the prefab is spawned, named after the item, handed to
                     // OnDrop and destroyed right away. OnDrop therefore has to take what it needs
                     // from it during the call.
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[0]])); 
-                    everything.name = gameSettings.SpellButtons[0];
-                    spellslot1.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[0]])); 
+                    toolbarItem.name = gameSettings.SpellButtons[0];
+                    spellslot1.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -299,10 +299,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(spellslot2.currentButton);
                 spellslot2.currentButton = null;
                 if (gameSettings.SpellButtons[1] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[1]])); 
-                    everything.name = gameSettings.SpellButtons[1];
-                    spellslot2.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[1]])); 
+                    toolbarItem.name = gameSettings.SpellButtons[1];
+                    spellslot2.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -311,10 +311,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(spellslot3.currentButton);
                 spellslot3.currentButton = null;
                if (gameSettings.SpellButtons[2] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[2]])); 
-                    everything.name = gameSettings.SpellButtons[2];
-                    spellslot3.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[2]])); 
+                    toolbarItem.name = gameSettings.SpellButtons[2];
+                    spellslot3.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -323,10 +323,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(spellslot4.currentButton);
                 spellslot4.currentButton = null;
                 if (gameSettings.SpellButtons[3] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[3]])); 
-                    everything.name = gameSettings.SpellButtons[3];
-                    spellslot4.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[3]])); 
+                    toolbarItem.name = gameSettings.SpellButtons[3];
+                    spellslot4.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -335,10 +335,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(spellslot5.currentButton);
                 spellslot5.currentButton = null;
                 if (gameSettings.SpellButtons[4] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[4]])); 
-                    everything.name = gameSettings.SpellButtons[4];
-                    spellslot5.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[4]])); 
+                    toolbarItem.name = gameSettings.SpellButtons[4];
+                    spellslot5.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -347,10 +347,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(spellslot6.currentButton);
                 spellslot6.currentButton = null;
                 if (gameSettings.SpellButtons[5] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[5]])); 
-                    everything.name = gameSettings.SpellButtons[5];
-                    spellslot6.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[5]])); 
+                    toolbarItem.name = gameSettings.SpellButtons[5];
+                    spellslot6.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -360,10 +360,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(gearslot1.currentButton);
                 gearslot1.currentButton = null;
                 if (gameSettings.GearButtons[0] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[0]])); 
-                    everything.name = gameSettings.GearButtons[0];
-                    gearslot1.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[0]])); 
+                    toolbarItem.name = gameSettings.GearButtons[0];
+                    gearslot1.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -372,10 +372,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(gearslot2.currentButton);
                 gearslot2.currentButton = null;
                 if (gameSettings.GearButtons[1] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[1]])); 
-                    everything.name = gameSettings.GearButtons[1];
-                    gearslot2.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[1]])); 
+                    toolbarItem.name = gameSettings.GearButtons[1];
+                    gearslot2.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -384,10 +384,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(gearslot3.currentButton);
                 gearslot3.currentButton = null;
                 if (gameSettings.GearButtons[2] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[2]])); 
-                    everything.name = gameSettings.GearButtons[2];
-                    gearslot3.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[2]])); 
+                    toolbarItem.name = gameSettings.GearButtons[2];
+                    gearslot3.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -396,10 +396,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(gearslot4.currentButton);
                 gearslot4.currentButton = null;
                 if (gameSettings.GearButtons[3] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[3]])); 
-                    everything.name = gameSettings.GearButtons[3];
-                    gearslot4.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[3]])); 
+                    toolbarItem.name = gameSettings.GearButtons[3];
+                    gearslot4.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -408,10 +408,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(gearslot5.currentButton);
                 gearslot5.currentButton = null;
                 if (gameSettings.GearButtons[4] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[4]])); 
-                    everything.name = gameSettings.GearButtons[4];
-                    gearslot5.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[4]])); 
+                    toolbarItem.name = gameSettings.GearButtons[4];
+                    gearslot5.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -420,10 +420,10 @@ public class NGUISpellBookScript : MonoBehaviour {
                 Destroy(gearslot6.currentButton);
                 gearslot6.currentButton = null;
                 if (gameSettings.GearButtons[5] != string.Empty){
-                    GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[5]])); 
-                    everything.name = gameSettings.GearButtons[5];
-                    gearslot6.OnDrop(everything);
-                    Destroy(everything);
+                    GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[5]])); 
+                    toolbarItem.name = gameSettings.GearButtons[5];
+                    gearslot6.OnDrop(toolbarItem);
+                    Destroy(toolbarItem);
                 }
             }
         }
@@ -793,7 +793,7 @@ public class NGUISpellBookScript : MonoBehaviour {
     private void AutoPlace(string itemType, string item){
         bool found = false;
         GameObject slot;
-        GameObject thingtosend = GameObject.Find(item);
+        GameObject itemButton = GameObject.Find(item);
 
         if (itemType == "Spell"){
             // found keeps later empty slots from also receiving the item. With all six spell slots
@@ -803,7 +803,7 @@ public class NGUISpellBookScript : MonoBehaviour {
                     found = true;
                     slot = GameObject.Find("SpellSlot" + (i+1).ToString());
                     DragDropSurface dds = (DragDropSurface)slot.GetComponent("DragDropSurface");
-                    dds.OnDrop(thingtosend);
+                    dds.OnDrop(itemButton);
                 }
             }
         }
@@ -820,14 +820,14 @@ public class NGUISpellBookScript : MonoBehaviour {
                 if (toolbar.getToolbarButton(i+6) == string.Empty && !found){
                     found = true;
                     
-                    ((DropItemGear)thingtosend.GetComponent("DropItemGear")).amountHave = gameSettings.GearCountByName(item);
+                    ((DropItemGear)itemButton.GetComponent("DropItemGear")).amountHave = gameSettings.GearCountByName(item);
 
                     slot = GameObject.Find("GearSlot" + (i+1).ToString());
                     DragDropSurfaceGear dds = (DragDropSurfaceGear)slot.GetComponent("DragDropSurfaceGear");
                     // The slot's reference is cleared before OnDrop, so the drop is treated as
                     // going into an empty slot.
                     dds.currentButton = null;
-                    dds.OnDrop(thingtosend);
+                    dds.OnDrop(itemButton);
                 }
             }
         }
@@ -856,76 +856,76 @@ public class NGUISpellBookScript : MonoBehaviour {
         // The saved toolbar is restored through InitToolbarItem rather than OnDrop. Spell slots
         // also get their saved match count from activeSpellMatches at the same index.
         if (gameSettings.SpellButtons[0] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[0]])); 
-            everything.name = gameSettings.SpellButtons[0];
-            spellslot1.InitToolbarItem(everything, gameSettings.userSettings.activeSpellMatches[0]);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[0]])); 
+            toolbarItem.name = gameSettings.SpellButtons[0];
+            spellslot1.InitToolbarItem(toolbarItem, gameSettings.userSettings.activeSpellMatches[0]);
+            Destroy(toolbarItem);
         }
         if (gameSettings.SpellButtons[1] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[1]])); 
-            everything.name = gameSettings.SpellButtons[1];
-            spellslot2.InitToolbarItem(everything, gameSettings.userSettings.activeSpellMatches[1]);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[1]])); 
+            toolbarItem.name = gameSettings.SpellButtons[1];
+            spellslot2.InitToolbarItem(toolbarItem, gameSettings.userSettings.activeSpellMatches[1]);
+            Destroy(toolbarItem);
         }
         if (gameSettings.SpellButtons[2] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[2]])); 
-            everything.name = gameSettings.SpellButtons[2];
-            spellslot3.InitToolbarItem(everything, gameSettings.userSettings.activeSpellMatches[2]);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[2]])); 
+            toolbarItem.name = gameSettings.SpellButtons[2];
+            spellslot3.InitToolbarItem(toolbarItem, gameSettings.userSettings.activeSpellMatches[2]);
+            Destroy(toolbarItem);
         }
         if (gameSettings.SpellButtons[3] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[3]])); 
-            everything.name = gameSettings.SpellButtons[3];
-            spellslot4.InitToolbarItem(everything, gameSettings.userSettings.activeSpellMatches[3]);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[3]])); 
+            toolbarItem.name = gameSettings.SpellButtons[3];
+            spellslot4.InitToolbarItem(toolbarItem, gameSettings.userSettings.activeSpellMatches[3]);
+            Destroy(toolbarItem);
         }
         if (gameSettings.SpellButtons[4] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[4]])); 
-            everything.name = gameSettings.SpellButtons[4];
-            spellslot5.InitToolbarItem(everything, gameSettings.userSettings.activeSpellMatches[4]);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[4]])); 
+            toolbarItem.name = gameSettings.SpellButtons[4];
+            spellslot5.InitToolbarItem(toolbarItem, gameSettings.userSettings.activeSpellMatches[4]);
+            Destroy(toolbarItem);
         }
         if (gameSettings.SpellButtons[5] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[5]])); 
-            everything.name = gameSettings.SpellButtons[5];
-            spellslot6.InitToolbarItem(everything, gameSettings.userSettings.activeSpellMatches[5]);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.SpellButtons[5]])); 
+            toolbarItem.name = gameSettings.SpellButtons[5];
+            spellslot6.InitToolbarItem(toolbarItem, gameSettings.userSettings.activeSpellMatches[5]);
+            Destroy(toolbarItem);
         }
         if (gameSettings.GearButtons[0] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[0]])); 
-            everything.name = gameSettings.GearButtons[0];
-            gearslot1.InitToolbarItem(everything);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[0]])); 
+            toolbarItem.name = gameSettings.GearButtons[0];
+            gearslot1.InitToolbarItem(toolbarItem);
+            Destroy(toolbarItem);
         }
         if (gameSettings.GearButtons[1] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[1]])); 
-            everything.name = gameSettings.GearButtons[1];
-            gearslot2.InitToolbarItem(everything);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[1]])); 
+            toolbarItem.name = gameSettings.GearButtons[1];
+            gearslot2.InitToolbarItem(toolbarItem);
+            Destroy(toolbarItem);
         }
         if (gameSettings.GearButtons[2] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[2]])); 
-            everything.name = gameSettings.GearButtons[2];
-            gearslot3.InitToolbarItem(everything);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[2]])); 
+            toolbarItem.name = gameSettings.GearButtons[2];
+            gearslot3.InitToolbarItem(toolbarItem);
+            Destroy(toolbarItem);
         }
         if (gameSettings.GearButtons[3] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[3]])); 
-            everything.name = gameSettings.GearButtons[3];
-            gearslot4.InitToolbarItem(everything);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[3]])); 
+            toolbarItem.name = gameSettings.GearButtons[3];
+            gearslot4.InitToolbarItem(toolbarItem);
+            Destroy(toolbarItem);
         }
         if (gameSettings.GearButtons[4] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[4]])); 
-            everything.name = gameSettings.GearButtons[4];
-            gearslot5.InitToolbarItem(everything);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[4]])); 
+            toolbarItem.name = gameSettings.GearButtons[4];
+            gearslot5.InitToolbarItem(toolbarItem);
+            Destroy(toolbarItem);
         }
         if (gameSettings.GearButtons[5] != string.Empty){
-            GameObject everything = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[5]])); 
-            everything.name = gameSettings.GearButtons[5];
-            gearslot6.InitToolbarItem(everything);
-            Destroy(everything);
+            GameObject toolbarItem = (GameObject)Instantiate(Resources.Load(tbLocations[gameSettings.GearButtons[5]])); 
+            toolbarItem.name = gameSettings.GearButtons[5];
+            gearslot6.InitToolbarItem(toolbarItem);
+            Destroy(toolbarItem);
         }
     }
     /// <summary>
@@ -963,12 +963,11 @@ public class NGUISpellBookScript : MonoBehaviour {
         tbLocations.Add ("Amplifier", "f_SpellBookTBButtons/AmplifierTB");
     }
     /// <summary>
-    /// The local gameSettings shadows the field, which is why the field is read through this. The
-    /// Toolbar's activeGear is cleared even when the scene does not change.
+    /// The Toolbar's activeGear is cleared even when the scene does not change.
     /// </summary>
     void FinishedButtonHit(){
-        GameObject gameSettings = GameObject.FindWithTag("Toolbar");
-        gameSettings.GetComponent<ToolbarScript>().activeGear = string.Empty;
+        GameObject toolbarObject = GameObject.FindWithTag("Toolbar");
+        toolbarObject.GetComponent<ToolbarScript>().activeGear = string.Empty;
         int check = this.gameSettings.tutorialProgression;
         // While a tutorial runs, this button does nothing; steps 15 and 19 load the battle
         // themselves.
@@ -1062,11 +1061,11 @@ public class NGUISpellBookScript : MonoBehaviour {
     /// Each step first resets input and disables every spell button, then re-enables only the one
     /// the step needs. Steps without a case still leave all buttons disabled.
     /// </summary>
-    public void Tutorial(int level){
+    public void Tutorial(int step){
         Input.ResetInputAxes();
         DisableAllButtons();
         Vector3 position = tutPanel.transform.localPosition;
-        switch (level){
+        switch (step){
             case 13:
                 position.x = 0;
                 position.y = 0;
