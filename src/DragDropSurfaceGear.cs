@@ -83,7 +83,7 @@ public class DragDropSurfaceGear : MonoBehaviour
 				{
 					// Equal means the slot's own icon was dropped back; it is then rebuilt without
 					// saving.
-					if( ! ( ((GameObject)currentButton).Equals(go)))
+					if( ! ( currentButton.Equals(go)))
 					{
 						if(currentButton)
 						{

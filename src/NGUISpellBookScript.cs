@@ -968,10 +968,9 @@ public class NGUISpellBookScript : MonoBehaviour {
     void FinishedButtonHit(){
         GameObject toolbarObject = GameObject.FindWithTag("Toolbar");
         toolbarObject.GetComponent<ToolbarScript>().activeGear = string.Empty;
-        int check = this.gameSettings.tutorialProgression;
         // While a tutorial runs, this button does nothing; steps 15 and 19 load the battle
         // themselves.
-        if (check == -1){
+        if (gameSettings.tutorialProgression == -1){
             Application.LoadLevel ("Battlefield");
         }
     }
