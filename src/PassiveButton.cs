@@ -32,10 +32,10 @@ public class PassiveButton : MonoBehaviour {
 	
     // Use this for initialization
     void Start() {
-        GameObject maObj;
-        if (maObj = GameObject.FindWithTag("GameSettings"))
+        GameObject settingsObject;
+        if (settingsObject = GameObject.FindWithTag("GameSettings"))
         {
-            gameSettings = (GameSettings)maObj.GetComponent("GameSettings");
+            gameSettings = (GameSettings)settingsObject.GetComponent("GameSettings");
         }
 		
 		UpdateTooltipDisplay();
@@ -93,20 +93,20 @@ public class PassiveButton : MonoBehaviour {
 		// BuyPassiveSkill.
 		if(!Available && count.text!="5/5" && count.text!="10/10")
 		{
-		    int temp = gameSettings.HavePassiveSkill(name);
+		    int rank = gameSettings.HavePassiveSkill(name);
 		    // Mastery ranks sit five places after Excellency in the PassiveAvailable table, hence
 		    // +6 rather than +1. For example, owning 2 Mastery ranks gives PassiveAvailable(8).
-		    int cost = MasterConstList.MasterSpellsList.Spells.PassiveAvailable(temp+1);
+		    int cost = MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+1);
 			if(Regex.Match( name, @"" + "Mastery" + "" ).Success)   // if mastery
-			    cost = MasterConstList.MasterSpellsList.Spells.PassiveAvailable(temp+6);
+			    cost = MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+6);
 			GameObject.Find("Spellbook").GetComponent<NGUISpellBookScript>().PopupDisplay("Spell", "Locked", cost.ToString());
 		    return;
 		}
 		
-	    bool check = gameSettings.BuyPassiveSkill(name);
+	    bool bought = gameSettings.BuyPassiveSkill(name);
 		// A failed purchase at max rank returns quietly through the refresh below, without showing
 		// the "Expensive" popup.
-		if(!check && count.text!="5/5" && count.text!="10/10") // cannot afford spell (and remaining sp is not 0)
+		if(!bought && count.text!="5/5" && count.text!="10/10") // cannot afford spell (and remaining sp is not 0)
 		{   
 		    GameObject.Find("Spellbook").GetComponent<NGUISpellBookScript>().PopupDisplay("Spell", "Expensive", string.Empty);
 		    return;
@@ -125,102 +125,102 @@ public class PassiveButton : MonoBehaviour {
 	void UpdateTooltipDisplay()
 	{
 	    int lvl = gameSettings.userSettings.level;
-		string _f;
-		int _i;
+		string skillName;
+		int rank;
 		bool enough = true;
 		int xp = gameSettings.userSettings.currentXP;
 		
 		// fire excellency
 		enough = true;
-		_f = "Fire Excellency";
-		_i = gameSettings.HavePassiveSkill(_f);
-		if(spellInfo.FindSpellByName(_f).PassiveCost(_i+1) > xp) enough = false;
+		skillName = "Fire Excellency";
+		rank = gameSettings.HavePassiveSkill(skillName);
+		if(spellInfo.FindSpellByName(skillName).PassiveCost(rank+1) > xp) enough = false;
 		
-		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(_i+1)<=lvl)
+		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+1)<=lvl)
 		{
 		    if(enough)
-		        fireExcellencyTT = spellInfo.FindSpellByName(_f).PassiveTooltipDisplay(_i+1);  // display only if available
+		        fireExcellencyTT = spellInfo.FindSpellByName(skillName).PassiveTooltipDisplay(rank+1);  // display only if available
 			else
-			    fireExcellencyTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1);
+			    fireExcellencyTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1);
 		}
 		else
-		    fireExcellencyTT = spellInfo.FindSpellByName(_f).UnAvailablePassiveTooltipDisplay(_i+1);
+		    fireExcellencyTT = spellInfo.FindSpellByName(skillName).UnAvailablePassiveTooltipDisplay(rank+1);
         
 		// earth excellency
 		enough = true;
-		_f = "Earth Excellency";
-		_i = gameSettings.HavePassiveSkill(_f);
-		if(spellInfo.FindSpellByName(_f).PassiveCost(_i+1) > xp) enough = false;
+		skillName = "Earth Excellency";
+		rank = gameSettings.HavePassiveSkill(skillName);
+		if(spellInfo.FindSpellByName(skillName).PassiveCost(rank+1) > xp) enough = false;
 		
-		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(_i+1)<=lvl)
+		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+1)<=lvl)
 		{
 		    if(enough)
-		        earthExcellencyTT = spellInfo.FindSpellByName(_f).PassiveTooltipDisplay(_i+1);  // display only if available
+		        earthExcellencyTT = spellInfo.FindSpellByName(skillName).PassiveTooltipDisplay(rank+1);  // display only if available
 			else
-			    earthExcellencyTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1);
+			    earthExcellencyTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1);
 		}
 		else
-		    earthExcellencyTT = spellInfo.FindSpellByName(_f).UnAvailablePassiveTooltipDisplay(_i+1);
+		    earthExcellencyTT = spellInfo.FindSpellByName(skillName).UnAvailablePassiveTooltipDisplay(rank+1);
 		
 		// air excellency
 		enough = true;
-		_f = "Air Excellency";
-		_i = gameSettings.HavePassiveSkill(_f);
-		if(spellInfo.FindSpellByName(_f).PassiveCost(_i+1) > xp) enough = false;
+		skillName = "Air Excellency";
+		rank = gameSettings.HavePassiveSkill(skillName);
+		if(spellInfo.FindSpellByName(skillName).PassiveCost(rank+1) > xp) enough = false;
 		
-		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(_i+1)<=lvl)
+		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+1)<=lvl)
 		{
 		    if(enough)
-		        airExcellencyTT = spellInfo.FindSpellByName(_f).PassiveTooltipDisplay(_i+1);  // display only if available
+		        airExcellencyTT = spellInfo.FindSpellByName(skillName).PassiveTooltipDisplay(rank+1);  // display only if available
 			else
-			    airExcellencyTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1);
+			    airExcellencyTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1);
 		}
 		else
-		    airExcellencyTT = spellInfo.FindSpellByName(_f).UnAvailablePassiveTooltipDisplay(_i+1);
+		    airExcellencyTT = spellInfo.FindSpellByName(skillName).UnAvailablePassiveTooltipDisplay(rank+1);
 		
 		// water excellency
 		enough = true;
-		_f = "Water Excellency";
-		_i = gameSettings.HavePassiveSkill(_f);
-		if(spellInfo.FindSpellByName(_f).PassiveCost(_i+1) > xp) enough = false;
+		skillName = "Water Excellency";
+		rank = gameSettings.HavePassiveSkill(skillName);
+		if(spellInfo.FindSpellByName(skillName).PassiveCost(rank+1) > xp) enough = false;
 		
-		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(_i+1)<=lvl)
+		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+1)<=lvl)
 		{
 		    if(enough)
-		        waterExcellencyTT = spellInfo.FindSpellByName(_f).PassiveTooltipDisplay(_i+1);  // display only if available
+		        waterExcellencyTT = spellInfo.FindSpellByName(skillName).PassiveTooltipDisplay(rank+1);  // display only if available
 			else
-			    waterExcellencyTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1);
+			    waterExcellencyTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1);
 		}
 		else
-		    waterExcellencyTT = spellInfo.FindSpellByName(_f).UnAvailablePassiveTooltipDisplay(_i+1);
+		    waterExcellencyTT = spellInfo.FindSpellByName(skillName).UnAvailablePassiveTooltipDisplay(rank+1);
 			
 		// fire mastery
 		enough = true;
-		_f = "Fire Mastery";
-		_i = gameSettings.HavePassiveSkill(_f);
-		if(spellInfo.FindSpellByName(_f).PassiveCost(_i+1) > xp) enough = false;
+		skillName = "Fire Mastery";
+		rank = gameSettings.HavePassiveSkill(skillName);
+		if(spellInfo.FindSpellByName(skillName).PassiveCost(rank+1) > xp) enough = false;
 		
-		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(_i+6)<=lvl)
+		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+6)<=lvl)
 		{
 			 // test if fire excellency is 5/5 or not
 		    if(gameSettings.HavePassiveSkill("Fire Excellency") != 5)
 			{
 			    // Requirement not met: uses the can't-afford styling and adds a red note in NGUI
 			    // colour markup.
-			    fireMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1); // disable display by default
+			    fireMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1); // disable display by default
 				fireMasteryTT += "\n[FF0000]Requires Fire Excellency 5";
 			}
 			else
 			{
 		        if(enough)  // display only if available
-		            fireMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipDisplay(_i+1);
+		            fireMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipDisplay(rank+1);
 			    else
-			        fireMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1);
+			        fireMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1);
 			}
 		}
 		else
 		{
-		    fireMasteryTT = spellInfo.FindSpellByName(_f).UnAvailablePassiveTooltipDisplay(_i+1);
+		    fireMasteryTT = spellInfo.FindSpellByName(skillName).UnAvailablePassiveTooltipDisplay(rank+1);
 		    if(gameSettings.HavePassiveSkill("Fire Excellency") != 5)
 			{
 				fireMasteryTT += "\n[FF0000]Requires Fire Excellency 5";
@@ -229,29 +229,29 @@ public class PassiveButton : MonoBehaviour {
 		
 		// earth mastery
 		enough = true;
-		_f = "Earth Mastery";
-		_i = gameSettings.HavePassiveSkill(_f);
-		if(spellInfo.FindSpellByName(_f).PassiveCost(_i+1) > xp) enough = false;
+		skillName = "Earth Mastery";
+		rank = gameSettings.HavePassiveSkill(skillName);
+		if(spellInfo.FindSpellByName(skillName).PassiveCost(rank+1) > xp) enough = false;
 		
-		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(_i+6)<=lvl)
+		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+6)<=lvl)
 		{
 			 // test if earth excellency is 5/5 or not
 		    if(gameSettings.HavePassiveSkill("Earth Excellency") != 5)
 			{
-			    earthMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1); // disable display by default
+			    earthMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1); // disable display by default
 				earthMasteryTT += "\n[FF0000]Requires Earth Excellency 5";
 			}
 			else
 			{
 		        if(enough)  // display only if available
-		            earthMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipDisplay(_i+1);
+		            earthMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipDisplay(rank+1);
 			    else
-			        earthMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1);
+			        earthMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1);
 			}
 		}
 		else
 		{
-		    earthMasteryTT = spellInfo.FindSpellByName(_f).UnAvailablePassiveTooltipDisplay(_i+1);
+		    earthMasteryTT = spellInfo.FindSpellByName(skillName).UnAvailablePassiveTooltipDisplay(rank+1);
 		    if(gameSettings.HavePassiveSkill("Earth Excellency") != 5)
 			{
 				earthMasteryTT += "\n[FF0000]Requires Earth Excellency 5";
@@ -260,29 +260,29 @@ public class PassiveButton : MonoBehaviour {
 		
 		// air mastery
 		enough = true;
-		_f = "Air Mastery";
-		_i = gameSettings.HavePassiveSkill(_f);
-		if(spellInfo.FindSpellByName(_f).PassiveCost(_i+1) > xp) enough = false;
+		skillName = "Air Mastery";
+		rank = gameSettings.HavePassiveSkill(skillName);
+		if(spellInfo.FindSpellByName(skillName).PassiveCost(rank+1) > xp) enough = false;
 		
-		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(_i+6)<=lvl)
+		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+6)<=lvl)
 		{
 			 // test if air excellency is 5/5 or not
 		    if(gameSettings.HavePassiveSkill("Air Excellency") != 5)
 			{
-			    airMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1); // disable display by default
+			    airMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1); // disable display by default
 				airMasteryTT += "\n[FF0000]Requires Air Excellency 5";
 			}
 			else
 			{
 		        if(enough)  // display only if available
-		            airMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipDisplay(_i+1);
+		            airMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipDisplay(rank+1);
 			    else
-			        airMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1);
+			        airMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1);
 			}
 		}
 		else
 		{
-		    airMasteryTT = spellInfo.FindSpellByName(_f).UnAvailablePassiveTooltipDisplay(_i+1);
+		    airMasteryTT = spellInfo.FindSpellByName(skillName).UnAvailablePassiveTooltipDisplay(rank+1);
 		    if(gameSettings.HavePassiveSkill("Air Excellency") != 5)
 			{
 				airMasteryTT += "\n[FF0000]Requires Air Excellency 5";
@@ -291,29 +291,29 @@ public class PassiveButton : MonoBehaviour {
 		
 		// water mastery
 		enough = true;
-		_f = "Water Mastery";
-		_i = gameSettings.HavePassiveSkill(_f);
-		if(spellInfo.FindSpellByName(_f).PassiveCost(_i+1) > xp) enough = false;
+		skillName = "Water Mastery";
+		rank = gameSettings.HavePassiveSkill(skillName);
+		if(spellInfo.FindSpellByName(skillName).PassiveCost(rank+1) > xp) enough = false;
 		
-		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(_i+6)<=lvl)
+		if(MasterConstList.MasterSpellsList.Spells.PassiveAvailable(rank+6)<=lvl)
 		{
 			 // test if water excellency is 5/5 or not
 		    if(gameSettings.HavePassiveSkill("Water Excellency") != 5)
 			{
-			    waterMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1); // disable display by default
+			    waterMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1); // disable display by default
 				waterMasteryTT += "\n[FF0000]Requires Water Excellency 5";
 			}
 			else
 			{
 		        if(enough)  // display only if available
-		            waterMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipDisplay(_i+1);
+		            waterMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipDisplay(rank+1);
 			    else
-			        waterMasteryTT = spellInfo.FindSpellByName(_f).PassiveTooltipCantAfford(_i+1);
+			        waterMasteryTT = spellInfo.FindSpellByName(skillName).PassiveTooltipCantAfford(rank+1);
 			}
 		}
 		else
 		{
-		    waterMasteryTT = spellInfo.FindSpellByName(_f).UnAvailablePassiveTooltipDisplay(_i+1);
+		    waterMasteryTT = spellInfo.FindSpellByName(skillName).UnAvailablePassiveTooltipDisplay(rank+1);
 		    if(gameSettings.HavePassiveSkill("Water Excellency") != 5)
 			{
 				waterMasteryTT += "\n[FF0000]Requires Water Excellency 5";
@@ -334,16 +334,15 @@ public class PassiveButton : MonoBehaviour {
 	void CheckAvailability()	// check availability
 	{
 	    int lvl = gameSettings.userSettings.level;
-		// This local variable hides the count label field within this method.
-		int count = gameSettings.HavePassiveSkill(gameObject.name);
+		int ranks = gameSettings.HavePassiveSkill(gameObject.name);
 		
 		if(Regex.Match( gameObject.name, @"" + "Mastery" + "" ).Success)
-		    count += 5;
+		    ranks += 5;
 		
 		Available = false;
 	    // Because of the !Available test in buy, Available true here means the button is still
 	    // locked by level, since PassiveAvailable is compared as a level requirement.
-	    if(lvl>=MasterConstList.MasterSpellsList.Spells.PassiveAvailable(count+1))
+	    if(lvl>=MasterConstList.MasterSpellsList.Spells.PassiveAvailable(ranks+1))
 		    Available = true;
 	}
 }
