@@ -9,12 +9,12 @@ public static class MobRotationConstants {
 	/* Override current rotation for certain mobs that had model positioning problems */ 
 	public static Vector3 GetRotationByMobName(string name) {
 		
-		Vector3 v = new Vector3(0f, 65f, 0f);
+		Vector3 rotation = new Vector3(0f, 65f, 0f);
 		
 		switch(name) {
 			
 			case "Bland Turtoom":
-				v.z = 7.25f;
+				rotation.z = 7.25f;
 				break;
 			case "Bright Turtoom":
 			case "Camo Turtoom":
@@ -23,14 +23,14 @@ public static class MobRotationConstants {
 			case "Medium Turtoom":
 			case "Spiffy Turtoom":
 			case "Splashy Turtoom":
-				v.z = 8.81f;
+				rotation.z = 8.81f;
 				break;
 			case "Murgie":
 			case "Angry Turtoom":
-				v.z = 8.81f;
+				rotation.z = 8.81f;
 				break;
 		}
-		return v;
+		return rotation;
 	}
 }
 }

@@ -449,236 +449,236 @@ namespace MasterConstList
         /// </summary>
         public static string GetMobPrefabByClassAndName(string Class, string Name)
         {
-            string name = "f_MobPrefabs/";
+            string path = "f_MobPrefabs/";
             // C# switches on strings compare exactly, so case and spacing must match: "goblin" or
             // "Goblin " fall through as unknown. A null Class is allowed and matches no case.
             switch (Class)
             {
                 //Goblins
                 case "Goblin":
-                    name += "Goblin/Prefab_Enemy_";
+                    path += "Goblin/Prefab_Enemy_";
                     switch (Name)
                     {
                         case "Goblin":
-                            name += "Goblin";
+                            path += "Goblin";
                             break;
                         case "Goblin Fighter":
-                            name += "Goblin_Fighter";
+                            path += "Goblin_Fighter";
                             break;
                         case "Goblin Grunt":
-                            name += "Goblin_Grunt";
+                            path += "Goblin_Grunt";
                             break;
                         case "Goblin King":
-                            name += "Goblin_King";
+                            path += "Goblin_King";
                             break;
                         case "Goblin Peon":
-                            name += "Goblin_Peon";
+                            path += "Goblin_Peon";
                             break;
                         case "Goblin Queen":
-                            name += "Goblin_Queen";
+                            path += "Goblin_Queen";
                             break;
                         case "Goblin Snotler":
-                            name += "Goblin_Snotler";
+                            path += "Goblin_Snotler";
                             break;
                         case "Goblin Tween":
-                            name += "Goblin_Tween";
+                            path += "Goblin_Tween";
                             break;
                         case "Goblin Warrior":
-                            name += "Goblin_Warrior";
+                            path += "Goblin_Warrior";
                             break;
                         default:
                             break;
                     }
-                    return name;
+                    return path;
                 //Rats
                 case "Rat":
-                    name += "Rat/Prefab_Enemy_";
+                    path += "Rat/Prefab_Enemy_";
                     switch (Name)
                     {
                         case "Bigger Rat":
-                            name += "BiggerRat";
+                            path += "BiggerRat";
                             break;
                         case "Big Giant Rat":
-                            name += "BigGiantRat";
+                            path += "BigGiantRat";
                             break;
                         case "Big Rat":
-                            name += "BigRat";
+                            path += "BigRat";
                             break;
                         case "Giant Rat":
-                            name += "GiantRat";
+                            path += "GiantRat";
                             break;
                         case "Monstrous Rat":
-                            name += "MonstrousRat";
+                            path += "MonstrousRat";
                             break;
                         case "Rabid Giant Rat":
-                            name += "RabidGiantRat";
+                            path += "RabidGiantRat";
                             break;
                         case "Really Big Giant Rat":
-                            name += "ReallyBigGiantRat";
+                            path += "ReallyBigGiantRat";
                             break;
                         case "Really Big Rat":
-                            name += "ReallyBigRat";
+                            path += "ReallyBigRat";
                             break;
                         case "Small Big Rat":
-                            name += "SmallBigRat";
+                            path += "SmallBigRat";
                             break;
                         case "Small Giant Rat":
-                            name += "SmallGiantRat";
+                            path += "SmallGiantRat";
                             break;
                         default:
                             break;
                     }
-                    return name;
+                    return path;
                 //Dorcs
                 case "Dorc":
-                    name += "Dorc/Prefab_Enemy_";
+                    path += "Dorc/Prefab_Enemy_";
                     switch (Name)
                     {
                         case "City D'orc":
-                            name += "CityDorc";
+                            path += "CityDorc";
                             break;
                         case "Country D'orc":
-                            name += "CountryDorc";
+                            path += "CountryDorc";
                             break;
                         case "D'orc":
-                            name += "Dorc";
+                            path += "Dorc";
                             break;
                         case "D'orc Elite":
-                            name += "DorcElite";
+                            path += "DorcElite";
                             break;
                         case "D'orc Manager":
-                            name += "DorcManager";
+                            path += "DorcManager";
                             break;
                         case "D'orc Serf":
-                            name += "DorcSerf";
+                            path += "DorcSerf";
                             break;
                         case "Duke of D'orcs":
-                            name += "DukeOfDorcs";
+                            path += "DukeOfDorcs";
                             break;
                         case "Snazzy D'orc":
-                            name += "SnazzyDorc";
+                            path += "SnazzyDorc";
                             break;
                         case "Working D'orc":
-                            name += "WorkingDorc";
+                            path += "WorkingDorc";
                             break;
                         case "Young D'orc":
                             // The Young D'orc asset keeps an underscore, unlike the other D'orc
                             // assets; GetMobPrefabByName repeats this spelling.
-                            name += "Young_Dorc";
+                            path += "Young_Dorc";
                             break;
                         default:
                             break;
                     }
-                    return name;
+                    return path;
                 //Turtooms
                 case "Turtoom":
-                    name += "Turtoom/Prefab_Enemy_";
+                    path += "Turtoom/Prefab_Enemy_";
                     switch (Name)
                     {
                         case "Baby Turtoom":
-                            name += "BabyTurtoom";
+                            path += "BabyTurtoom";
                             break;
                         case "Bland Turtoom":
-                            name += "BlandTurtoom";
+                            path += "BlandTurtoom";
                             break;
                         case "Bright Turtoom":
-                            name += "BrightTurtoom";
+                            path += "BrightTurtoom";
                             break;
                         case "Camo Turtoom":
-                            name += "CamoTurtoom";
+                            path += "CamoTurtoom";
                             break;
                         case "Casual Turtoom":
-                            name += "CasualTurtoom";
+                            path += "CasualTurtoom";
                             break;
                         case "Husky Turtoom":
-                            name += "HuskyTurtoom";
+                            path += "HuskyTurtoom";
                             break;
                         case "Medium Turtoom":
-                            name += "MediumTurtoom";
+                            path += "MediumTurtoom";
                             break;
                         case "Shiny Turtoom":
-                            name += "ShinyTurtoom";
+                            path += "ShinyTurtoom";
                             break;
                         case "Spiffy Turtoom":
-                            name += "SpiffyTurtoom";
+                            path += "SpiffyTurtoom";
                             break;
                         case "Splashy Turtoom":
-                            name += "SplashyTurtoom";
+                            path += "SplashyTurtoom";
                             break;
                         default:
                             break;
                     }
-                    return name;
+                    return path;
                 // The Void class ignores Name altogether and always returns the minion prefab, so
                 // the boss Master Void Minion cannot be reached through this branch.
                 case "Void":
                     return "f_MobPrefabs/Void/Prefab_Enemy_Void_Minion";
                 //Flying Creatures
                 case "Flying":
-                    name += "Flying/Prefab_Enemy_";
+                    path += "Flying/Prefab_Enemy_";
                     switch (Name)
                     {
                         case "Bigger Bat":
-                            name += "BiggerBat";
+                            path += "BiggerBat";
                             break;
                         case "Biggum Bat":
-                            name += "BiggumBat";
+                            path += "BiggumBat";
                             break;
                         case "Biggumer Bat":
-                            name += "BiggumerBat";
+                            path += "BiggumerBat";
                             break;
                         case "Biggumest Bat":
-                            name += "BiggumestBat";
+                            path += "BiggumestBat";
                             break;
                         case "Bitty Bat":
-                            name += "BittyBat";
+                            path += "BittyBat";
                             break;
                         default:
                             break;
                     }
-                    return name;
+                    return path;
                 //Beasts
                 case "Beast":
-                    name += "Beast/Prefab_Enemy_";
+                    path += "Beast/Prefab_Enemy_";
                     switch (Name)
                     {
                         // The Name is appended as given, which works only because this one name
                         // contains no spaces. A spaced name added here would need its own literal.
                         case "Gargauntupine":
-                            name += Name;
+                            path += Name;
                             break;
                         case "Massive Gargauntupine":
-                            name += "MassiveGargauntupine";
+                            path += "MassiveGargauntupine";
                             break;
                         case "Rabid Gargauntupine":
-                            name += "RabidGargauntupine";
+                            path += "RabidGargauntupine";
                             break;
                         default:
                             break;
                     }
-                    return name;
+                    return path;
                 case "Slemor":
                     // Assigning the full prefix again gives the same result as the += form used in
-                    // the other branches, because name still holds only the root at this point.
-                    name = "f_MobPrefabs/Slemor/Prefab_Enemy_";
+                    // the other branches, because path still holds only the root at this point.
+                    path = "f_MobPrefabs/Slemor/Prefab_Enemy_";
                     switch(Name)
                     {
                         case "Green Slemor":
-                            name += "GreenSlemor";
+                            path += "GreenSlemor";
                             break;
                         case "Red Slemor":
-                            name += "RedSlemor";
+                            path += "RedSlemor";
                             break;
                         case "Purple Slemor":
-                            name += "PurpleSlemor";
+                            path += "PurpleSlemor";
                             break;
                         case "Teal Slemor":
-                            name += "TealSlemor";
+                            path += "TealSlemor";
                             break;
                     }
                     // There is no default case here, so an unknown slemor name also leaves the
                     // bare prefix.
-                    return name;
+                    return path;
             }
             //Unknown nullos
             return string.Empty;

@@ -141,18 +141,18 @@ namespace MasterConstList
 		
 		public static float GetZPlaneByRow (int rowNumber)
 		{
-			float TempNum = rowNumber - 9;
+			float zPlane = rowNumber - 9;
 			
-			if (TempNum > 5 || TempNum < -9)
+			if (zPlane > 5 || zPlane < -9)
 				return 100;
 			else
-				return TempNum;
+				return zPlane;
 		}
 		
 		public static float GetZPlaneByY (float Y)
 		{
-			float TempNum = ( (Y * -1) - 3);
-			return TempNum;
+			float zPlane = ( (Y * -1) - 3);
+			return zPlane;
 		}
 		
 		public static bool InBoundary (UnityEngine.Vector3 pos) {
@@ -175,14 +175,14 @@ namespace MasterConstList
 		/// </returns>
 		public static string PipeArray(string[] array)
 		{
-			string a = array[0];
+			string joined = array[0];
 			
 			for (int i = 1; i < array.Length; i++)
 			{
-				a = a + "|" + array[i];
+				joined = joined + "|" + array[i];
 			}
 			
-			return a;
+			return joined;
 		}
 		// Return usage is no return, but it overwrites the input file with the encrypted data.
 		public static void EncryptFile(string path, string password)

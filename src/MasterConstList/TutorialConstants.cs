@@ -79,15 +79,15 @@ public static class TutorialConstants {
 	}
 	
 	/// <summary>
-	/// The key e must match a case exactly, including case. Any other key returns the placeholder
+	/// popupKey must match a case exactly, including case. Any other key returns the placeholder
 	/// text, so a missing entry shows up on screen instead of failing.
 	/// </summary>
-	public static string FirstTimePopupText(string e) {
+	public static string FirstTimePopupText(string popupKey) {
 		
 		// This text is what any key without a case below will show.
 		string s = "First Time Popup for ______\n\nThis is a placeholder.\n\n(Click on the _____ to Continue)";
 		
-		switch(e) {
+		switch(popupKey) {
 				
 			case "Coin":
 				s = "Matching 4 of the same rune in a row\nmakes a COIN spawn on the board. Click\nthe coin for some extra gold!" +

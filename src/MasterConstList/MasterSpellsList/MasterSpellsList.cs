@@ -156,16 +156,16 @@ namespace MasterConstList.MasterSpellsList
 				return returnString;
 			
 			returnString = PassiveTooltipCantAfford(passiveLevel) + "\n";
-			int spelllvl;
+			int unlockLevel;
 			if (Regex.Match(Name, "Excellency").Success)
 			{
-				spelllvl = Spells.PassiveAvailable(passiveLevel);
+				unlockLevel = Spells.PassiveAvailable(passiveLevel);
 			}
 			else
 			{
-				spelllvl = Spells.PassiveAvailable(5 + passiveLevel);
+				unlockLevel = Spells.PassiveAvailable(5 + passiveLevel);
 			}
-			returnString = returnString + "Unlock Next Rank at Level " + spelllvl.ToString();
+			returnString = returnString + "Unlock Next Rank at Level " + unlockLevel.ToString();
 			return returnString;
 			
 		}
