@@ -190,7 +190,7 @@ public class TheObliterati : BossMainAI {
 				//drop a scroll
 				gameSettings.scrollsDropped_ELS++;
 				Vector3 goldPos = new Vector3(t.position.x - 0.5f, t.position.y, t.position.z + 0.01f);
-				GameObject tempGold =(GameObject) Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), (Vector3)goldPos, Quaternion.Euler(-21, 64, 12));
+				GameObject tempGold =(GameObject) Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), goldPos, Quaternion.Euler(-21, 64, 12));
 				
 				Scroll scroll = (Scroll)tempGold.GetComponent("Scroll");
 				
@@ -205,7 +205,7 @@ public class TheObliterati : BossMainAI {
 				
 				string goldPrefab = MasterConstList.ResourcePaths.GetGoldPrefabByType(goldPicked[0]);
 				
-				GameObject tempGold =(GameObject) Instantiate(Resources.Load(goldPrefab), (Vector3)goldPos, Quaternion.Euler(15,0,0));
+				GameObject tempGold =(GameObject) Instantiate(Resources.Load(goldPrefab), goldPos, Quaternion.Euler(15,0,0));
 				Gold goldScript = (Gold)tempGold.GetComponent("Gold");
 				goldScript.SetGold(goldPicked[1], goldPicked[0]);
 			}
@@ -257,7 +257,7 @@ public class TheObliterati : BossMainAI {
 		string prefabPath;
 		float timeLimit;
 		BossHealth health = (BossHealth)gameObject.GetComponent("BossHealth");
-		GameObject toolbarControl = (GameObject)GameObject.FindWithTag("Toolbar");
+		GameObject toolbarControl = GameObject.FindWithTag("Toolbar");
 		ToolbarScript toolbarScript = (ToolbarScript)toolbarControl.GetComponent("ToolbarScript");
 		//IMPLEMENTED GEAR IN HERE
 		switch(name){
