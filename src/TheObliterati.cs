@@ -189,10 +189,10 @@ public class TheObliterati : BossMainAI {
 			if(Treasure.RandomRoll(chance)){
 				//drop a scroll
 				gameSettings.scrollsDropped_ELS++;
-				Vector3 goldPos = new Vector3(t.position.x - 0.5f, t.position.y, t.position.z + 0.01f);
-				GameObject tempGold =(GameObject) Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), goldPos, Quaternion.Euler(-21, 64, 12));
+				Vector3 scrollPos = new Vector3(t.position.x - 0.5f, t.position.y, t.position.z + 0.01f);
+				GameObject tempScroll =(GameObject) Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), scrollPos, Quaternion.Euler(-21, 64, 12));
 				
-				Scroll scroll = (Scroll)tempGold.GetComponent("Scroll");
+				Scroll scroll = (Scroll)tempScroll.GetComponent("Scroll");
 				
 				scroll.SetScroll(bossName);
 			}else{
