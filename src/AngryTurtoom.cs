@@ -80,7 +80,6 @@ public class AngryTurtoom : BossMainAI//ThoughtTree
 			StartCoroutine(ActionDelay(1f, action));
 			return;
 		}
-		BossAttackTarget a = bossAttack;
 		AnimationTimer anim = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 		
 		//make boss callout
@@ -104,7 +103,7 @@ public class AngryTurtoom : BossMainAI//ThoughtTree
 		else if (action == "Attack")
 		{
 			//attack normally if facing defenses
-			if (a.AttackSpeed == 0) //if stationary attack
+			if (bossAttack.AttackSpeed == 0) //if stationary attack
 			{
 				if(!animation.IsPlaying(animations[(int)anims.Idle])) anim.PlayLoopAnimation(animations[(int)anims.Idle]);
 				// "attack" other targets or wait until attack finishes, coroutine not necessary
@@ -120,14 +119,14 @@ public class AngryTurtoom : BossMainAI//ThoughtTree
 				return;
 			}
 			
-			if (a.CoolingDown()) //if still cooling down
+			if (bossAttack.CoolingDown()) //if still cooling down
 			{
 				StartCoroutine(ActionDelay(1f, "Attack"));
 			}
 			else
 			{
 				// Attack returns its own delay until the next swing, which is 5 minus speed.
-				float ret = a.Attack();
+				float ret = bossAttack.Attack();
 				StartCoroutine (ActionDelay(ret, "Attack"));
 			}
 		}
@@ -138,7 +137,7 @@ public class AngryTurtoom : BossMainAI//ThoughtTree
 			// resumes in every case.
 			if (!arrived && !movementStarted)
 			{
-				if (a.TargetStr() != "Tower") //if fishing net or web, only state where movement is still called so doesn't attack Tower
+				if (bossAttack.TargetStr() != "Tower") //if fishing net or web, only state where movement is still called so doesn't attack Tower
 				{
 					atk = true;
 					DetermineAction("Attack"); //cancel web from trapped units

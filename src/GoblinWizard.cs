@@ -128,7 +128,6 @@ public class GoblinWizard : BossMainAI
 		}
 		else
 		{
-			BossAttackTarget ba = bossAttack; //BossAttackTarget for Melee, Ranged, or Movement, depending on class
 			AnimationTimer at = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 
 			BossCallout bc = (BossCallout)gameObject.GetComponent("BossCallout");
@@ -137,7 +136,7 @@ public class GoblinWizard : BossMainAI
 			if(action == "Attack")
 			{
 				// Zero attack speed means the boss idles and checks again each second.
-				if(ba.AttackSpeed == 0f)
+				if(bossAttack.AttackSpeed == 0f)
 				{
 					//idle
 					if(!animation.IsPlaying(animations[0]))
@@ -152,7 +151,7 @@ public class GoblinWizard : BossMainAI
 					// until it is set again.
 					if(atk)
 					{
-						if(!ba.CoolingDown())
+						if(!bossAttack.CoolingDown())
 						{
 							// The attack check uses <=, so a call made right after a Jump reset
 							// (atksSinceJump 0) still passes.
@@ -166,7 +165,7 @@ public class GoblinWizard : BossMainAI
 
 									at.PlayQueued(animations[0]);
 
-									atkDuration = ba.Attack();
+									atkDuration = bossAttack.Attack();
 
 									SFXControl sfx = (SFXControl)GameObject.FindWithTag("SFXControl").GetComponent("SFXControl");
 				    				sfx.PlaySound("Goblin Wizard Attack", clip[1], 0.6f);

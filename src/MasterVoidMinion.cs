@@ -83,7 +83,6 @@ public class MasterVoidMinion : BossMainAI
 		}
 		else
 		{
-			BossAttackTarget ba = bossAttack; //BossAttackTarget for Melee, Ranged, or Movement, depending on class
 			AnimationTimer at = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 
 			BossCallout bc = (BossCallout)gameObject.GetComponent("BossCallout");
@@ -108,7 +107,7 @@ public class MasterVoidMinion : BossMainAI
 			}
 			else if(action == "Attack")
 			{
-				if(ba.AttackSpeed == 0f)
+				if(bossAttack.AttackSpeed == 0f)
 				{
 					//idle
 					if(!animation.IsPlaying(animations[0]))
@@ -125,10 +124,10 @@ public class MasterVoidMinion : BossMainAI
 					}
 					else
 					{
-						if(!ba.CoolingDown())
+						if(!bossAttack.CoolingDown())
 						{	
 							// Attack() returns the duration used to schedule the next attack.
-							float atkDuration = ba.Attack();
+							float atkDuration = bossAttack.Attack();
 
 							//attack animations
 							if(atkPE != null && animation.IsPlaying(animations[2]))
@@ -154,7 +153,7 @@ public class MasterVoidMinion : BossMainAI
 				// also attacks if its target is something other than the tower.
 				if(!arrived && !movementStarted)
 				{
-					if(ba.TargetStr() != "Tower") //dont go chasing after gears, derp not first action to prevent this
+					if(bossAttack.TargetStr() != "Tower") //dont go chasing after gears, derp not first action to prevent this
 					{
 						atk = true;
 						DetermineAction("Attack");

@@ -98,7 +98,6 @@ public class Murgie : BossMainAI
         }
 
         //Setup
-        BossAttackTarget attack = this.bossAttack;
         AnimationTimer animation = (AnimationTimer)this.gameObject.GetComponent("AnimationTimer");
 
         //Change Callout
@@ -122,7 +121,7 @@ public class Murgie : BossMainAI
         else if (action == "Attack")
         {
             // Zero attack speed means no attacks: show idle and check again each second.
-            if (attack.AttackSpeed == 0)
+            if (bossAttack.AttackSpeed == 0)
             {
                 if (!this.animation.IsPlaying(animations[(int)anims.Idle]))
                 {
@@ -140,14 +139,14 @@ public class Murgie : BossMainAI
                 return;
             }
 
-            if (attack.CoolingDown())
+            if (bossAttack.CoolingDown())
             {
                 StartCoroutine(ActionDelay(1f, "Attack"));
                 return;
             }
             else
             {
-                float length = attack.Attack();
+                float length = bossAttack.Attack();
                 // The next attack is queued after the length returned by Attack, so attacks never
                 // overlap.
                 StartCoroutine(ActionDelay(length, "Attack"));
@@ -160,7 +159,7 @@ public class Murgie : BossMainAI
             // if the target is not the tower.
             if (!this.arrived && !this.movementStarted)
             {
-                if (attack.TargetStr() != "Tower")
+                if (bossAttack.TargetStr() != "Tower")
                 {
                     this.atk = true;
                     DetermineAction("Attack");

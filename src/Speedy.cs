@@ -72,7 +72,6 @@ public class Speedy : BossMainAI
         }
 
         //Setup
-        BossAttackTarget attack = this.bossAttack;
         AnimationTimer animation = (AnimationTimer)this.gameObject.GetComponent("AnimationTimer");
 
         //Change Callout
@@ -108,7 +107,7 @@ public class Speedy : BossMainAI
         else if (action == "Attack")
         {
             // Zero attack speed means no attacks: show idle and check again each second.
-            if (attack.AttackSpeed == 0)
+            if (bossAttack.AttackSpeed == 0)
             {
                 if (!this.animation.IsPlaying(animations[(int)anims.Idle]))
                 {
@@ -126,14 +125,14 @@ public class Speedy : BossMainAI
                 return;
             }
 
-            if (attack.CoolingDown())
+            if (bossAttack.CoolingDown())
             {
                 StartCoroutine(ActionDelay(1f, "Attack"));
                 return;
             }
             else
             {
-                float length = attack.Attack();
+                float length = bossAttack.Attack();
                 // The next attack waits for the returned length, so attacks never overlap.
                 StartCoroutine(ActionDelay(length, "Attack"));
                 return;
@@ -145,7 +144,7 @@ public class Speedy : BossMainAI
             // the tower.
             if (!this.arrived && !this.movementStarted)
             {
-                if (attack.TargetStr() != "Tower")
+                if (bossAttack.TargetStr() != "Tower")
                 {
                     this.atk = true;
                     DetermineAction("Attack");

@@ -67,7 +67,6 @@ public class TheObliterati : BossMainAI {
 	private void DetermineAction(string action){
 		if(!isDead){
 			if(!isPaused){
-				BossAttackTarget bossAttackScript = bossAttack;
 				AnimationTimer myAT = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 				
 				((BossCallout)gameObject.GetComponent("BossCallout")).Callout();
@@ -75,7 +74,7 @@ public class TheObliterati : BossMainAI {
 				if(action == "Attack"){
 					// An attack speed of 0 idles and checks again every second instead of
 					// attacking.
-					if(bossAttackScript.AttackSpeed == 0){
+					if(bossAttack.AttackSpeed == 0){
 						if(!animation.IsPlaying(animations[(int)anims.Idle])){
 							myAT.PlayLoopAnimation(animations[(int)anims.Idle]);
 						}
@@ -84,7 +83,7 @@ public class TheObliterati : BossMainAI {
 					else if(atk){//if he's supposed to attack
 						// While on cooldown the boss rechecks every 0.1s. Otherwise he attacks
 						// after a 1s wind-up.
-						if(bossAttackScript.CoolingDown()){
+						if(bossAttack.CoolingDown()){
 							StartCoroutine(ActionDelay(0.1f, "Attack"));	//seconds
 						}else{
 							StartCoroutine(DelayedAttackAnim(1f));

@@ -85,14 +85,13 @@ public class TheObliterator : BossMainAI {
             return;
         }
 
-        BossAttackTarget ba = this.bossAttack;
         AnimationTimer at = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 
         ((BossCallout)gameObject.GetComponent("BossCallout")).Callout();
 
         if (action == "Attack") {
             // determine attack speed        
-            if (ba.AttackSpeed == 0) {
+            if (bossAttack.AttackSpeed == 0) {
                 if (!animation.IsPlaying(this.animations[(int)anims.Idle])) {
                     at.PlayLoopAnimation(this.animations[(int)anims.Idle]);
                 }
@@ -105,13 +104,13 @@ public class TheObliterator : BossMainAI {
                 return;
             }
 
-            if (ba.CoolingDown()) {
+            if (bossAttack.CoolingDown()) {
                 StartCoroutine(ActionDelay(1, "Attack"));
             } else {
                 at.PlayLoopAnimation(this.animations[(int)anims.Attack]);
                 // The delay before the next attack equals whatever length Attack() returns, so
                 // attacks chain one after another.
-                float animLength = ba.Attack();
+                float animLength = bossAttack.Attack();
 
                 StartCoroutine(ActionDelay(animLength, "Attack"));
             }
