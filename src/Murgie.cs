@@ -285,18 +285,18 @@ public class Murgie : BossMainAI
                 gameSettings.scrollsDropped_ELS++;
                 // The drop appears half a unit left of the boss at a fixed depth of 6.
                 Vector3 position = new Vector3(transform.position.x - 0.5f, transform.position.y, 6f);
-                GameObject obj2 = (GameObject)Object.Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), position, Quaternion.Euler(-21f, 64f, 12f));
-                ((Scroll)obj2.GetComponent("Scroll")).SetScroll(this.bossName);
+                GameObject scroll = (GameObject)Object.Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), position, Quaternion.Euler(-21f, 64f, 12f));
+                ((Scroll)scroll.GetComponent("Scroll")).SetScroll(this.bossName);
             }
             else
             {
-                int[] numArray = Treasure.TreasureDropped("Boss", 10);
+                int[] treasure = Treasure.TreasureDropped("Boss", 10);
                 gameSettings.goldSeen_ELS++;
                 gameSettings.userSettings.goldStacksSeen++;
-                Vector3 vector2 = new Vector3(transform.position.x - 0.5f, transform.position.y, 6f);
-                string goldPrefabByType = MasterConstList.ResourcePaths.GetGoldPrefabByType(numArray[0]);
-                GameObject obj3 = (GameObject)Object.Instantiate(Resources.Load(goldPrefabByType), vector2, Quaternion.Euler(15f, 0f, 0f));
-                ((Gold)obj3.GetComponent("Gold")).SetGold(numArray[1], numArray[0]);
+                Vector3 goldPosition = new Vector3(transform.position.x - 0.5f, transform.position.y, 6f);
+                string goldPrefab = MasterConstList.ResourcePaths.GetGoldPrefabByType(treasure[0]);
+                GameObject gold = (GameObject)Object.Instantiate(Resources.Load(goldPrefab), goldPosition, Quaternion.Euler(15f, 0f, 0f));
+                ((Gold)gold.GetComponent("Gold")).SetGold(treasure[1], treasure[0]);
             }
         }
         gameSettings.MobDied("Turtoom Boss", "Boss", this.bossName, 1000);
@@ -375,80 +375,80 @@ public class Murgie : BossMainAI
 
     public override void Activate(string name)
     {
-        GameObject obj2;
+        GameObject snare;
         Transform transform = base.transform;
         // Effects spawn at the cursor's world position; the net, web and frost overlay replace its
         // z so they draw at fixed depths.
         Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        string gearPrefabByName;
+        string prefab;
         float delayTime;
-        BossHealth bH = (BossHealth)gameObject.GetComponent("BossHealth");
-        ToolbarScript Toolbar = (ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript");
+        BossHealth health = (BossHealth)gameObject.GetComponent("BossHealth");
+        ToolbarScript toolbar = (ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript");
         switch (name)
         {
         case "Shortsword":
             // Every gear case reports use to the toolbar before it takes effect; unknown names do
             // nothing.
-            Toolbar.GearUsed();
-            bH.OnDamage(1);
+            toolbar.GearUsed();
+            health.OnDamage(1);
             gotHit = true;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
-            Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(305f, 90f, 270f));
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
+            Instantiate(Resources.Load(prefab), position, Quaternion.Euler(305f, 90f, 270f));
             break;
         case "Bone Longsword":
-            Toolbar.GearUsed();
-            bH.OnDamage(3);
+            toolbar.GearUsed();
+            health.OnDamage(3);
             gotHit = true;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
-            Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(305f, 90f, 270f));
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
+            Instantiate(Resources.Load(prefab), position, Quaternion.Euler(305f, 90f, 270f));
             break;
         case "Silver Longsword":
-            Toolbar.GearUsed();
-            bH.OnDamage(8);
+            toolbar.GearUsed();
+            health.OnDamage(8);
             gotHit = true;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
-            Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(305f, 90f, 270f));
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
+            Instantiate(Resources.Load(prefab), position, Quaternion.Euler(305f, 90f, 270f));
             break;
         case "Fishing Net":
-            Toolbar.GearUsed();
+            toolbar.GearUsed();
             delayTime = 3f;
             position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             position.z = 15.5f;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Fishing Net PE");
-            obj2 = (GameObject)Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(270f, 0f, 0f));
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Fishing Net PE");
+            snare = (GameObject)Instantiate(Resources.Load(prefab), position, Quaternion.Euler(270f, 0f, 0f));
             // Parented to the boss so the effect follows it and is destroyed with it.
-            obj2.transform.parent = transform;
+            snare.transform.parent = transform;
             // Halted for delayTime; BuffDelayTimer releases it.
             this.bossMove.Halt(true);
-            StartCoroutine(BuffDelayTimer(delayTime, name, obj2));
+            StartCoroutine(BuffDelayTimer(delayTime, name, snare));
             break;
         case "Web":
-            Toolbar.GearUsed();
+            toolbar.GearUsed();
             delayTime = 7f;
             position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             position.z = 15.5f;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Web PE");
-            obj2 = (GameObject)Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(270f, 0f, 0f));
-            obj2.transform.parent = transform;
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Web PE");
+            snare = (GameObject)Instantiate(Resources.Load(prefab), position, Quaternion.Euler(270f, 0f, 0f));
+            snare.transform.parent = transform;
             this.bossMove.Halt(true);
-            StartCoroutine(BuffDelayTimer(delayTime, name, obj2));
+            StartCoroutine(BuffDelayTimer(delayTime, name, snare));
             break;
         case "Frost Wand":
-            Toolbar.GearUsed();
+            toolbar.GearUsed();
             delayTime = 8f;
-            bH.OnDamage(5);
+            health.OnDamage(5);
             gotHit = true;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand Burst PE");
-            Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(270f, 0f, 0f));
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand Burst PE");
+            Instantiate(Resources.Load(prefab), position, Quaternion.Euler(270f, 0f, 0f));
             position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             position.z = 4.5f;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand PE");
-            GameObject obj3 = (GameObject)Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.identity);
-            obj3.transform.parent = transform;
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand PE");
+            GameObject frost = (GameObject)Instantiate(Resources.Load(prefab), position, Quaternion.identity);
+            frost.transform.parent = transform;
             // Movement and attack speed are halved for 8 seconds, then doubled back.
             this.bossMove.MovementSpeed /= 2f;
             this.bossAttack.AttackSpeed /= 2f;
-            StartCoroutine(BuffDelayTimer(delayTime, name, obj3));
+            StartCoroutine(BuffDelayTimer(delayTime, name, frost));
             break;
         }
     }

@@ -246,18 +246,18 @@ public class Speedy : BossMainAI
                 gameSettings.scrollsDropped_ELS++;
                 // Drops just in front of the boss's own depth instead of a fixed z.
                 Vector3 position = new Vector3(transform.position.x - 0.5f, transform.position.y, transform.position.z + .01f);
-                GameObject obj2 = (GameObject)Object.Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), position, Quaternion.Euler(-21f, 64f, 12f));
-                ((Scroll)obj2.GetComponent("Scroll")).SetScroll(this.bossName);
+                GameObject scroll = (GameObject)Object.Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), position, Quaternion.Euler(-21f, 64f, 12f));
+                ((Scroll)scroll.GetComponent("Scroll")).SetScroll(this.bossName);
             }
             else
             {
-                int[] numArray = Treasure.TreasureDropped("Boss", 10);
+                int[] treasure = Treasure.TreasureDropped("Boss", 10);
                 gameSettings.goldSeen_ELS++;
                 gameSettings.userSettings.goldStacksSeen++;
-                Vector3 vector2 = new Vector3(transform.position.x - 0.5f, transform.position.y, transform.position.z + .01f);
-                string goldPrefabByType = MasterConstList.ResourcePaths.GetGoldPrefabByType(numArray[0]);
-                GameObject obj3 = (GameObject)Object.Instantiate(Resources.Load(goldPrefabByType), vector2, Quaternion.Euler(15f, 0f, 0f));
-                ((Gold)obj3.GetComponent("Gold")).SetGold(numArray[1], numArray[0]);
+                Vector3 goldPosition = new Vector3(transform.position.x - 0.5f, transform.position.y, transform.position.z + .01f);
+                string goldPrefab = MasterConstList.ResourcePaths.GetGoldPrefabByType(treasure[0]);
+                GameObject gold = (GameObject)Object.Instantiate(Resources.Load(goldPrefab), goldPosition, Quaternion.Euler(15f, 0f, 0f));
+                ((Gold)gold.GetComponent("Gold")).SetGold(treasure[1], treasure[0]);
             }
         }
         gameSettings.MobDied("Slemor Boss", "Boss", this.bossName, 600);
@@ -335,70 +335,70 @@ public class Speedy : BossMainAI
     /// </summary>
     public override void Activate(string name)
     {
-        GameObject obj2;
+        GameObject snare;
         Transform transform = base.transform;
         Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        string gearPrefabByName;
+        string prefab;
         float delayTime;
-        BossHealth bH = (BossHealth)gameObject.GetComponent("BossHealth");
-        ToolbarScript Toolbar = (ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript");
+        BossHealth health = (BossHealth)gameObject.GetComponent("BossHealth");
+        ToolbarScript toolbar = (ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript");
         switch (name)
         {
         case "Shortsword":
-            Toolbar.GearUsed();
-            bH.OnDamage(1);
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
-            Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(305f, 90f, 270f));
+            toolbar.GearUsed();
+            health.OnDamage(1);
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
+            Instantiate(Resources.Load(prefab), position, Quaternion.Euler(305f, 90f, 270f));
             break;
         case "Bone Longsword":
-            Toolbar.GearUsed();
-            bH.OnDamage(3);
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
-            Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(305f, 90f, 270f));
+            toolbar.GearUsed();
+            health.OnDamage(3);
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
+            Instantiate(Resources.Load(prefab), position, Quaternion.Euler(305f, 90f, 270f));
             break;
         case "Silver Longsword":
-            Toolbar.GearUsed();
-            bH.OnDamage(8);
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
-            Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(305f, 90f, 270f));
+            toolbar.GearUsed();
+            health.OnDamage(8);
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
+            Instantiate(Resources.Load(prefab), position, Quaternion.Euler(305f, 90f, 270f));
             break;
         case "Fishing Net":
-            Toolbar.GearUsed();
+            toolbar.GearUsed();
             delayTime = 3f;
             position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             position.z = 15.5f;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Fishing Net PE");
-            obj2 = (GameObject)Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(270f, 0f, 0f));
-            obj2.transform.parent = transform;
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Fishing Net PE");
+            snare = (GameObject)Instantiate(Resources.Load(prefab), position, Quaternion.Euler(270f, 0f, 0f));
+            snare.transform.parent = transform;
             // Stays halted until BuffDelayTimer releases it after delayTime.
             this.bossMove.Halt(true);
-            StartCoroutine(BuffDelayTimer(delayTime, name, obj2));
+            StartCoroutine(BuffDelayTimer(delayTime, name, snare));
             break;
         case "Web":
-            Toolbar.GearUsed();
+            toolbar.GearUsed();
             delayTime = 7f;
             position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             position.z = 15.5f;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Web PE");
-            obj2 = (GameObject)Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(270f, 0f, 0f));
-            obj2.transform.parent = transform;
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Web PE");
+            snare = (GameObject)Instantiate(Resources.Load(prefab), position, Quaternion.Euler(270f, 0f, 0f));
+            snare.transform.parent = transform;
             this.bossMove.Halt(true);
-            StartCoroutine(BuffDelayTimer(delayTime, name, obj2));
+            StartCoroutine(BuffDelayTimer(delayTime, name, snare));
             break;
         case "Frost Wand":
-            Toolbar.GearUsed();
+            toolbar.GearUsed();
             delayTime = 8f;
-            bH.OnDamage(5);
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand Burst PE");
-            Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.Euler(270f, 0f, 0f));
+            health.OnDamage(5);
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand Burst PE");
+            Instantiate(Resources.Load(prefab), position, Quaternion.Euler(270f, 0f, 0f));
             position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             position.z = 4.5f;
-            gearPrefabByName = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand PE");
-            GameObject obj3 = (GameObject)Instantiate(Resources.Load(gearPrefabByName), position, Quaternion.identity);
-            obj3.transform.parent = transform;
+            prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand PE");
+            GameObject frost = (GameObject)Instantiate(Resources.Load(prefab), position, Quaternion.identity);
+            frost.transform.parent = transform;
             this.bossMove.MovementSpeed /= 2f;
             this.bossAttack.AttackSpeed /= 2f;
-            StartCoroutine(BuffDelayTimer(delayTime, name, obj3));
+            StartCoroutine(BuffDelayTimer(delayTime, name, frost));
             break;
         }
     }
