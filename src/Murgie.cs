@@ -98,7 +98,7 @@ public class Murgie : BossMainAI
         }
 
         //Setup
-        AnimationTimer animation = (AnimationTimer)this.gameObject.GetComponent("AnimationTimer");
+        AnimationTimer animTimer = (AnimationTimer)this.gameObject.GetComponent("AnimationTimer");
 
         //Change Callout
         ((BossCallout)this.gameObject.GetComponent("BossCallout")).Callout();
@@ -125,7 +125,7 @@ public class Murgie : BossMainAI
             {
                 if (!this.animation.IsPlaying(animations[(int)anims.Idle]))
                 {
-                    animation.PlayLoopAnimation(animations[(int)anims.Idle]);
+                    animTimer.PlayLoopAnimation(animations[(int)anims.Idle]);
                 }
                 StartCoroutine(ActionDelay(1f, "Attack"));
                 return;

@@ -72,7 +72,7 @@ public class Speedy : BossMainAI
         }
 
         //Setup
-        AnimationTimer animation = (AnimationTimer)this.gameObject.GetComponent("AnimationTimer");
+        AnimationTimer animTimer = (AnimationTimer)this.gameObject.GetComponent("AnimationTimer");
 
         //Change Callout
         ((BossCallout)this.gameObject.GetComponent("BossCallout")).Callout();
@@ -95,7 +95,7 @@ public class Speedy : BossMainAI
                 movementStarted = false;
 
                 //Otherwise Speedy goes into his walk animation between movement and attack
-                animation.PlayLoopAnimation(animations[(int)anims.Attack]);
+                animTimer.PlayLoopAnimation(animations[(int)anims.Attack]);
             }
             else
             {
@@ -111,7 +111,7 @@ public class Speedy : BossMainAI
             {
                 if (!this.animation.IsPlaying(animations[(int)anims.Idle]))
                 {
-                    animation.PlayLoopAnimation(animations[(int)anims.Idle]);
+                    animTimer.PlayLoopAnimation(animations[(int)anims.Idle]);
                 }
                 StartCoroutine(ActionDelay(1f, "Attack"));
                 return;
