@@ -260,7 +260,6 @@ public class Murgie : BossMainAI
         GameSettings gameSettings = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
         this.isDead = true;
         this.atk = false;
-        Transform transform = base.transform;
         // A roll of 100 presumably always passes, so every death drops something: a scroll or
         // gold.
         if (Treasure.RandomRoll(100))
@@ -376,7 +375,6 @@ public class Murgie : BossMainAI
     public override void Activate(string name)
     {
         GameObject snare;
-        Transform transform = base.transform;
         // Effects spawn at the cursor's world position; the net, web and frost overlay replace its
         // z so they draw at fixed depths.
         Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);

@@ -581,7 +581,6 @@ public class ShieldMinion : MonoBehaviour
 		ToolbarScript toolbar = GameObject.FindWithTag("Toolbar").GetComponent<ToolbarScript>();
 		Vector3 gearLocation = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		gearLocation.z = 5.5f;
-		Vector3 playerLoc = gearLocation;
 		string prefab;
 		//only one buff per "frame"
 		int level = GameObject.FindWithTag("GameSettings").GetComponent<GameSettings>().userSettings.level;
@@ -594,7 +593,7 @@ public class ShieldMinion : MonoBehaviour
 			float width = 5f + level*0.25f;
 			OnDamage((int)width);
 			prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
-			Instantiate(Resources.Load(prefab), playerLoc, Quaternion.Euler(305,90,270));
+			Instantiate(Resources.Load(prefab), gearLocation, Quaternion.Euler(305,90,270));
 			break;
 			
 		case "Bone Longsword": // considered item # 1, no other items can follow
@@ -602,7 +601,7 @@ public class ShieldMinion : MonoBehaviour
 			width = 10f + level*0.5f;
 			OnDamage((int)width);
 			prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
-			Instantiate(Resources.Load(prefab), playerLoc, Quaternion.Euler(305,90,270));
+			Instantiate(Resources.Load(prefab), gearLocation, Quaternion.Euler(305,90,270));
 			break;
 			
 		case "Silver Longsword": // considered item # 1, no other items can follow
@@ -610,7 +609,7 @@ public class ShieldMinion : MonoBehaviour
 			width = 20f + level*0.75f;
 			OnDamage((int)width);
 			prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
-			Instantiate(Resources.Load(prefab), playerLoc, Quaternion.Euler(305,90,270));
+			Instantiate(Resources.Load(prefab), gearLocation, Quaternion.Euler(305,90,270));
 			break;
 			
 		case "Fishing Net": // considered item #2, no other items can follow

@@ -223,7 +223,6 @@ public class Speedy : BossMainAI
         GameSettings gameSettings = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
         this.isDead = true;
         this.atk = false;
-        Transform transform = base.transform;
         if (Treasure.RandomRoll(100))
         {
             string difficulty = gameSettings.userSettings.difficulty;
@@ -336,7 +335,6 @@ public class Speedy : BossMainAI
     public override void Activate(string name)
     {
         GameObject snare;
-        Transform transform = base.transform;
         Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         string prefab;
         float delayTime;

@@ -26,8 +26,7 @@ public class TeenyGiantRatMovement : MonoBehaviour {
 		
 		// Stops at x = -2; the y position given is not used.
 		if(tr.position.x < StopColumn(tr.position.y)){
-			float distance = speed;
-			float currDistance = distance * Time.deltaTime;
+			float currDistance = speed * Time.deltaTime;
 			
 			tr.Translate(Vector3.right * currDistance, Space.World);		
 
