@@ -228,15 +228,15 @@ public class BossRangedAttack : BossAttackTarget
 
 	public void Pause(bool pause)
 	{
-		float time = 1;
+		float animSpeed = 1;
 		isPause = pause;
 		// Animation speed 0 freezes every state; 1 resumes normal speed.
 		if(pause)
-			time = 0;
+			animSpeed = 0;
 
 		foreach(AnimationState a in animation)
 		{
-			a.speed = time;
+			a.speed = animSpeed;
 		}
 
 		// Only projectiles tagged BProjectile are paused.

@@ -590,24 +590,24 @@ public class ShieldMinion : MonoBehaviour
 			toolbar.GearUsed();
 			// Sword damage grows with level and is truncated. Example: a Shortsword at level 6
 			// does 5 + 1.5 = 6.5, which becomes 6.
-			float width = 5f + level*0.25f;
-			OnDamage((int)width);
+			float damage = 5f + level*0.25f;
+			OnDamage((int)damage);
 			prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
 			Instantiate(Resources.Load(prefab), gearLocation, Quaternion.Euler(305,90,270));
 			break;
 			
 		case "Bone Longsword": // considered item # 1, no other items can follow
 			toolbar.GearUsed();
-			width = 10f + level*0.5f;
-			OnDamage((int)width);
+			damage = 10f + level*0.5f;
+			OnDamage((int)damage);
 			prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
 			Instantiate(Resources.Load(prefab), gearLocation, Quaternion.Euler(305,90,270));
 			break;
 			
 		case "Silver Longsword": // considered item # 1, no other items can follow
 			toolbar.GearUsed();
-			width = 20f + level*0.75f;
-			OnDamage((int)width);
+			damage = 20f + level*0.75f;
+			OnDamage((int)damage);
 			prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
 			Instantiate(Resources.Load(prefab), gearLocation, Quaternion.Euler(305,90,270));
 			break;

@@ -83,19 +83,19 @@ public class SuperDorc : MonoBehaviour {
 		if(Treasure.RandomRoll(100)) {
 			string difficulty = gameSettings.userSettings.difficulty;
 			// Any difficulty not listed keeps the 40 percent scroll chance.
-			int gearChance = 40;
+			int scrollChance = 40;
 			
 			if(difficulty == "Easy"){
-				gearChance = 10;
+				scrollChance = 10;
 			}
 			else if(difficulty == "Normal"){
-				gearChance = 20;
+				scrollChance = 20;
 			}
 			else if(difficulty == "Uber"){
-				gearChance = 50;
+				scrollChance = 50;
 			}
 			
-			if(Treasure.RandomRoll(gearChance)) {
+			if(Treasure.RandomRoll(scrollChance)) {
 				//Give Scroll
 				gameSettings.scrollsDropped_ELS++;
 				Vector3 vec = new Vector3(tr.position.x - 0.5f, tr.position.y, tr.position.z + 0.01f);

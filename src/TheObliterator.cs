@@ -299,25 +299,25 @@ public class TheObliterator : BossMainAI {
 
         string path;
         float delay;
-        BossHealth boss = (BossHealth)gameObject.GetComponent("BossHealth");
+        BossHealth health = (BossHealth)gameObject.GetComponent("BossHealth");
         ToolbarScript tb = (ToolbarScript)GameObject.FindWithTag("Toolbar").GetComponent("ToolbarScript");
 
         switch (name) {
             case "Shortsword":
                 tb.GearUsed();
-                boss.OnDamage(1);
+                health.OnDamage(1);
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
                 Instantiate(Resources.Load(path), mousePos, Quaternion.Euler(305, 90, 270));
                 break;
             case "Bone Longsword":
                 tb.GearUsed();
-                boss.OnDamage(3);
+                health.OnDamage(3);
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
                 Instantiate(Resources.Load(path), mousePos, Quaternion.Euler(305, 90, 270));
                 break;
             case "Silver Longsword":
                 tb.GearUsed();
-                boss.OnDamage(8);
+                health.OnDamage(8);
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
                 Instantiate(Resources.Load(path), mousePos, Quaternion.Euler(305, 90, 270));
                 break;
@@ -347,7 +347,7 @@ public class TheObliterator : BossMainAI {
             case "Frost Wand":
                 tb.GearUsed();
                 delay = 8f;
-                boss.OnDamage(5);
+                health.OnDamage(5);
 
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand Burst PE");
                 Instantiate(Resources.Load(path), mousePos, Quaternion.Euler(270, 0, 0));
