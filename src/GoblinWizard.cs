@@ -298,7 +298,7 @@ public class GoblinWizard : BossMainAI
 	public override void DeathAnimation()
 	{
 		//play animation, shrink, fade, ash
-		GameSettings gs1 = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
+		GameSettings gameSettings = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
 		isDead = true;
 		atk = false;
 
@@ -307,7 +307,7 @@ public class GoblinWizard : BossMainAI
 		// (Easy 10, Normal 20, Uber 50, any other value 40); otherwise gold drops.
 		if(Treasure.RandomRoll(100))
 		{
-			string diff = gs1.userSettings.difficulty;
+			string diff = gameSettings.userSettings.difficulty;
 			int rareChance = 40;
 			if(diff == "Easy"){rareChance = 10;}
 			else if(diff == "Normal"){rareChance = 20;}
@@ -316,7 +316,7 @@ public class GoblinWizard : BossMainAI
 			if(Treasure.RandomRoll(rareChance))
 			{
 				//scroll drop
-				gs1.scrollsDropped_ELS++;
+				gameSettings.scrollsDropped_ELS++;
 
 				Vector3 scrollPos = new Vector3(tr.position.x-0.5f, tr.position.y, tr.position.z+0.01f);
 				GameObject messageScroll = (GameObject)Instantiate(Resources.Load(ResourcePaths.ScrollPrefab), scrollPos, Quaternion.Euler(-21, 64, 12));
@@ -328,8 +328,8 @@ public class GoblinWizard : BossMainAI
 				//drop stack
 				int[] goldInfo = Treasure.TreasureDropped("Boss", 40);
 
-				gs1.goldSeen_ELS++;
-				gs1.userSettings.goldStacksSeen++;
+				gameSettings.goldSeen_ELS++;
+				gameSettings.userSettings.goldStacksSeen++;
 
 				Vector3 goldPos = new Vector3(tr.position.x-0.5f, tr.position.y, tr.position.z+0.01f);
 				string goldPath = ResourcePaths.GetGoldPrefabByType(goldInfo[0]);
@@ -339,7 +339,7 @@ public class GoblinWizard : BossMainAI
 			}
 		}
 
-		gs1.MobDied("Goblin", "Boss", bossName, 400);
+		gameSettings.MobDied("Goblin", "Boss", bossName, 400);
 
 		AnimationTimer am = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 		am.StartTimer(animations[4], "destroy");

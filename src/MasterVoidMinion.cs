@@ -230,7 +230,7 @@ public class MasterVoidMinion : BossMainAI
 	public override void DeathAnimation()
 	{
 		//play animation, shrink, fade, ash
-		GameSettings gs2 = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
+		GameSettings gameSettings = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
 		isDead = true;
 		atk = false;
 
@@ -238,7 +238,7 @@ public class MasterVoidMinion : BossMainAI
 		// Same drop rules as the other boss, but gold uses 10 instead of 40.
 		if(Treasure.RandomRoll(100))
 		{
-			string diff = gs2.userSettings.difficulty;
+			string diff = gameSettings.userSettings.difficulty;
 			int rareChance = 40;
 			if(diff == "Easy"){rareChance = 10;}
 			else if(diff == "Normal"){rareChance = 20;}
@@ -247,7 +247,7 @@ public class MasterVoidMinion : BossMainAI
 			if(Treasure.RandomRoll(rareChance))
 			{
 				//scroll drop
-				gs2.scrollsDropped_ELS++;
+				gameSettings.scrollsDropped_ELS++;
 
 				Vector3 scrollPos = new Vector3(tr.position.x-0.5f, tr.position.y, tr.position.z+0.01f);
 				GameObject messageScroll = (GameObject)Instantiate(Resources.Load(ResourcePaths.ScrollPrefab), scrollPos, Quaternion.Euler(-21, 64, 12));
@@ -259,8 +259,8 @@ public class MasterVoidMinion : BossMainAI
 				//drop stack
 				int[] goldInfo = Treasure.TreasureDropped("Boss", 10);
 
-				gs2.goldSeen_ELS++;
-				gs2.userSettings.goldStacksSeen++;
+				gameSettings.goldSeen_ELS++;
+				gameSettings.userSettings.goldStacksSeen++;
 
 				Vector3 goldPos = new Vector3(tr.position.x-0.5f, tr.position.y, tr.position.z+0.01f);
 				string goldPath = ResourcePaths.GetGoldPrefabByType(goldInfo[0]);
@@ -270,7 +270,7 @@ public class MasterVoidMinion : BossMainAI
 			}
 		}
 
-		gs2.MobDied("Void Boss", "Boss", bossName, 200);
+		gameSettings.MobDied("Void Boss", "Boss", bossName, 200);
 
 		SFXControl sfxc = (SFXControl)GameObject.FindWithTag("SFXControl").GetComponent("SFXControl");
 		sfxc.PlaySound("Boss Death", clip, 0f);

@@ -395,12 +395,12 @@ public class Thargor : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 15.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Fishing Net PE");
-			GameObject Vfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
+			GameObject netVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
 			// Parenting the effect to the boss makes it follow him. BuffDelayTimer destroys it
 			// when the buff expires.
-			Vfx.transform.parent = t;
+			netVfx.transform.parent = t;
 			bossMove.Halt(true);
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx));
+			StartCoroutine(BuffDelayTimer(timeLimit, name, netVfx));
 			break;
 		case "Web":
 			toolbarScript.GearUsed();
@@ -408,10 +408,10 @@ public class Thargor : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 15.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Web PE");
-			GameObject Vfx2 = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
-			Vfx2.transform.parent = t;
+			GameObject webVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
+			webVfx.transform.parent = t;
 			bossMove.Halt(true);
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx2));
+			StartCoroutine(BuffDelayTimer(timeLimit, name, webVfx));
 			break;
 		case "Frost Wand":
 			toolbarScript.GearUsed();
@@ -422,12 +422,12 @@ public class Thargor : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 4.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand PE");
-			GameObject Vfx3 = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.identity);
-			Vfx3.transform.parent = t;
+			GameObject frostVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.identity);
+			frostVfx.transform.parent = t;
 			// Halves both speeds for 8 seconds. BuffDelayTimer undoes this by doubling.
 			bossMove.MovementSpeed /= 2;
 			bossAttack.AttackSpeed /= 2;
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx3));
+			StartCoroutine(BuffDelayTimer(timeLimit, name, frostVfx));
 			break;
 		default:
 			break;

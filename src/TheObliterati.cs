@@ -284,9 +284,9 @@ public class TheObliterati : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 15.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Fishing Net PE");
-			GameObject Vfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
-			Vfx.transform.parent = t;
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx));
+			GameObject netVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
+			netVfx.transform.parent = t;
+			StartCoroutine(BuffDelayTimer(timeLimit, name, netVfx));
 			break;
 		case "Web":
 			toolbarScript.GearUsed();
@@ -294,9 +294,9 @@ public class TheObliterati : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 15.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Web PE");
-			GameObject Vfx2 = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
-			Vfx2.transform.parent = t;
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx2));
+			GameObject webVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
+			webVfx.transform.parent = t;
+			StartCoroutine(BuffDelayTimer(timeLimit, name, webVfx));
 			break;
 		case "Frost Wand":
 			toolbarScript.GearUsed();
@@ -307,10 +307,10 @@ public class TheObliterati : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 4.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand PE");
-			GameObject Vfx3 = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.identity);
-			Vfx3.transform.parent = t;
+			GameObject frostVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.identity);
+			frostVfx.transform.parent = t;
 			bossAttack.AttackSpeed /= 2;
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx3));
+			StartCoroutine(BuffDelayTimer(timeLimit, name, frostVfx));
 			break;
 		default:
 			break;
