@@ -128,7 +128,6 @@ public class GoblinWizard : BossMainAI
 		}
 		else
 		{
-			BossAttackTarget ba = bossAttack; //BossAttackTarget for Melee, Ranged, or Movement, depending on class
 			AnimationTimer at = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 
 			BossCallout bc = (BossCallout)gameObject.GetComponent("BossCallout");
@@ -137,7 +136,7 @@ public class GoblinWizard : BossMainAI
 			if(action == "Attack")
 			{
 				// Zero attack speed means the boss idles and checks again each second.
-				if(ba.AttackSpeed == 0f)
+				if(bossAttack.AttackSpeed == 0f)
 				{
 					//idle
 					if(!animation.IsPlaying(animations[0]))
@@ -152,7 +151,7 @@ public class GoblinWizard : BossMainAI
 					// until it is set again.
 					if(atk)
 					{
-						if(!ba.CoolingDown())
+						if(!bossAttack.CoolingDown())
 						{
 							// The attack check uses <=, so a call made right after a Jump reset
 							// (atksSinceJump 0) still passes.
@@ -166,7 +165,7 @@ public class GoblinWizard : BossMainAI
 
 									at.PlayQueued(animations[0]);
 
-									atkDuration = ba.Attack();
+									atkDuration = bossAttack.Attack();
 
 									SFXControl sfx = (SFXControl)GameObject.FindWithTag("SFXControl").GetComponent("SFXControl");
 				    				sfx.PlaySound("Goblin Wizard Attack", clip[1], 0.6f);
@@ -299,7 +298,7 @@ public class GoblinWizard : BossMainAI
 	public override void DeathAnimation()
 	{
 		//play animation, shrink, fade, ash
-		GameSettings gs1 = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
+		GameSettings gameSettings = (GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
 		isDead = true;
 		atk = false;
 
@@ -308,7 +307,7 @@ public class GoblinWizard : BossMainAI
 		// (Easy 10, Normal 20, Uber 50, any other value 40); otherwise gold drops.
 		if(Treasure.RandomRoll(100))
 		{
-			string diff = gs1.userSettings.difficulty;
+			string diff = gameSettings.userSettings.difficulty;
 			int rareChance = 40;
 			if(diff == "Easy"){rareChance = 10;}
 			else if(diff == "Normal"){rareChance = 20;}
@@ -317,7 +316,7 @@ public class GoblinWizard : BossMainAI
 			if(Treasure.RandomRoll(rareChance))
 			{
 				//scroll drop
-				gs1.scrollsDropped_ELS++;
+				gameSettings.scrollsDropped_ELS++;
 
 				Vector3 scrollPos = new Vector3(tr.position.x-0.5f, tr.position.y, tr.position.z+0.01f);
 				GameObject messageScroll = (GameObject)Instantiate(Resources.Load(ResourcePaths.ScrollPrefab), scrollPos, Quaternion.Euler(-21, 64, 12));
@@ -329,8 +328,8 @@ public class GoblinWizard : BossMainAI
 				//drop stack
 				int[] goldInfo = Treasure.TreasureDropped("Boss", 40);
 
-				gs1.goldSeen_ELS++;
-				gs1.userSettings.goldStacksSeen++;
+				gameSettings.goldSeen_ELS++;
+				gameSettings.userSettings.goldStacksSeen++;
 
 				Vector3 goldPos = new Vector3(tr.position.x-0.5f, tr.position.y, tr.position.z+0.01f);
 				string goldPath = ResourcePaths.GetGoldPrefabByType(goldInfo[0]);
@@ -340,7 +339,7 @@ public class GoblinWizard : BossMainAI
 			}
 		}
 
-		gs1.MobDied("Goblin", "Boss", bossName, 400);
+		gameSettings.MobDied("Goblin", "Boss", bossName, 400);
 
 		AnimationTimer am = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 		am.StartTimer(animations[4], "destroy");

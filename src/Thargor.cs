@@ -251,10 +251,10 @@ public class Thargor : BossMainAI {
 			if(Treasure.RandomRoll(chance)){
 				//drop a scroll
 				gameSettings.scrollsDropped_ELS++;
-				Vector3 goldPos = new Vector3(t.position.x - 0.5f, t.position.y, t.position.z + 0.01f);
-				GameObject tempGold =(GameObject) Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), (Vector3)goldPos, Quaternion.Euler(-21, 64, 12));
+				Vector3 scrollPos = new Vector3(t.position.x - 0.5f, t.position.y, t.position.z + 0.01f);
+				GameObject tempScroll =(GameObject) Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), scrollPos, Quaternion.Euler(-21, 64, 12));
 				
-				Scroll scroll = (Scroll)tempGold.GetComponent("Scroll");
+				Scroll scroll = (Scroll)tempScroll.GetComponent("Scroll");
 				
 				scroll.SetScroll(bossName);
 			}else{
@@ -267,7 +267,7 @@ public class Thargor : BossMainAI {
 				
 				string goldPrefab = MasterConstList.ResourcePaths.GetGoldPrefabByType(goldPicked[0]);
 				
-				GameObject tempGold =(GameObject) Instantiate(Resources.Load(goldPrefab), (Vector3)goldPos, Quaternion.Euler(15,0,0));
+				GameObject tempGold =(GameObject) Instantiate(Resources.Load(goldPrefab), goldPos, Quaternion.Euler(15,0,0));
 				Gold goldScript = (Gold)tempGold.GetComponent("Gold");
 				goldScript.SetGold(goldPicked[1], goldPicked[0]);
 			}
@@ -367,7 +367,7 @@ public class Thargor : BossMainAI {
 		string prefabPath;
 		float timeLimit;
 		BossHealth health = (BossHealth)gameObject.GetComponent("BossHealth");
-		GameObject toolbarControl = (GameObject)GameObject.FindWithTag("Toolbar");
+		GameObject toolbarControl = GameObject.FindWithTag("Toolbar");
 		ToolbarScript toolbarScript = (ToolbarScript)toolbarControl.GetComponent("ToolbarScript");
 		//IMPLEMENTED GEAR IN HERE
 		switch(name){
@@ -395,12 +395,12 @@ public class Thargor : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 15.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Fishing Net PE");
-			GameObject Vfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
+			GameObject netVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
 			// Parenting the effect to the boss makes it follow him. BuffDelayTimer destroys it
 			// when the buff expires.
-			Vfx.transform.parent = t;
+			netVfx.transform.parent = t;
 			bossMove.Halt(true);
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx));
+			StartCoroutine(BuffDelayTimer(timeLimit, name, netVfx));
 			break;
 		case "Web":
 			toolbarScript.GearUsed();
@@ -408,10 +408,10 @@ public class Thargor : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 15.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Web PE");
-			GameObject Vfx2 = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
-			Vfx2.transform.parent = t;
+			GameObject webVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
+			webVfx.transform.parent = t;
 			bossMove.Halt(true);
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx2));
+			StartCoroutine(BuffDelayTimer(timeLimit, name, webVfx));
 			break;
 		case "Frost Wand":
 			toolbarScript.GearUsed();
@@ -422,12 +422,12 @@ public class Thargor : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 4.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand PE");
-			GameObject Vfx3 = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.identity);
-			Vfx3.transform.parent = t;
+			GameObject frostVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.identity);
+			frostVfx.transform.parent = t;
 			// Halves both speeds for 8 seconds. BuffDelayTimer undoes this by doubling.
 			bossMove.MovementSpeed /= 2;
 			bossAttack.AttackSpeed /= 2;
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx3));
+			StartCoroutine(BuffDelayTimer(timeLimit, name, frostVfx));
 			break;
 		default:
 			break;

@@ -67,7 +67,6 @@ public class TheObliterati : BossMainAI {
 	private void DetermineAction(string action){
 		if(!isDead){
 			if(!isPaused){
-				BossAttackTarget bossAttackScript = bossAttack;
 				AnimationTimer myAT = (AnimationTimer)gameObject.GetComponent("AnimationTimer");
 				
 				((BossCallout)gameObject.GetComponent("BossCallout")).Callout();
@@ -75,7 +74,7 @@ public class TheObliterati : BossMainAI {
 				if(action == "Attack"){
 					// An attack speed of 0 idles and checks again every second instead of
 					// attacking.
-					if(bossAttackScript.AttackSpeed == 0){
+					if(bossAttack.AttackSpeed == 0){
 						if(!animation.IsPlaying(animations[(int)anims.Idle])){
 							myAT.PlayLoopAnimation(animations[(int)anims.Idle]);
 						}
@@ -84,7 +83,7 @@ public class TheObliterati : BossMainAI {
 					else if(atk){//if he's supposed to attack
 						// While on cooldown the boss rechecks every 0.1s. Otherwise he attacks
 						// after a 1s wind-up.
-						if(bossAttackScript.CoolingDown()){
+						if(bossAttack.CoolingDown()){
 							StartCoroutine(ActionDelay(0.1f, "Attack"));	//seconds
 						}else{
 							StartCoroutine(DelayedAttackAnim(1f));
@@ -189,10 +188,10 @@ public class TheObliterati : BossMainAI {
 			if(Treasure.RandomRoll(chance)){
 				//drop a scroll
 				gameSettings.scrollsDropped_ELS++;
-				Vector3 goldPos = new Vector3(t.position.x - 0.5f, t.position.y, t.position.z + 0.01f);
-				GameObject tempGold =(GameObject) Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), (Vector3)goldPos, Quaternion.Euler(-21, 64, 12));
+				Vector3 scrollPos = new Vector3(t.position.x - 0.5f, t.position.y, t.position.z + 0.01f);
+				GameObject tempScroll =(GameObject) Instantiate(Resources.Load(MasterConstList.ResourcePaths.ScrollPrefab), scrollPos, Quaternion.Euler(-21, 64, 12));
 				
-				Scroll scroll = (Scroll)tempGold.GetComponent("Scroll");
+				Scroll scroll = (Scroll)tempScroll.GetComponent("Scroll");
 				
 				scroll.SetScroll(bossName);
 			}else{
@@ -205,7 +204,7 @@ public class TheObliterati : BossMainAI {
 				
 				string goldPrefab = MasterConstList.ResourcePaths.GetGoldPrefabByType(goldPicked[0]);
 				
-				GameObject tempGold =(GameObject) Instantiate(Resources.Load(goldPrefab), (Vector3)goldPos, Quaternion.Euler(15,0,0));
+				GameObject tempGold =(GameObject) Instantiate(Resources.Load(goldPrefab), goldPos, Quaternion.Euler(15,0,0));
 				Gold goldScript = (Gold)tempGold.GetComponent("Gold");
 				goldScript.SetGold(goldPicked[1], goldPicked[0]);
 			}
@@ -257,7 +256,7 @@ public class TheObliterati : BossMainAI {
 		string prefabPath;
 		float timeLimit;
 		BossHealth health = (BossHealth)gameObject.GetComponent("BossHealth");
-		GameObject toolbarControl = (GameObject)GameObject.FindWithTag("Toolbar");
+		GameObject toolbarControl = GameObject.FindWithTag("Toolbar");
 		ToolbarScript toolbarScript = (ToolbarScript)toolbarControl.GetComponent("ToolbarScript");
 		//IMPLEMENTED GEAR IN HERE
 		switch(name){
@@ -285,9 +284,9 @@ public class TheObliterati : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 15.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Fishing Net PE");
-			GameObject Vfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
-			Vfx.transform.parent = t;
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx));
+			GameObject netVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
+			netVfx.transform.parent = t;
+			StartCoroutine(BuffDelayTimer(timeLimit, name, netVfx));
 			break;
 		case "Web":
 			toolbarScript.GearUsed();
@@ -295,9 +294,9 @@ public class TheObliterati : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 15.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Web PE");
-			GameObject Vfx2 = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
-			Vfx2.transform.parent = t;
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx2));
+			GameObject webVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.Euler(270, 0, 0));
+			webVfx.transform.parent = t;
+			StartCoroutine(BuffDelayTimer(timeLimit, name, webVfx));
 			break;
 		case "Frost Wand":
 			toolbarScript.GearUsed();
@@ -308,10 +307,10 @@ public class TheObliterati : BossMainAI {
 			spawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			spawnPos.z = 4.5f;
 			prefabPath = MasterConstList.ResourcePaths.GetGearPrefabByName("Frost Wand PE");
-			GameObject Vfx3 = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.identity);
-			Vfx3.transform.parent = t;
+			GameObject frostVfx = (GameObject)Instantiate(Resources.Load(prefabPath), spawnPos, Quaternion.identity);
+			frostVfx.transform.parent = t;
 			bossAttack.AttackSpeed /= 2;
-			StartCoroutine(BuffDelayTimer(timeLimit, name, Vfx3));
+			StartCoroutine(BuffDelayTimer(timeLimit, name, frostVfx));
 			break;
 		default:
 			break;
