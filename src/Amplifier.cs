@@ -17,15 +17,15 @@ public class Amplifier : MonoBehaviour {
 	}
 	public void Amplify(GameObject obj)
 	{
-		var playerPos = transform; //Get player's position transform component
+		var ampTransform = transform; //Get the amplifier's transform component
 		if (uses > 0)
 		{
-			//instantiate 5 copies of the preloaded spell prefab on the player's current position
-		  Instantiate (obj, new Vector3 (playerPos.position.x - 1 , playerPos.position.y + 1, playerPos.position.z), obj.transform.rotation);
-		  Instantiate (obj, new Vector3 (playerPos.position.x - 1 , playerPos.position.y + 2, playerPos.position.z), obj.transform.rotation);
-		  Instantiate (obj, new Vector3 (playerPos.position.x - 1 , playerPos.position.y, playerPos.position.z), obj.transform.rotation);
-		  Instantiate (obj, new Vector3 (playerPos.position.x - 1 , playerPos.position.y -1, playerPos.position.z), obj.transform.rotation);
-		  Instantiate (obj, new Vector3 (playerPos.position.x - 1 , playerPos.position.y -2, playerPos.position.z), obj.transform.rotation);
+			//instantiate 5 copies of the preloaded spell prefab on the amplifier's position
+		  Instantiate (obj, new Vector3 (ampTransform.position.x - 1 , ampTransform.position.y + 1, ampTransform.position.z), obj.transform.rotation);
+		  Instantiate (obj, new Vector3 (ampTransform.position.x - 1 , ampTransform.position.y + 2, ampTransform.position.z), obj.transform.rotation);
+		  Instantiate (obj, new Vector3 (ampTransform.position.x - 1 , ampTransform.position.y, ampTransform.position.z), obj.transform.rotation);
+		  Instantiate (obj, new Vector3 (ampTransform.position.x - 1 , ampTransform.position.y -1, ampTransform.position.z), obj.transform.rotation);
+		  Instantiate (obj, new Vector3 (ampTransform.position.x - 1 , ampTransform.position.y -2, ampTransform.position.z), obj.transform.rotation);
 		
 		uses--;
 		GameObject.FindWithTag ("SFXControl").GetComponent<SFXControl>().PlaySound("Amplify");
