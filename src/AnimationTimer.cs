@@ -38,12 +38,12 @@ public class AnimationTimer : MonoBehaviour {
 		}
 	}
 	
-	public void StartTimer(string a, string b) {
-		Play(a);
-		if (b == "destroy") {
+	public void StartTimer(string anim, string nextAnim) {
+		Play(anim);
+		if (nextAnim == "destroy") {
 			destroyAfter = true;
 		} else {
-			PlayQueued(b);
+			PlayQueued(nextAnim);
 		}
 	}
 	
