@@ -50,7 +50,7 @@ public class AnimationTimer : MonoBehaviour {
 	public void PlayAttackSound(string atk) {
 		// Remembered so repeat sounds line up with each attack cycle; a restarted attack ends the
 		// previous repeat chain.
-		atkLength = atkLength = animation[atk].length;
+		atkLength = animation[atk].length;
 		timeLeft = atkLength;
 		Play(atk);
 		atking = true;
