@@ -42,9 +42,9 @@ public class Grease : MonoBehaviour {
 			// Bosses are halved directly rather than buffed, so exit and expiry must double the
 			// same values back.
 			boss.MovementSpeed /= 2;
-			BossAttackTarget boss2 = (BossAttackTarget)otherObject.gameObject.GetComponent("BossAttackTarget");
+			BossAttackTarget bossTarget = (BossAttackTarget)otherObject.gameObject.GetComponent("BossAttackTarget");
 
-			boss2.AttackSpeed /= 2;
+			bossTarget.AttackSpeed /= 2;
 			bosses.Add (boss);
 		}
 	}
@@ -70,8 +70,8 @@ public class Grease : MonoBehaviour {
 			{
 				BossMovement boss = bosses[i];
 				boss.MovementSpeed *= 2;
-				BossAttackTarget boss2 = (BossAttackTarget)boss.gameObject.GetComponent("BossAttackTarget");
-				boss2.AttackSpeed *= 2;
+				BossAttackTarget bossTarget = (BossAttackTarget)boss.gameObject.GetComponent("BossAttackTarget");
+				bossTarget.AttackSpeed *= 2;
 				bosses.RemoveAt(i);
 				return;
 			}
@@ -103,8 +103,8 @@ public class Grease : MonoBehaviour {
 			foreach(BossMovement boss in bosses)
 			{
 				boss.MovementSpeed *= 2;
-				BossAttackTarget boss2 = (BossAttackTarget)boss.gameObject.GetComponent("BossAttackTarget");
-				boss2.AttackSpeed *= 2;
+				BossAttackTarget bossTarget = (BossAttackTarget)boss.gameObject.GetComponent("BossAttackTarget");
+				bossTarget.AttackSpeed *= 2;
 			}
 		}
 		Destroy(gameObject);
