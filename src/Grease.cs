@@ -56,7 +56,7 @@ public class Grease : MonoBehaviour {
 		{
 			if(mobs[i].gameObject == otherObject.gameObject)
 			{
-				int[] IDS = (int[])this.IDS[i];
+				int[] IDS = this.IDS[i];
 				this.mobs[i].RemoveBuff(IDS[0]);
 				this.mobs[i].RemoveBuff(IDS[1]);
 				this.IDS.RemoveAt(i);
@@ -92,7 +92,7 @@ public class Grease : MonoBehaviour {
 			{
 				// Takes ids from the front each pass, which matches mobs in order because both
 				// lists were filled together.
-				int[] IDS = (int[])this.IDS[0];
+				int[] IDS = this.IDS[0];
 				mob.RemoveBuff(IDS[0]);
 				mob.RemoveBuff(IDS[1]);
 				this.IDS.RemoveAt(0);

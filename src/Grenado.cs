@@ -49,7 +49,7 @@ public class Grenado : MonoBehaviour {
 				BossHealth boss = (BossHealth)victim.GetComponent("BossHealth");
 				if(boss != null)
 					boss.OnDamage(damage);
-				ShieldMinion shield = (ShieldMinion)victim.GetComponent<ShieldMinion>();
+				ShieldMinion shield = victim.GetComponent<ShieldMinion>();
 				if(shield != null)
 					shield.OnDamage(damage);
 			}
