@@ -56,9 +56,9 @@ public class Grease : MonoBehaviour {
 		{
 			if(mobs[i].gameObject == otherObject.gameObject)
 			{
-				int[] IDS = this.IDS[i];
-				this.mobs[i].RemoveBuff(IDS[0]);
-				this.mobs[i].RemoveBuff(IDS[1]);
+				int[] ids = this.IDS[i];
+				this.mobs[i].RemoveBuff(ids[0]);
+				this.mobs[i].RemoveBuff(ids[1]);
 				this.IDS.RemoveAt(i);
 				this.mobs.RemoveAt(i);
 				return;
@@ -92,9 +92,9 @@ public class Grease : MonoBehaviour {
 			{
 				// Takes ids from the front each pass, which matches mobs in order because both
 				// lists were filled together.
-				int[] IDS = this.IDS[0];
-				mob.RemoveBuff(IDS[0]);
-				mob.RemoveBuff(IDS[1]);
+				int[] ids = this.IDS[0];
+				mob.RemoveBuff(ids[0]);
+				mob.RemoveBuff(ids[1]);
 				this.IDS.RemoveAt(0);
 			}
 		}
