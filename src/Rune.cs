@@ -313,7 +313,7 @@ public class Rune : MonoBehaviour {
 			} else if(grid.destroyState == "column") {
                 string geyserPath = MasterConstList.ResourcePaths.GetRunePrefabByName("Geyser");
                 Vector3 position = new Vector3(myGridPos.x + .5f, -8f, 6f);
-                GameObject newRune = (GameObject) Instantiate(Resources.Load(geyserPath) , position, Quaternion.Euler(270f, 0f, 0f));
+                GameObject geyser = (GameObject) Instantiate(Resources.Load(geyserPath) , position, Quaternion.Euler(270f, 0f, 0f));
                 grid.RuneHeld("Set", false, this.gameObject);
 				grid.DestroyColumn((int)(11 - myGridPos.x));
 				return;
@@ -330,7 +330,7 @@ public class Rune : MonoBehaviour {
 				} else {
                     string infernoPath = MasterConstList.ResourcePaths.GetRunePrefabByName("Inferno");
                     Vector3 position = new Vector3(myGridPos.x + .5f, myGridPos.y - 1f, 6f);
-                    GameObject newRune = (GameObject) Instantiate(Resources.Load(infernoPath) , position, Quaternion.identity);
+                    GameObject inferno = (GameObject) Instantiate(Resources.Load(infernoPath) , position, Quaternion.identity);
 					grid.ShuffleBlock((int)(6 - myGridPos.y), (int)(11 - myGridPos.x), "Dest");
 				}
 				return;
