@@ -702,13 +702,12 @@ public class Rune : MonoBehaviour {
         
         specialClicked = true;
 
-        Transform transform = this.transform;
         // Rewards are based on treasure[1] for the player's level. For example, if it is 40, a
         // coin gives 20, a gem gives 40 XP and a chest gives 80.
         int[] treasure = Treasure.TreasureDropped("Regular", gameSettings.userSettings.level);
         if(gameSettings.tutorialProgression != -1)
         {
-            grid.SpecialRuneClicked(base.transform.position);
+            grid.SpecialRuneClicked(transform.position);
             return;
         }
         switch(special)
