@@ -1802,23 +1802,23 @@ public class TowerGrid : MonoBehaviour
 	public void ShuffleBlock(int i, int t, string diff)
 	{
 		runeHeld = false;
-		for (int row = t-1; row <= t+1; row++)
+		for (int col = t-1; col <= t+1; col++)
 		{
-			for (int col = i-1; col <= i+1; col++)
+			for (int row = i-1; row <= i+1; row++)
 			{
 				// Neighbours that fall outside the board are skipped; note that i indexes rows and
 				// t indexes columns here.
-				if (row >= 0 && row < gridDim[1] && col >= 0 && col < gridDim[0])
+				if (col >= 0 && col < gridDim[1] && row >= 0 && row < gridDim[0])
 				{
 					//start code from RuneStruct
-					int temp = loc[col,row]; 
+					int temp = loc[row,col]; 
 					RuneStruct fromDat = _grid[temp];
 					//end code from RuneStruct
 					
 					if (diff == "Shuffle") { fromDat.ClearObject(); }
 					else
 					{
-						AddMissile(col, fromDat.element); 
+						AddMissile(row, fromDat.element); 
 						fromDat.ClearObject();	
 					}
 				}
@@ -1988,8 +1988,8 @@ public class TowerGrid : MonoBehaviour
 					// Special runes never form matches, even when three of the same kind line up.
 					if (count >= 3 && !Regex.Match(str, "Health|Coin|Gem|Bomb|TreasureChest").Success)
 					{
-						int[] xArr = new int[last-first+1];
-						int[] yArr = new int[last-first+1];
+						int[] rows = new int[last-first+1];
+						int[] cols = new int[last-first+1];
 						int idx = 0;
 						
 						noMatches = false;
@@ -1997,12 +1997,12 @@ public class TowerGrid : MonoBehaviour
 						//add stuff
 						for (int k = first; k <= last; k++)
 						{
-							xArr[idx] = k;
-							yArr[idx] = j;
+							rows[idx] = k;
+							cols[idx] = j;
 							idx++;
 						}
 						
-						MatchMade(xArr, yArr, count);
+						MatchMade(rows, cols, count);
 					}
 
 					//horizontal match
@@ -2047,8 +2047,8 @@ public class TowerGrid : MonoBehaviour
 					
 					if (count >= 3 && !Regex.Match(str, "Health|Coin|Gem|Bomb|TreasureChest").Success)
 					{
-						int[] xArr = new int[last-first+1];
-						int[] yArr = new int[last-first+1];
+						int[] rows = new int[last-first+1];
+						int[] cols = new int[last-first+1];
 						int idx = 0;
 
 						noMatches = false;
@@ -2056,12 +2056,12 @@ public class TowerGrid : MonoBehaviour
 						//add stuff
 						for (int k = first; k <= last; k++)
 						{
-							xArr[idx] = i;
-							yArr[idx] = k;
+							rows[idx] = i;
+							cols[idx] = k;
 							idx++;
 						}
 						
-						MatchMade(xArr, yArr, count);
+						MatchMade(rows, cols, count);
 					}
 					
 				}
