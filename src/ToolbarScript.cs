@@ -183,11 +183,11 @@ public class ToolbarScript : MonoBehaviour
                 GearUsed();
 
                 string pathPrefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Blockade");
-                GameObject prefabInstance = (GameObject)Resources.Load(pathPrefab);
+                GameObject prefab = (GameObject)Resources.Load(pathPrefab);
 
                 // The Blockade spawns 0.2 below the click at z -15, turned 180 degrees about Y.
                 Vector3 offset = new Vector3(clicked.x, clicked.y - 0.2f, -15.0f);
-                Instantiate(prefabInstance, offset, Quaternion.Euler(0, 180.0f, 0));
+                Instantiate(prefab, offset, Quaternion.Euler(0, 180.0f, 0));
             }
             else if (activeGear == "Attack Dummy" || activeGear == "Target Dummy")
             {
@@ -198,9 +198,9 @@ public class ToolbarScript : MonoBehaviour
 
                 // Both dummy types spawn the "Attack Dummy" prefab.
                 string pathPrefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Attack Dummy");
-                GameObject prefabInstance = (GameObject)Resources.Load(pathPrefab);
+                GameObject prefab = (GameObject)Resources.Load(pathPrefab);
 
-                Instantiate(prefabInstance, clicked, Quaternion.Euler(0, 0, 0));
+                Instantiate(prefab, clicked, Quaternion.Euler(0, 0, 0));
             }
             else if (activeGear == "Amplifier")
             {
@@ -208,9 +208,9 @@ public class ToolbarScript : MonoBehaviour
                 activeGear = string.Empty;
 
                 string pathPrefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Amplifier");
-                GameObject prefabInstance = (GameObject)Resources.Load(pathPrefab);
+                GameObject prefab = (GameObject)Resources.Load(pathPrefab);
 
-                Instantiate(prefabInstance, clicked, Quaternion.Euler(0, 65, 0));
+                Instantiate(prefab, clicked, Quaternion.Euler(0, 65, 0));
 
                 // Only the Amplifier starts a cooldown when placed.
                 GearUsed();
@@ -225,9 +225,9 @@ public class ToolbarScript : MonoBehaviour
                 GearUsed();
 
                 string pathPrefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Grease");
-                GameObject prefabInstance = (GameObject)Resources.Load(pathPrefab);
+                GameObject prefab = (GameObject)Resources.Load(pathPrefab);
 
-                Instantiate(prefabInstance, clicked, Quaternion.Euler(0, 0, 0));
+                Instantiate(prefab, clicked, Quaternion.Euler(0, 0, 0));
             }
             else if (activeGear == "Grenado")
             {
@@ -390,7 +390,7 @@ public class ToolbarScript : MonoBehaviour
     /// Several aliases map to the three crosshair sprites. Any other name is used as the sprite
     /// name unchanged.
     /// </summary>
-    public void SetCrosshairs(bool x, string Name)
+    public void SetCrosshairs(bool show, string Name)
     {
         switch (Name)
         {
@@ -416,7 +416,7 @@ public class ToolbarScript : MonoBehaviour
         //Used for level 1
         if (crosshairsImg == null) return;
 
-        if (x)
+        if (show)
         {
             crosshairsOn = true;
             crosshairsImg.gameObject.active = true;
@@ -443,11 +443,11 @@ public class ToolbarScript : MonoBehaviour
         gameSettings.SaveGameData();
     }
 
-    public void SetGrenado(bool x)
+    public void SetGrenado(bool hold)
     {
         mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
-        if (x == true)
+        if (hold == true)
         {
             /*
              * Offset position by half of GUI button container width/height(x-0.5, y-0.5)
@@ -545,8 +545,8 @@ public class ToolbarScript : MonoBehaviour
                         Vector3 offset = new Vector3(7.58f, -0.34f, 4.9f);
 
                         // Instantiate a whirlwind inside of the player's inner - mouth area
-                        GameObject prefabInstance = (GameObject)Resources.Load(path);
-                        Instantiate(prefabInstance, offset, Quaternion.Euler(180, 180, 90));
+                        GameObject prefab = (GameObject)Resources.Load(path);
+                        Instantiate(prefab, offset, Quaternion.Euler(180, 180, 90));
                         grid.ShuffleRunes(count);
                         UseSpell();
                     }
@@ -567,8 +567,8 @@ public class ToolbarScript : MonoBehaviour
                     location = new Vector3(8.0f, -0.27f, 6.0f);
                     orientation = new Vector3(-90f, 0.0f, 0.0f);
 
-                    GameObject prefabInstance2 = (GameObject)Resources.Load(path);
-                    Instantiate(prefabInstance2, location, Quaternion.Euler(orientation));
+                    GameObject rainPrefab = (GameObject)Resources.Load(path);
+                    Instantiate(rainPrefab, location, Quaternion.Euler(orientation));
 
                     // Heals a tenth of max health, e.g. 25 for a tower with 250.
                     RainbowTower.OnHeal(RainbowTower.MaxHealth/10);
@@ -603,13 +603,13 @@ public class ToolbarScript : MonoBehaviour
                         }
                     }
 
-                    GameObject[] boss = GameObject.FindGameObjectsWithTag("Boss");
+                    GameObject[] bosses = GameObject.FindGameObjectsWithTag("Boss");
 
-                    foreach (GameObject bossy in boss)
+                    foreach (GameObject boss in bosses)
                     {
                         try
                         {
-                            bossy.GetComponent<BossMainAI>().Push();
+                            boss.GetComponent<BossMainAI>().Push();
                         }
                         catch (System.Exception)
                         {
@@ -833,9 +833,9 @@ public class ToolbarScript : MonoBehaviour
         // In scene 1 the wave is paused while help is shown.
         if (lvl == 1)
         {
-            GameObject gonnabe = GameObject.FindWithTag("Waves");
-            Waves buttonpressed = (Waves)gonnabe.GetComponent("Waves");
-            buttonpressed.PauseWave(true);
+            GameObject wavesObject = GameObject.FindWithTag("Waves");
+            Waves waves = (Waves)wavesObject.GetComponent("Waves");
+            waves.PauseWave(true);
         }
 
         HelpWindowPanel.gameObject.SetActiveRecursively(true);
