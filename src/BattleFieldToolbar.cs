@@ -286,8 +286,8 @@ public class BattleFieldToolbar : MonoBehaviour {
 		int level = Application.loadedLevel;
 		if(level == 1) {
 			// This needs an object tagged Waves in level 1, or the line throws.
-			Waves w = (Waves)GameObject.FindWithTag("Waves").GetComponent("Waves");
-			w.PauseWave(active);
+			Waves waves = (Waves)GameObject.FindWithTag("Waves").GetComponent("Waves");
+			waves.PauseWave(active);
 		}
 		HelpWindowPanel.gameObject.SetActiveRecursively(active);
 		// The window is reset to the home page only on opening, so each visit starts there.

@@ -157,11 +157,11 @@ public class battlefieldToolbarButton : MonoBehaviour
 		//Enable Spell
 		if(isActive && isSpell)
 		{
-			MasterConstList.MasterSpellsList.Spells x = new MasterConstList.MasterSpellsList.Spells();
+			MasterConstList.MasterSpellsList.Spells spells = new MasterConstList.MasterSpellsList.Spells();
 			this.cooldown.gameObject.SetActiveRecursively(true);
 		   // Fill runs from 1 down to 0 as matches build; with 3 of 5 matches the fill is 1 - 3/5
 		   // = 0.4. Integer counts are cast to float so the division is not truncated.
-		   this.cooldown.fillAmount = 1 - (float)mainScript.gameSettings.userSettings.activeSpellMatches[buttonNumber] / (float)x.FindSpellByName(toolbar.getToolbarButton(buttonNumber)).Matches;
+		   this.cooldown.fillAmount = 1 - (float)mainScript.gameSettings.userSettings.activeSpellMatches[buttonNumber] / (float)spells.FindSpellByName(toolbar.getToolbarButton(buttonNumber)).Matches;
 
 		}
 		//Enable Gear
@@ -224,13 +224,13 @@ public class battlefieldToolbarButton : MonoBehaviour
 		
 	}
 	//This is called by the ToobarScript when a spell is set
-	public void SetSpell( string SpellName, string setSpell)
+	public void SetSpell( string SpellName, string spriteName)
 	{
 		_name = SpellName;
 		spell.gameObject.SetActiveRecursively(true);
 		this.isActive = true;
 		
-		spell.spriteName = setSpell;
+		spell.spriteName = spriteName;
 		
 		UpdateButtonString();
 		
@@ -336,19 +336,19 @@ public class battlefieldToolbarButton : MonoBehaviour
 			string toolTipText = string.Empty; 
 			if(isSpell)
 			{
-				MasterConstList.MasterSpellsList.Spells x = new MasterConstList.MasterSpellsList.Spells();
+				MasterConstList.MasterSpellsList.Spells spells = new MasterConstList.MasterSpellsList.Spells();
 				// Matches still needed; zero or below means the spell is ready.
-				int diff = x.FindSpellByName(toolbar.getToolbarButton(buttonNumber)).Matches - mainScript.gameSettings.userSettings.activeSpellMatches[buttonNumber];
+				int diff = spells.FindSpellByName(toolbar.getToolbarButton(buttonNumber)).Matches - mainScript.gameSettings.userSettings.activeSpellMatches[buttonNumber];
 				if(diff > 0)
-					toolTipText = x.FindSpellByName(_name).ToolbarTooltipDisplay + "\n[FF0000]" + diff + " Matches to Empower";
+					toolTipText = spells.FindSpellByName(_name).ToolbarTooltipDisplay + "\n[FF0000]" + diff + " Matches to Empower";
 				else
-				   toolTipText = x.FindSpellByName(_name).ToolbarTooltipDisplay + "\n[00FFFF]Ready to Cast!";
+				   toolTipText = spells.FindSpellByName(_name).ToolbarTooltipDisplay + "\n[00FFFF]Ready to Cast!";
 
 			}
 			else
 			{
-				MasterConstList.MasterGearList.Gears x = new MasterConstList.MasterGearList.Gears();
-				toolTipText = x.FindGearByName(_name).ToolbarTooltipDisplay;
+				MasterConstList.MasterGearList.Gears gears = new MasterConstList.MasterGearList.Gears();
+				toolTipText = gears.FindGearByName(_name).ToolbarTooltipDisplay;
 			}
 			UITooltip.ShowText(toolTipText);
 			
