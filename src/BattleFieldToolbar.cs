@@ -284,7 +284,7 @@ public class BattleFieldToolbar : MonoBehaviour {
 			active = false;
 		}
 		int level = Application.loadedLevel;
-		if(level == 1) {
+		if(level == (int)MasterConstList.sceneNum.MainMenu) {
 			// This needs an object tagged Waves in level 1, or the line throws.
 			Waves waves = (Waves)GameObject.FindWithTag("Waves").GetComponent("Waves");
 			waves.PauseWave(active);

@@ -90,7 +90,7 @@ public class ToolbarScript : MonoBehaviour
         // The crosshair follows the mouse only in scene 2, mapped through the second camera. In
         // any other scene it is switched off every frame, as it is when off, unless a Grenado is
         // held: that keeps the cursor hidden without crosshairs.
-        if (crosshairsOn && Application.loadedLevel == 2)
+        if (crosshairsOn && Application.loadedLevel == (int)MasterConstList.sceneNum.Battlefield)
         {
             Vector3 cursor = Camera.allCameras[1].ScreenToWorldPoint(Input.mousePosition);
             crosshairsImg.transform.position = new Vector3(cursor.x, cursor.y, crosshairsImg.transform.position.z);
@@ -263,12 +263,12 @@ public class ToolbarScript : MonoBehaviour
     void OnLevelWasLoaded(int level)
     {
         // If it is static content, get rid of this.
-        if (level == 1 || level == 4)
+        if (level == (int)MasterConstList.sceneNum.MainMenu || level == (int)MasterConstList.sceneNum.Bestiary)
         {
             // Scenes 1 and 4 are static content where this toolbar is not kept.
             Destroy(this.gameObject);
         }
-        else if (level == 2) // If it is level 2 (BetweenBattles), look for the crosshairs image.
+        else if (level == (int)MasterConstList.sceneNum.Battlefield) // If it is level 2 (Battlefield), look for the crosshairs image.
         {
             // The crosshair sprite belongs to the battlefield camera in each scene and must be
             // found again after every load.
@@ -831,7 +831,7 @@ public class ToolbarScript : MonoBehaviour
         int lvl = Application.loadedLevel;
 
         // In scene 1 the wave is paused while help is shown.
-        if (lvl == 1)
+        if (lvl == (int)MasterConstList.sceneNum.MainMenu)
         {
             GameObject wavesObject = GameObject.FindWithTag("Waves");
             Waves waves = (Waves)wavesObject.GetComponent("Waves");
