@@ -38,19 +38,19 @@ public class AnimationTimer : MonoBehaviour {
 		}
 	}
 	
-	public void StartTimer(string a, string b) {
-		Play(a);
-		if (b == "destroy") {
+	public void StartTimer(string anim, string nextAnim) {
+		Play(anim);
+		if (nextAnim == "destroy") {
 			destroyAfter = true;
 		} else {
-			PlayQueued(b);
+			PlayQueued(nextAnim);
 		}
 	}
 	
 	public void PlayAttackSound(string atk) {
 		// Remembered so repeat sounds line up with each attack cycle; a restarted attack ends the
 		// previous repeat chain.
-		atkLength = atkLength = animation[atk].length;
+		atkLength = animation[atk].length;
 		timeLeft = atkLength;
 		Play(atk);
 		atking = true;

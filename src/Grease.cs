@@ -42,9 +42,9 @@ public class Grease : MonoBehaviour {
 			// Bosses are halved directly rather than buffed, so exit and expiry must double the
 			// same values back.
 			boss.MovementSpeed /= 2;
-			BossAttackTarget boss2 = (BossAttackTarget)otherObject.gameObject.GetComponent("BossAttackTarget");
+			BossAttackTarget bossTarget = (BossAttackTarget)otherObject.gameObject.GetComponent("BossAttackTarget");
 
-			boss2.AttackSpeed /= 2;
+			bossTarget.AttackSpeed /= 2;
 			bosses.Add (boss);
 		}
 	}
@@ -56,9 +56,9 @@ public class Grease : MonoBehaviour {
 		{
 			if(mobs[i].gameObject == otherObject.gameObject)
 			{
-				int[] IDS = (int[])this.IDS[i];
-				this.mobs[i].RemoveBuff(IDS[0]);
-				this.mobs[i].RemoveBuff(IDS[1]);
+				int[] ids = this.IDS[i];
+				this.mobs[i].RemoveBuff(ids[0]);
+				this.mobs[i].RemoveBuff(ids[1]);
 				this.IDS.RemoveAt(i);
 				this.mobs.RemoveAt(i);
 				return;
@@ -70,8 +70,8 @@ public class Grease : MonoBehaviour {
 			{
 				BossMovement boss = bosses[i];
 				boss.MovementSpeed *= 2;
-				BossAttackTarget boss2 = (BossAttackTarget)boss.gameObject.GetComponent("BossAttackTarget");
-				boss2.AttackSpeed *= 2;
+				BossAttackTarget bossTarget = (BossAttackTarget)boss.gameObject.GetComponent("BossAttackTarget");
+				bossTarget.AttackSpeed *= 2;
 				bosses.RemoveAt(i);
 				return;
 			}
@@ -92,9 +92,9 @@ public class Grease : MonoBehaviour {
 			{
 				// Takes ids from the front each pass, which matches mobs in order because both
 				// lists were filled together.
-				int[] IDS = (int[])this.IDS[0];
-				mob.RemoveBuff(IDS[0]);
-				mob.RemoveBuff(IDS[1]);
+				int[] ids = this.IDS[0];
+				mob.RemoveBuff(ids[0]);
+				mob.RemoveBuff(ids[1]);
 				this.IDS.RemoveAt(0);
 			}
 		}
@@ -103,8 +103,8 @@ public class Grease : MonoBehaviour {
 			foreach(BossMovement boss in bosses)
 			{
 				boss.MovementSpeed *= 2;
-				BossAttackTarget boss2 = (BossAttackTarget)boss.gameObject.GetComponent("BossAttackTarget");
-				boss2.AttackSpeed *= 2;
+				BossAttackTarget bossTarget = (BossAttackTarget)boss.gameObject.GetComponent("BossAttackTarget");
+				bossTarget.AttackSpeed *= 2;
 			}
 		}
 		Destroy(gameObject);
