@@ -230,7 +230,7 @@ public class Mob : MonoBehaviour {
         {
             // The overall drop chance is 20%, then percDrop splits scroll from gold. Example: on
             // Normal a scroll is 4% of drops and gold is 96%. An unrecognized difficulty uses 8%.
-            if (Treasure.RandomRoll(20)) {
+            if (Treasure.RandomRoll(MasterConstList.SizeConstants.Treasure_Roll_Percent)) {
                 string difficulty = this.gameSettings.userSettings.difficulty;
                 int percDrop = 8;
 
@@ -531,7 +531,7 @@ public class Mob : MonoBehaviour {
 
                 // Damage scales with the player's level, not the mob's. Example: level 10 gives 5
                 // + 2.5 = 7.5, truncated to 7.
-                float amount = 5 + (level * .25f);
+                float amount = MasterConstList.SizeConstants.Gear_Base_Damage_Shortsword + (level * MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Shortsword);
                 OnDamage((int)amount);
 
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
@@ -540,7 +540,7 @@ public class Mob : MonoBehaviour {
             case "Bone Longsword":
                 this.tb.GearUsed();
 
-                amount = 10 + (level * .5f);
+                amount = MasterConstList.SizeConstants.Gear_Base_Damage_Bone_Longsword + (level * MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Bone_Longsword);
                 OnDamage((int)amount);
 
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
@@ -549,7 +549,7 @@ public class Mob : MonoBehaviour {
             case "Silver Longsword":
                 this.tb.GearUsed();
 
-                amount = 20 + (level * .75f);
+                amount = MasterConstList.SizeConstants.Gear_Base_Damage_Silver_Longsword + (level * MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Silver_Longsword);
                 OnDamage((int)amount);
 
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
@@ -592,7 +592,7 @@ public class Mob : MonoBehaviour {
 
                 delay = 8f;
 
-                amount = 20 + (level * .25f);
+                amount = MasterConstList.SizeConstants.Gear_Base_Damage_Frost_Wand + (level * MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Frost_Wand);
                 // Damage is applied before the slow, so a killing blow still adds buffs to a dead
                 // mob; its effect object is parented and destroyed on the timer.
                 OnDamage((int)amount);

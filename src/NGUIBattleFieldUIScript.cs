@@ -132,7 +132,7 @@ public class NGUIBattleFieldUIScript : MonoBehaviour {
     {
         UserInfo info = ((GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings")).userSettings;
         int passives = 0;
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < MasterConstList.SizeConstants.Passive_Spell_Cnt; i++)
         {
             passives += info.passiveSpellsObtained[i];
         }

@@ -65,7 +65,7 @@ public class Tower : MonoBehaviour
         // Passive bonus: each point in slots 0-3 adds 2% of MaxHealth and each point in slots 4-7
         // adds 3%, halved on Hard and truncated by the int cast. Example: MaxHealth 1000, slot
         // sums 2 and 1 gives (40 + 30) / 1 = 70, or 35 on Hard.
-        newHealth = ((healthbuffs[0] * 0.02f * _tower.MaxHealth) + (healthbuffs[1] * 0.03f * _tower.MaxHealth))/diff;
+        newHealth = ((healthbuffs[0] * MasterConstList.SizeConstants.Passive_Excellency_Health_Boost * _tower.MaxHealth) + (healthbuffs[1] * MasterConstList.SizeConstants.Passive_Mastery_Health_Boost * _tower.MaxHealth))/diff;
         // Kept as a buff that is never removed, so later buffs add to it.
         OnBuff("MaxHealth", "+", (int)newHealth);
 

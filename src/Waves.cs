@@ -331,7 +331,7 @@ public class Waves : MonoBehaviour
 		// There is one extra wave per 10 levels: level 1-9 gives 2 waves, 10-19 gives 3, and so
 		// on.
 		int levelCnt = _level / mobsPerWave; 
-		maxWaves = 2 + (levelCnt * 1);
+		maxWaves = MasterConstList.SizeConstants.Base_Wave_Cnt + (levelCnt * MasterConstList.SizeConstants.Level_Wave_Cnt_Inc);
 		currWave = gameSettings.userSettings.wave; 
 	} 
 	
@@ -415,7 +415,7 @@ public class Waves : MonoBehaviour
 		// title is shown.
 		if (isDead) {
 			yield return new WaitForSeconds (3.0f); 
-			Application.LoadLevel(3);
+			Application.LoadLevel((int)MasterConstList.sceneNum.Spellbook);
 			yield break;
 		}
 		currTitleLoc = false;  
@@ -690,7 +690,7 @@ public class Waves : MonoBehaviour
 
 		// One extra mob is sent per tick for every 15 levels. It is capped below at the remaining
 		// wave size so the indexing stays in range.
-		mobCount = mobCount + ((int)(_level / 15));
+		mobCount = mobCount + (_level / MasterConstList.SizeConstants.Levels_Between_Mob_Spawn_Inc);
 		if (waveList.Count < mobCount)
 			mobCount = waveList.Count;  
 		// Only the row choice uses waveList[i]. SendMob always spawns waveList[0], and a coroutine
@@ -841,7 +841,7 @@ public class Waves : MonoBehaviour
 		Application.LoadLevel(Application.loadedLevel);
 		// This check runs after LoadLevel is requested, and the loaded scene index has not changed
 		// yet.
-		if (Application.loadedLevel == 1) {
+		if (Application.loadedLevel == (int)MasterConstList.sceneNum.MainMenu) {
 			UnityEngine.Object.Destroy (gameSettings.gameObject); 
 		}
 		// make sure tutorial status is saved in case it is force quit
@@ -1109,7 +1109,7 @@ public class Waves : MonoBehaviour
 			tbst.activeGear = "Leaving Page"; 
 			this.gameSettings.SaveGameData(); 
 
-			Application.LoadLevel(3);
+			Application.LoadLevel((int)MasterConstList.sceneNum.Spellbook);
 			break; 
 		case 19: 
 			this.gameSettings.SaveGameData(); 
@@ -1191,7 +1191,7 @@ public class Waves : MonoBehaviour
 			this.gameSettings.SaveGameData(); 
 			this.gameSettings.userSettings.level = 3; 
 			this.gameSettings.SaveGameData();
-			Application.LoadLevel(2); 
+			Application.LoadLevel((int)MasterConstList.sceneNum.Battlefield); 
 			return; 
 		} // switch 
 		if (this.tutDisplayText) {
