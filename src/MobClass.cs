@@ -144,11 +144,11 @@ public class DefaultClass {
 		  BaseDamage = 1;
 		  DamageModifier = 1;
 		  BaseExpGain = 100;
-		  ExpGainModifier = (float)0;
+		  ExpGainModifier = 0;
 		  DamageSpread = 2;
 		  Range = 1;
 		  AttackSpeed = 1;
-		  MovementSpeed = (float)1;
+		  MovementSpeed = 1;
 		  break;
 	   case 2:
 		  ClassType = "Rat";
@@ -158,7 +158,7 @@ public class DefaultClass {
 		  BaseDamage = 1;
 		  DamageModifier = (float).5;
 		  BaseExpGain = 100;
-		  ExpGainModifier = (float)0;
+		  ExpGainModifier = 0;
 		  DamageSpread = 1;
 		  Range = 1;
 		  AttackSpeed = 1;
@@ -172,7 +172,7 @@ public class DefaultClass {
 		  BaseDamage = 2;
 		  DamageModifier = 1;
 		  BaseExpGain = 100;
-		  ExpGainModifier = (float)0;
+		  ExpGainModifier = 0;
 		  DamageSpread = 1;
 		  Range = 1;
 		  AttackSpeed = 2;
@@ -186,7 +186,7 @@ public class DefaultClass {
 		  BaseDamage = 1;
 		  DamageModifier = 1;
 		  BaseExpGain = 100;
-		  ExpGainModifier = (float)0;
+		  ExpGainModifier = 0;
 		  DamageSpread = 1;
 		  Range = 1;
 		  AttackSpeed = 1;
@@ -200,7 +200,7 @@ public class DefaultClass {
 		  BaseDamage = 1;
 		  DamageModifier = (float)1.5;
 		  BaseExpGain = 100;
-		  ExpGainModifier = (float)0;
+		  ExpGainModifier = 0;
 		  DamageSpread = 1;
 		  Range = 1;
 		  AttackSpeed = 1;
@@ -214,7 +214,7 @@ public class DefaultClass {
 		  BaseDamage = 1;
 		  DamageModifier = (float)1.1;
 		  BaseExpGain = 100;
-		  ExpGainModifier = (float)0;
+		  ExpGainModifier = 0;
 		  DamageSpread = 1;
 		  Range = 1;
 		  AttackSpeed = 1;
@@ -228,7 +228,7 @@ public class DefaultClass {
 		  BaseDamage = 1;
 		  DamageModifier = (float).75;
 		  BaseExpGain = 100;
-		  ExpGainModifier = (float)0;
+		  ExpGainModifier = 0;
 		  DamageSpread = 2;
 		  Range = 1;
 		  AttackSpeed = 1;
@@ -242,7 +242,7 @@ public class DefaultClass {
 		  BaseDamage = 1;
 		  DamageModifier = (float)1.5;
 		  BaseExpGain = 100;
-		  ExpGainModifier = (float)0;
+		  ExpGainModifier = 0;
 		  DamageSpread = 2;
 		  Range = 1;
 		  AttackSpeed = 1;

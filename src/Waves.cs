@@ -174,11 +174,11 @@ public class Waves : MonoBehaviour
 		default: 
 			break; 
 		case "Normal":
-			mobsPerWave_ = (int) 15; 
+			mobsPerWave_ = 15; 
 			break; 
 		case "Hard":
 		case "Uber":
-			mobsPerWave_ = (int) 20;
+			mobsPerWave_ = 20;
 			break; 
 		}
 		// This is the total across all waves, using the per-difficulty wave size: (w*w/2 +
@@ -244,7 +244,7 @@ public class Waves : MonoBehaviour
 		
 		newPic.renderer.material = new Material(Shader.Find ("Transparent/Diffuse"));
 		//Link texture to material
-		newPic.renderer.material.mainTexture = (Texture) this.currTitleText;
+		newPic.renderer.material.mainTexture = this.currTitleText;
 		
 		
 		Mesh mesh = new Mesh();
@@ -645,7 +645,7 @@ public class Waves : MonoBehaviour
             // The integer Range excludes Count, so every index is valid. An empty mobClasses list
             // cannot occur here, because DetermineClasses always adds three classes first.
             index = UnityEngine.Random.Range(0, mobClasses.Count);
-            className = mobClasses[index].ToString();
+            className = mobClasses[index];
 			mobName = getMobName.GetMobName(className, _level); 
             mobList newMob;
 			//IF the level is less than 3, just random within the level.
