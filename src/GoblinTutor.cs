@@ -266,7 +266,6 @@ public class GoblinTutor : MonoBehaviour
 	 */
 	private void Activate(string name)
 	{
-		Vector3 sword = mousePos;
 		switch(name)
 		{
 			case("Shortsword"):
@@ -278,7 +277,7 @@ public class GoblinTutor : MonoBehaviour
 				// Grab Explosion prefab by name
 				string rp = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
 				// Instantiate prefab
-				Instantiate(Resources.Load(rp), sword, Quaternion.Euler(305,90,270));
+				Instantiate(Resources.Load(rp), mousePos, Quaternion.Euler(305,90,270));
 				break;
 			default:
 				break;

@@ -20,8 +20,7 @@ public class GoblinTutorMovement : MonoBehaviour
 	void Start()
 	{
 		// Actually such code is done/needed to be done to grab a component..
-		GameObject go = gameObject;
-		mob = (GoblinTutor)go.GetComponent("GoblinTutor");
+		mob = (GoblinTutor)gameObject.GetComponent("GoblinTutor");
 		mobClass = mob.mobClass;
 		// Prefix for clip names, such as the prefix followed by "@Walk".
 		animationNaming = MasterConstList.AnimationNaming.GetAnimationName(mobClass, mob.mobName);
@@ -33,10 +32,9 @@ public class GoblinTutorMovement : MonoBehaviour
 	{
 		Transform mTrans = gameObject.transform;
 
-		float position = mTrans.position.x;
 		// The walk always ends at x = -2 whatever the row.
 		float stopCol = StopColumn(mTrans.position.y); 
-		if (position < stopCol)
+		if (mTrans.position.x < stopCol)
 		{
 			float distance = speed * Time.deltaTime;
 			mTrans.Translate(Vector3.right * distance);

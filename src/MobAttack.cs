@@ -100,8 +100,7 @@ public class MobAttack : MonoBehaviour {
         // Random.Range with int arguments excludes the upper bound. Example: dmg 10, sprd 2 gives
         // 8..11; a hit does at least 1, even when the spread is larger than the damage.
         int i = Random.Range(dmg - sprd, dmg + sprd);
-        int result = Mathf.Max(1, i);
-        return result;
+        return Mathf.Max(1, i);
     }
 
     /// <summary>

@@ -97,8 +97,7 @@ public class MobMovement : MonoBehaviour {
 					    pos.z = 2;
 					    myTransform.position = pos;
 				    }
-				    float distance = speed;
-				    float moveDist = distance * Time.deltaTime;
+				    float moveDist = speed * Time.deltaTime;
 				    myTransform.Translate(Vector3.right * moveDist);
 				    if (!inRange) {
 					    SetAnimation("Walk");
@@ -262,14 +261,13 @@ public class MobMovement : MonoBehaviour {
     /// idle or attacking. A boss or barrier in reach always allows movement.
     /// </summary>
     private bool CanMove() {
-		GameObject monster = gameObject;
 		Transform selfTransform = transform;
 
 		Collider[] hitColliders = Physics.OverlapSphere(selfTransform.position, 0.7f);
 		foreach (Collider target in hitColliders) {
 			GameObject other = target.gameObject;
 			Vector3 otherTransform = target.transform.position;
-			if (monster != other) {
+			if (gameObject != other) {
 				if (other.tag == "Boss") {
 					return true;
 				}else if (other.tag == "Mob") {

@@ -154,7 +154,7 @@ public class Tower : MonoBehaviour
             gEffect.enabled = true;
 
             // add crown effect on the camera here
-            GameObject crown = (GameObject)Instantiate(Resources.Load("PE_GameOverFire"));
+            Instantiate(Resources.Load("PE_GameOverFire"));
 
             iTween.ShakePosition(Camera.mainCamera.gameObject, ioHash);
         }
