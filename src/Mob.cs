@@ -55,7 +55,7 @@ public class Mob : MonoBehaviour {
     private int framesWithoutAnimation;
 
 	/// <summary>
-	/// Setup Baase Mob
+	/// Setup Base Mob
 	/// </summary>
 	public void Awake(){
         _mob = new BaseMob();
@@ -364,28 +364,28 @@ public class Mob : MonoBehaviour {
     /// gives -4. An unrecognized opp gives 0.
     /// </summary>
     private float GetBuff(float Base, string opp, float amount) {
-        float ba = 0;
+        float delta = 0;
 
         switch (opp) {
             case "+":
-                ba = amount;
+                delta = amount;
                 break;
             case "-":
-                ba = amount * -1;
+                delta = amount * -1;
                 break;
             case "*":
                 // For "*", a multiplier of 0 gives exactly -Base, the delta UpdateBuffs checks for
                 // to hold the stat at 0.
-                ba = (Base * amount) - Base;                
+                delta = (Base * amount) - Base;                
                 break;
             case "/":
                 // "/" subtracts Base/amount, not Base - Base/amount. Halving therefore comes out
                 // right only when amount is 2.
-                ba = 0 - (Base / amount);
+                delta = 0 - (Base / amount);
                 break;
         }
 
-        return ba;
+        return delta;
     }
 
     private void UpdateBuffs() {

@@ -60,15 +60,15 @@ public class MobAttack : MonoBehaviour {
         if (mobPaused) { return; }
 
         if (atBarrier) {
-            int multiplyer = 1;
+            int multiplier = 1;
             // Every 10th player level doubles the damage dealt to the barrier.
             if (((GameSettings)GameObject.FindWithTag("GameSettings").GetComponent("GameSettings")).userSettings.level % 10 == 0) {
-                multiplyer = 2;
+                multiplier = 2;
             }
 
             try {
                 Barrier barrier = (Barrier)barrierTarget.GetComponent("Barrier");                
-                barrier.TakeDamage(CalculateDamage(damage, spread) * multiplyer);
+                barrier.TakeDamage(CalculateDamage(damage, spread) * multiplier);
             } catch (System.Exception) {
                 this.target = null;
                 this.atBarrier = false;
@@ -99,8 +99,8 @@ public class MobAttack : MonoBehaviour {
     private int CalculateDamage(int dmg, int sprd) {
         // Random.Range with int arguments excludes the upper bound. Example: dmg 10, sprd 2 gives
         // 8..11; a hit does at least 1, even when the spread is larger than the damage.
-        int i = Random.Range(dmg - sprd, dmg + sprd);
-        return Mathf.Max(1, i);
+        int roll = Random.Range(dmg - sprd, dmg + sprd);
+        return Mathf.Max(1, roll);
     }
 
     /// <summary>

@@ -3,14 +3,14 @@ using System;
 
 /// <summary>
 /// Holds a stat table built from ALL_MOB_CLASSES and exposes the row for one class; every property
-/// reads through myClass.
+/// reads through classIndex.
 /// </summary>
 public class MobClass {
 	#region Variables
     private string Class; 
     private int maxLength;
     private DefaultClass[] allClasses;
-    private int myClass;
+    private int classIndex;
     /// <summary>
     /// Order matters: the index of each name is the case number passed to DefaultClass.CopyClass,
     /// so inserting a name shifts every class after it.
@@ -33,12 +33,12 @@ public class MobClass {
 	   SetupClasses();
 	   // An unknown name falls back to index 0, whose row is never filled, so ClassType becomes
 	   // empty and all stats read zero.
-	   myClass = GetClass(Class);
+	   classIndex = GetClass(Class);
     }
     public MobClass(string name) {
 	   Class = name;
 	   SetupClasses();
-	   myClass = GetClass(Class);
+	   classIndex = GetClass(Class);
     }
     /// <summary>
     /// Only the class name is taken from temp; the table is rebuilt rather than shared.
@@ -46,7 +46,7 @@ public class MobClass {
     public MobClass(MobClass temp) {
 	   Class = temp.ClassType;
 	   SetupClasses();
-	   myClass = GetClass(Class);
+	   classIndex = GetClass(Class);
     }
 
     /// <summary>
@@ -77,40 +77,40 @@ public class MobClass {
 	#endregion
 	#region Properties
     public string ClassType {
-	   get {return allClasses[myClass].ClassType;}
+	   get {return allClasses[classIndex].ClassType;}
     }
     public string MobType {
-	   get {return allClasses[myClass].MobType;}
+	   get {return allClasses[classIndex].MobType;}
     }
     public int BaseHealth {
-	   get {return allClasses[myClass].BaseHealth;}
+	   get {return allClasses[classIndex].BaseHealth;}
     }
     public float HealthModifier {
-	   get {return allClasses[myClass].HealthModifier;}
+	   get {return allClasses[classIndex].HealthModifier;}
     }
     public int BaseDamage {
-	   get {return allClasses[myClass].BaseDamage;}
+	   get {return allClasses[classIndex].BaseDamage;}
     }
     public float DamageModifier {
-	   get {return allClasses[myClass].DamageModifier;}
+	   get {return allClasses[classIndex].DamageModifier;}
     }
     public int BaseExpGain {
-	   get {return allClasses[myClass].BaseExpGain;}
+	   get {return allClasses[classIndex].BaseExpGain;}
     }
     public float ExpGainModifier {
-	   get {return allClasses[myClass].ExpGainModifier;}
+	   get {return allClasses[classIndex].ExpGainModifier;}
     }
     public int DamageSpread {
-	   get {return allClasses[myClass].DamageSpread;}
+	   get {return allClasses[classIndex].DamageSpread;}
     }
     public int Range {
-	   get {return allClasses[myClass].Range;}
+	   get {return allClasses[classIndex].Range;}
     }
     public int AttackSpeed {
-	   get {return allClasses[myClass].AttackSpeed;}
+	   get {return allClasses[classIndex].AttackSpeed;}
     }
     public float MovementSpeed {
-	   get {return allClasses[myClass].MovementSpeed;}
+	   get {return allClasses[classIndex].MovementSpeed;}
     }
 	#endregion
 }

@@ -68,9 +68,9 @@ public class MobMovement : MonoBehaviour {
 	   // Knockback overrides all other movement until 5 units of distance (maxPushDistance after
 	   // the first push) have been covered.
 	   if (isPushing) {
-		  float speed = 5f;
-		  myTransform.Translate(Vector3.left * speed * Time.deltaTime);
-		  pushDistanceLeft -= speed * Time.deltaTime;
+		  float pushSpeed = 5f;
+		  myTransform.Translate(Vector3.left * pushSpeed * Time.deltaTime);
+		  pushDistanceLeft -= pushSpeed * Time.deltaTime;
 		  // Clamps the knockback at x = -11.5 so the monster is never pushed past that edge.
 		  if (myTransform.position.x < -11.5f) {
 			 myTransform.position = new Vector3(-11.5f, myTransform.position.y, myTransform.position.z);
@@ -86,7 +86,7 @@ public class MobMovement : MonoBehaviour {
         
         //Fixes the 'spinning monster' glitch.
         if (!takingDmg && CanMove()) {
-            MobAttack monster = (MobAttack)gameObject.GetComponent("MobAttack");
+            MobAttack attackControl = (MobAttack)gameObject.GetComponent("MobAttack");
             if (randAtk) {
 			    SetAnimation("Attack");
             } else if (myTransform.position.x < StopColumn(myTransform.position.y)) {
@@ -110,10 +110,10 @@ public class MobMovement : MonoBehaviour {
 			    // frame's step is removed.
 			    myTransform.position = new Vector3(StopColumn(myTransform.position.y), myTransform.position.y, myTransform.position.z);
                 atkingTower = true;
-                monster.enabled = true;
+                attackControl.enabled = true;
                 inRange = true;
 			    SetAnimation("Attack");
-            } else if (IsPlaying("Idle") && monster.enabled) {
+            } else if (IsPlaying("Idle") && attackControl.enabled) {
 			    SetAnimation("Attack");
 			    atkingTower = true;
             }
@@ -197,14 +197,14 @@ public class MobMovement : MonoBehaviour {
 	/// </summary>
 	public void RandomAtk(bool atking, GameObject barrier) {
 		randAtk = atking;
-		MobAttack monster = (MobAttack)gameObject.GetComponent("MobAttack");
-		monster.atBarrier = atking;
+		MobAttack attackControl = (MobAttack)gameObject.GetComponent("MobAttack");
+		attackControl.atBarrier = atking;
 		if (atking) {
-			monster.barrierTarget = barrier;
-			monster.enabled = true;
+			attackControl.barrierTarget = barrier;
+			attackControl.enabled = true;
 		} else if(!atkingTower) {
-			monster.barrierTarget = null;
-			monster.enabled = false;
+			attackControl.barrierTarget = null;
+			attackControl.enabled = false;
 		}
     }
     
@@ -266,19 +266,19 @@ public class MobMovement : MonoBehaviour {
 		Collider[] hitColliders = Physics.OverlapSphere(selfTransform.position, 0.7f);
 		foreach (Collider target in hitColliders) {
 			GameObject other = target.gameObject;
-			Vector3 otherTransform = target.transform.position;
+			Vector3 otherPosition = target.transform.position;
 			if (gameObject != other) {
 				if (other.tag == "Boss") {
 					return true;
 				}else if (other.tag == "Mob") {
 					// Exact float equality: only mobs with identical y count as the same row.
-					if (otherTransform.y == selfTransform.position.y) {
-						if (otherTransform.x > selfTransform.position.x) {
-							Mob anotherMonster = (Mob)other.GetComponent("Mob");
-							if (anotherMonster.Range == mob.Range) {
-								MobAttack theOtherGuyAttack = (MobAttack)other.GetComponent("MobAttack");
-								MobMovement theOtherGuyMovement = (MobMovement)other.GetComponent("MobMovement");
-								if (theOtherGuyMovement.inIdle || theOtherGuyAttack.enabled) {
+					if (otherPosition.y == selfTransform.position.y) {
+						if (otherPosition.x > selfTransform.position.x) {
+							Mob otherMob = (Mob)other.GetComponent("Mob");
+							if (otherMob.Range == mob.Range) {
+								MobAttack otherAttack = (MobAttack)other.GetComponent("MobAttack");
+								MobMovement otherMovement = (MobMovement)other.GetComponent("MobMovement");
+								if (otherMovement.inIdle || otherAttack.enabled) {
 									inIdle = true;
 									SetAnimation("Idle");
 									return false;

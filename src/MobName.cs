@@ -46,23 +46,23 @@ public class MobName
 	public string GetMobName(string Class, int Level)
 	{
 		List<monsterLvlRange> mLvlRange = AddByClass(Class);
-		int MOBMAX = 0;
-		List<int> storeLoc = new List<int>();
-		int mobNow = 0;
+		int matchCount = 0;
+		List<int> matchIndices = new List<int>();
+		int index = 0;
 		foreach (monsterLvlRange monster in mLvlRange) {
 			if (monster.LevelMatch(Level)) {
-				MOBMAX++;
-				storeLoc.Add(mobNow);
+				matchCount++;
+				matchIndices.Add(index);
 			}
-			mobNow++;
+			index++;
 		}
 		
-		// Upper bound is exclusive, so this yields 0 to MOBMAX - 1.
-		int randomMob = UnityEngine.Random.Range(0, MOBMAX);
+		// Upper bound is exclusive, so this yields 0 to matchCount - 1.
+		int randomMob = UnityEngine.Random.Range(0, matchCount);
 		
-		// With no matching band MOBMAX is 0 and storeLoc is empty, so this index throws; an
+		// With no matching band matchCount is 0 and matchIndices is empty, so this index throws; an
 		// unknown class already returns a null list earlier.
-		return mLvlRange[storeLoc[randomMob]].name;
+		return mLvlRange[matchIndices[randomMob]].name;
 	}
 	private List<monsterLvlRange> AddByClass(string Class) {
 	  List<monsterLvlRange> mLvlRange = new List<monsterLvlRange>();

@@ -52,22 +52,22 @@ public class Tower : MonoBehaviour
 
         //health buff calculation
         float[] healthbuffs = new float[2];
-        float newHealth;
+        float healthBonus;
         // Reads passiveSpellsObtained[0..7], so that array must hold at least eight entries.
         for (int i = 0; i < 4; i++)
         {
             healthbuffs[0] += gameSettings.userSettings.passiveSpellsObtained[i];
             healthbuffs[1] += gameSettings.userSettings.passiveSpellsObtained[i + 4];
         }
-        int diff = 1;
+        int divisor = 1;
         if (gameSettings.userSettings.difficulty == "Hard")
-            diff = 2;
+            divisor = 2;
         // Passive bonus: each point in slots 0-3 adds 2% of MaxHealth and each point in slots 4-7
         // adds 3%, halved on Hard and truncated by the int cast. Example: MaxHealth 1000, slot
         // sums 2 and 1 gives (40 + 30) / 1 = 70, or 35 on Hard.
-        newHealth = ((healthbuffs[0] * MasterConstList.SizeConstants.Passive_Excellency_Health_Boost * _tower.MaxHealth) + (healthbuffs[1] * MasterConstList.SizeConstants.Passive_Mastery_Health_Boost * _tower.MaxHealth))/diff;
+        healthBonus = ((healthbuffs[0] * MasterConstList.SizeConstants.Passive_Excellency_Health_Boost * _tower.MaxHealth) + (healthbuffs[1] * MasterConstList.SizeConstants.Passive_Mastery_Health_Boost * _tower.MaxHealth))/divisor;
         // Kept as a buff that is never removed, so later buffs add to it.
-        OnBuff("MaxHealth", "+", (int)newHealth);
+        OnBuff("MaxHealth", "+", (int)healthBonus);
 
         // Pushes the final health to the UI and the damage to the grid. The camera lookup above
         // must happen before this call.
@@ -243,36 +243,36 @@ public class Tower : MonoBehaviour
 
     private int GetBuff(int Base, string opp, int amount)
     {
-        int len = 0;
+        int delta = 0;
         switch (opp)
         {
             case "+":
-                len = amount;
+                delta = amount;
                 break;
             case "-":
-                len = amount * -1;
+                delta = amount * -1;
                 break;
             case "*":
                 // Stores only the increase over Base. Example: Base 10, amount 2 gives 10, and
                 // amount 0 gives -10.
-                len = Base * amount - Base;
+                delta = Base * amount - Base;
                 break;
             case "/":
                 // Integer division. Example: Base 10, amount 3 gives 10 - 3 = 7. An amount of 0
                 // throws DivideByZeroException.
-                len = Base - (Base / amount);
+                delta = Base - (Base / amount);
                 break;
             default:
                 break;
         }
 
-        return len;
+        return delta;
     }
 
     private void UpdateBuffs()
     {
-        int[] bArr = new int[4];
-        bool[] bany = new bool[4] { false, false, false, false };
+        int[] amounts = new int[4];
+        bool[] stopBuff = new bool[4] { false, false, false, false };
 
         for (int i = 0; i < _buffs.Count; i++)
         {
@@ -285,28 +285,28 @@ public class Tower : MonoBehaviour
                         // to it and every later buff for it is skipped, holding the stat at 0.
                         if (_buffs[i].amount == -_tower.BasePower)
                         {
-                            bany[2] = true;
-                            bArr[2] = _buffs[i].amount;
+                            stopBuff[2] = true;
+                            amounts[2] = _buffs[i].amount;
                             break;
                         }
                     }
-                    if (bany[2])
+                    if (stopBuff[2])
                         break;
-                    bArr[2] += _buffs[i].amount;
+                    amounts[2] += _buffs[i].amount;
                     break;
                 case "MaxHealth":
                     if (_buffs[i].opp == "*")
                     {
                         if (_buffs[i].amount == -_tower.BaseMaxHealth)
                         {
-                            bany[3] = true;
-                            bArr[3] = _buffs[i].amount;
+                            stopBuff[3] = true;
+                            amounts[3] = _buffs[i].amount;
                             break;
                         }
                     }
-                    if (bany[3])
+                    if (stopBuff[3])
                         break;
-                    bArr[3] += _buffs[i].amount;
+                    amounts[3] += _buffs[i].amount;
                     break;
                 default:
                     break;
@@ -315,8 +315,8 @@ public class Tower : MonoBehaviour
         }
 
         // These totals include the passive health bonus, which Start adds as a buff.
-        _tower.BuffDamage = bArr[2];
-        _tower.BuffMaxHealth = bArr[3];
+        _tower.BuffDamage = amounts[2];
+        _tower.BuffMaxHealth = amounts[3];
         UpdateStats();
     }
 
