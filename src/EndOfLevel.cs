@@ -100,8 +100,8 @@ public class EndOfLevel : MonoBehaviour {
 	public void FinishLevelClicked()
 	{
 		GameSettings settings = (GameSettings) GameObject.FindWithTag("GameSettings").GetComponent("GameSettings");
-		GameObject Camera = GameObject.FindWithTag("MainCamera");
-        MusicControl music = (MusicControl)Camera.GetComponent("MusicControl");
+		GameObject mainCamera = GameObject.FindWithTag("MainCamera");
+        MusicControl music = (MusicControl)mainCamera.GetComponent("MusicControl");
 		if(settings.userSettings.level >= 91)
 		{
 			//end game

@@ -168,22 +168,22 @@ public class Waves : MonoBehaviour
 			UnityEngine.Input.ResetInputAxes();
 		}
 		
-		int mobsPerWave_ = mobsPerWave; 
+		int waveSize = mobsPerWave; 
 		switch (gameSettings.userSettings.difficulty) {
 		case "Easy":
 		default: 
 			break; 
 		case "Normal":
-			mobsPerWave_ = 15; 
+			waveSize = 15; 
 			break; 
 		case "Hard":
 		case "Uber":
-			mobsPerWave_ = 20;
+			waveSize = 20;
 			break; 
 		}
 		// This is the total across all waves, using the per-difficulty wave size: (w*w/2 +
 		// w/2)*size. For example, maxWaves=3 on Normal gives (4.5+1.5)*15 = 90.
-		this.maxMobs = (int)((maxWaves*(maxWaves/2f))+(maxWaves/2f))*mobsPerWave_;
+		this.maxMobs = (int)((maxWaves*(maxWaves/2f))+(maxWaves/2f))*waveSize;
 		mainCam.SetWaveProgress(maxMobs - this.gameSettings.monstersDefeated_ELS, this.maxMobs);
 		// This spawn tick was deferred because the wave was paused during SendMobTimer, and it
 		// resumes here once unpaused.
@@ -462,13 +462,13 @@ public class Waves : MonoBehaviour
 	private bool laneClear(int row) {
 		// The row maps to world Y as 6-row, so row 0 is at Y 6 and row 14 is at Y -8.
 		Vector3 spawnLoc = new Vector3 (-12.5f, 6-row, MasterConstList.SizeConstants.GetZPlaneByRow(row));
-		Collider[] mobList = Physics.OverlapSphere (spawnLoc, 2f);
-		if(mobList.Length>0) {
-			foreach (Collider checkForMob in mobList) {
-				if (checkForMob.tag == "Mob") {
+		Collider[] hits = Physics.OverlapSphere (spawnLoc, 2f);
+		if(hits.Length>0) {
+			foreach (Collider hit in hits) {
+				if (hit.tag == "Mob") {
 					// An exact Y comparison only matches mobs that are still on the spawn row.
 					// Mobs that have moved vertically are ignored.
-					if (checkForMob.transform.position.y == spawnLoc.y)
+					if (hit.transform.position.y == spawnLoc.y)
 						return false;
 				}
 			}
@@ -487,10 +487,10 @@ public class Waves : MonoBehaviour
 	}
 	IEnumerator CheckForRat() {
 		yield return new WaitForSeconds (5.0f); 
-		GameObject[] dude = GameObject.FindGameObjectsWithTag("Mob");
-		if (dude.Length == 1) {
-			if (dude[0].GetComponent<Mob>().mobClass == "Rat") {
-				Destroy (dude[0]);
+		GameObject[] mobs = GameObject.FindGameObjectsWithTag("Mob");
+		if (mobs.Length == 1) {
+			if (mobs[0].GetComponent<Mob>().mobClass == "Rat") {
+				Destroy (mobs[0]);
 			}
 		}
 	}
@@ -563,9 +563,9 @@ public class Waves : MonoBehaviour
 			{}	
 		}
 		try {
-			GameObject[] boss = GameObject.FindGameObjectsWithTag("Boss"); 
-			foreach (GameObject thisboss in boss) {
-				((PauseBossScript) thisboss.GetComponent ("PauseBossScript")).PauseBoss (isPaused); 
+			GameObject[] bosses = GameObject.FindGameObjectsWithTag("Boss"); 
+			foreach (GameObject boss in bosses) {
+				((PauseBossScript) boss.GetComponent ("PauseBossScript")).PauseBoss (isPaused); 
 			}
 		}catch (Exception e) {
 			if (e.Message == string.Empty)
@@ -739,8 +739,8 @@ public class Waves : MonoBehaviour
 			rotation.z = 8.809998f; 
 		}
 		GameObject newMob = (GameObject)Instantiate (Resources.Load (prefab), spawnLoc, Quaternion.Euler(rotation));
-		Mob script = (Mob)newMob.GetComponent("Mob");
-		script.Setup(waveList[0].mobLevel, waveList[0].mobClass, waveList[0].mobName);
+		Mob mob = (Mob)newMob.GetComponent("Mob");
+		mob.Setup(waveList[0].mobLevel, waveList[0].mobClass, waveList[0].mobName);
 		
 		waveList.RemoveAt(0);
 		mobsLeft--;
@@ -749,7 +749,7 @@ public class Waves : MonoBehaviour
 		}
 
 		if(wavePaused){
-			script.PauseMob(true);
+			mob.PauseMob(true);
 		}
 
 	}
@@ -764,11 +764,11 @@ public class Waves : MonoBehaviour
 		bossWave = true;
 		// This maps boss level 10 to firstRealBossIndex, 20 to the next entry, and so on. Level 90
 		// reads 8 entries past the first boss.
-		int levelCount = level/mobsPerWave + MasterConstList.MobNameConstants.firstRealBossIndex - 1;
-		string prefab = MasterConstList.MobNameConstants.All_Mob_Names[levelCount]; 
+		int bossIndex = level/mobsPerWave + MasterConstList.MobNameConstants.firstRealBossIndex - 1;
+		string bossName = MasterConstList.MobNameConstants.All_Mob_Names[bossIndex]; 
 		Vector3 spawnLoc = new Vector3 (-14.5f, -1f, 5f); 
 		Vector3 rotation = new Vector3(0, 65, 0);	//default location and rotation
-		switch (prefab) {
+		switch (bossName) {
 		case "Thargor":
 		case "Speedy":
 			spawnLoc.x = -17f; 
@@ -798,12 +798,12 @@ public class Waves : MonoBehaviour
 		// The boss's Z is always recomputed from its final Y, so the z values set in the switch
 		// above are overwritten.
 		spawnLoc.z = MasterConstList.SizeConstants.GetZPlaneByY(spawnLoc.y); 
-		string bossPrefab = MasterConstList.ResourcePaths.GetBossMobPrefab(prefab); 
+		string bossPrefab = MasterConstList.ResourcePaths.GetBossMobPrefab(bossName); 
 		GameObject newBoss = (GameObject)Instantiate (Resources.Load(bossPrefab), spawnLoc, Quaternion.Euler(rotation));
 		newBoss.name = "BOSS_" + newBoss.name; 
 		// The Obliterati is spawned three times at different heights. Each copy carries the Boss
 		// tag, so the boss wave only ends when all three are gone.
-		if (prefab == "The Obliterati") {
+		if (bossName == "The Obliterati") {
 			spawnLoc.y = 1.45f; 
 			spawnLoc.z = MasterConstList.SizeConstants.GetZPlaneByY (spawnLoc.y); 
 			newBoss = (GameObject)Instantiate (Resources.Load (bossPrefab), spawnLoc, Quaternion.Euler (rotation));
@@ -1074,8 +1074,8 @@ public class Waves : MonoBehaviour
 			prefab = MasterConstList.ResourcePaths.GetMobPrefabByName("Goblin Tutor");
 			spawnLoc = new Vector3(-12.5f, -4, 5); 
 			go = (GameObject)Instantiate(Resources.Load(prefab), spawnLoc, Quaternion.Euler(new Vector3(0, 65, 0)));
-			GoblinTutor sc = (GoblinTutor) go.GetComponent("GoblinTutor"); 
-			sc.firstLevel = false; 
+			GoblinTutor tutor = (GoblinTutor) go.GetComponent("GoblinTutor"); 
+			tutor.firstLevel = false; 
 			this.tutBackground.transform.localScale = new Vector3(454, 252f, 1f);
 			temp = new Vector3(120f, 145f, -60f); 
 			this.tutBackground.transform.localPosition = temp; 
