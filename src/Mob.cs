@@ -55,7 +55,7 @@ public class Mob : MonoBehaviour {
     private int framesWithoutAnimation;
 
 	/// <summary>
-	/// Setup Baase Mob
+	/// Setup Base Mob
 	/// </summary>
 	public void Awake(){
         _mob = new BaseMob();
@@ -230,7 +230,7 @@ public class Mob : MonoBehaviour {
         {
             // The overall drop chance is 20%, then percDrop splits scroll from gold. Example: on
             // Normal a scroll is 4% of drops and gold is 96%. An unrecognized difficulty uses 8%.
-            if (Treasure.RandomRoll(20)) {
+            if (Treasure.RandomRoll(MasterConstList.SizeConstants.Treasure_Roll_Percent)) {
                 string difficulty = this.gameSettings.userSettings.difficulty;
                 int percDrop = 8;
 
@@ -364,28 +364,28 @@ public class Mob : MonoBehaviour {
     /// gives -4. An unrecognized opp gives 0.
     /// </summary>
     private float GetBuff(float Base, string opp, float amount) {
-        float ba = 0;
+        float delta = 0;
 
         switch (opp) {
             case "+":
-                ba = amount;
+                delta = amount;
                 break;
             case "-":
-                ba = amount * -1;
+                delta = amount * -1;
                 break;
             case "*":
                 // For "*", a multiplier of 0 gives exactly -Base, the delta UpdateBuffs checks for
                 // to hold the stat at 0.
-                ba = (Base * amount) - Base;                
+                delta = (Base * amount) - Base;                
                 break;
             case "/":
                 // "/" subtracts Base/amount, not Base - Base/amount. Halving therefore comes out
                 // right only when amount is 2.
-                ba = 0 - (Base / amount);
+                delta = 0 - (Base / amount);
                 break;
         }
 
-        return ba;
+        return delta;
     }
 
     private void UpdateBuffs() {
@@ -531,7 +531,7 @@ public class Mob : MonoBehaviour {
 
                 // Damage scales with the player's level, not the mob's. Example: level 10 gives 5
                 // + 2.5 = 7.5, truncated to 7.
-                float amount = 5 + (level * .25f);
+                float amount = MasterConstList.SizeConstants.Gear_Base_Damage_Shortsword + (level * MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Shortsword);
                 OnDamage((int)amount);
 
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
@@ -540,7 +540,7 @@ public class Mob : MonoBehaviour {
             case "Bone Longsword":
                 this.tb.GearUsed();
 
-                amount = 10 + (level * .5f);
+                amount = MasterConstList.SizeConstants.Gear_Base_Damage_Bone_Longsword + (level * MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Bone_Longsword);
                 OnDamage((int)amount);
 
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
@@ -549,7 +549,7 @@ public class Mob : MonoBehaviour {
             case "Silver Longsword":
                 this.tb.GearUsed();
 
-                amount = 20 + (level * .75f);
+                amount = MasterConstList.SizeConstants.Gear_Base_Damage_Silver_Longsword + (level * MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Silver_Longsword);
                 OnDamage((int)amount);
 
                 path = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
@@ -592,7 +592,7 @@ public class Mob : MonoBehaviour {
 
                 delay = 8f;
 
-                amount = 20 + (level * .25f);
+                amount = MasterConstList.SizeConstants.Gear_Base_Damage_Frost_Wand + (level * MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Frost_Wand);
                 // Damage is applied before the slow, so a killing blow still adds buffs to a dead
                 // mob; its effect object is parented and destroyed on the timer.
                 OnDamage((int)amount);
