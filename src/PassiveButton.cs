@@ -340,8 +340,8 @@ public class PassiveButton : MonoBehaviour {
 		    ranks += 5;
 		
 		Available = false;
-	    // Because of the !Available test in buy, Available true here means the button is still
-	    // locked by level, since PassiveAvailable is compared as a level requirement.
+	    // Available turns true once the player's level reaches the next rank's unlock level; buy
+	    // shows the locked popup while it is false.
 	    if(lvl>=MasterConstList.MasterSpellsList.Spells.PassiveAvailable(ranks+1))
 		    Available = true;
 	}

@@ -275,8 +275,6 @@ public class TheObliterator : BossMainAI {
 
         switch (buffName) {
             case "Frost Wand":
-                // With int truncation the restore may not match. Example: 3 / 2 = 1, then 1 * 2 =
-                // 2.
                 this.bossAttack.AttackSpeed *= 2;
                 break;
         }
