@@ -470,10 +470,10 @@ public class GameSettings : MonoBehaviour
         UpdateScreen();
     }
 
-    public void ResetCurrent(bool resetAll)
+    public void ResetCurrent(bool runOnly)
     {
         string curUser = userSettings.characterName;
-        userSettings.Reset(resetAll);
+        userSettings.Reset(runOnly);
         for (int x = 0; x < SpellButtons.Length; x++)
         {
             GearButtons[x] = string.Empty;
