@@ -590,7 +590,7 @@ public class ShieldMinion : MonoBehaviour
 			toolbar.GearUsed();
 			// Sword damage grows with level and is truncated. Example: a Shortsword at level 6
 			// does 5 + 1.5 = 6.5, which becomes 6.
-			float damage = 5f + level*0.25f;
+			float damage = MasterConstList.SizeConstants.Gear_Base_Damage_Shortsword + level*MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Shortsword;
 			OnDamage((int)damage);
 			prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Sword PE");
 			Instantiate(Resources.Load(prefab), gearLocation, Quaternion.Euler(305,90,270));
@@ -598,7 +598,7 @@ public class ShieldMinion : MonoBehaviour
 			
 		case "Bone Longsword": // considered item # 1, no other items can follow
 			toolbar.GearUsed();
-			damage = 10f + level*0.5f;
+			damage = MasterConstList.SizeConstants.Gear_Base_Damage_Bone_Longsword + level*MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Bone_Longsword;
 			OnDamage((int)damage);
 			prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Bone Sword PE");
 			Instantiate(Resources.Load(prefab), gearLocation, Quaternion.Euler(305,90,270));
@@ -606,7 +606,7 @@ public class ShieldMinion : MonoBehaviour
 			
 		case "Silver Longsword": // considered item # 1, no other items can follow
 			toolbar.GearUsed();
-			damage = 20f + level*0.75f;
+			damage = MasterConstList.SizeConstants.Gear_Base_Damage_Silver_Longsword + level*MasterConstList.SizeConstants.Gear_Added_Percent_Damage_Silver_Longsword;
 			OnDamage((int)damage);
 			prefab = MasterConstList.ResourcePaths.GetGearPrefabByName("Silver Sword PE");
 			Instantiate(Resources.Load(prefab), gearLocation, Quaternion.Euler(305,90,270));
