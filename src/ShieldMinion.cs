@@ -190,7 +190,7 @@ public class ShieldMinion : MonoBehaviour
 			
 			// Loot rolls are nested. A 20 roll gates any drop, then a difficulty-based roll picks
 			// a scroll over gold. Example: on Easy, a scroll needs the inner roll of 2 to pass.
-			if (Treasure.RandomRoll(20))
+			if (Treasure.RandomRoll(MasterConstList.SizeConstants.Treasure_Roll_Percent))
 			{
 				string difficulty = game.userSettings.difficulty;
 				int scrollDropValue = 8;
