@@ -18,12 +18,12 @@ public class DragDropSurfaceGear : MonoBehaviour
 	
 	void Start()
 	{
-		GameObject objGS = GameObject.FindWithTag("GameSettings");
-		if(objGS)
-			gameSettings = objGS.GetComponent("GameSettings") as GameSettings;
-		GameObject objT = GameObject.FindWithTag("Toolbar");
-		if(objT)
-			toolbar = objT.GetComponent("ToolbarScript") as ToolbarScript;
+		GameObject settingsObject = GameObject.FindWithTag("GameSettings");
+		if(settingsObject)
+			gameSettings = settingsObject.GetComponent("GameSettings") as GameSettings;
+		GameObject toolbarObject = GameObject.FindWithTag("Toolbar");
+		if(toolbarObject)
+			toolbar = toolbarObject.GetComponent("ToolbarScript") as ToolbarScript;
 		UpdateButtonString();
 		InitiateTBLocs();
 	}
